@@ -1,0 +1,23 @@
+using UnityEngine;
+using SolroRel.Units;
+using SolroRel.Zones;
+using SolroRel.UnitGroups;
+
+namespace SolroRel.AI.ActionSolvers
+{
+    public class SolveSit : Solver
+    {
+        public SolveSit()
+        {
+        }
+
+        public SolvedMoveAction Solve(IUnitScript unit)
+        {
+            SolvedMoveAction move = null;
+
+            move = new SolvedMoveAction(unit, unit.CurrentSquare.GridPoint);
+
+            return move;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SolroRel.AI
+{
+    public enum GoalType
+    {
+        Offensive,
+        Defensive,
+        Neutral,
+        MapObjective
+    }
+}

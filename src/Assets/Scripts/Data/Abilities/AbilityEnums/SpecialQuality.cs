@@ -1,0 +1,7 @@
+namespace SolroRel.Abilities
+{
+    public interface ISpecialQuality
+    {
+        string Name { get; }
+    }
+}

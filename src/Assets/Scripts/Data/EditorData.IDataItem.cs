@@ -1,0 +1,9 @@
+namespace EditorData
+{
+    public interface IDataItem
+    {
+        string Name { get; set; }
+
+        IDataItem Copy();
+    }
+}

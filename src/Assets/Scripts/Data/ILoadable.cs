@@ -1,0 +1,7 @@
+namespace DataStorage
+{
+    public interface ILoadable
+    {
+        void Load(string folderLocation);
+    }
+}

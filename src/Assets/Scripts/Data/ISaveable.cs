@@ -1,0 +1,7 @@
+namespace DataStorage
+{
+    public interface ISaveable
+    {
+        void Save(string folderLocation);
+    }
+}

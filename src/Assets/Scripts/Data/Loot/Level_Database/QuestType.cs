@@ -1,0 +1,9 @@
+namespace LevelData
+{
+    public enum QuestType
+    {
+        Story = 1,
+        Mini,
+        Bounty
+    }
+}

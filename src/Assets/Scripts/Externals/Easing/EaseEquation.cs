@@ -1,0 +1,18 @@
+namespace Easing
+{
+    public enum EaseEquation
+    {
+        Back,
+        Bounce,
+        Circ,
+        Cubic,
+        Elastic,
+        Expo,
+        Linear,
+        Quad,
+        Quart,
+        Quint,
+        Sine,
+        Strong
+    }
+}

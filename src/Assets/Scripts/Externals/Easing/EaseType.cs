@@ -1,0 +1,9 @@
+namespace Easing
+{
+    public enum EaseType
+    {
+        EaseIn,
+        EaseOut,
+        EaseInOut
+    }
+}

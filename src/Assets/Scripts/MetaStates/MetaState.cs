@@ -1,0 +1,7 @@
+namespace Meta
+{
+    public enum GuildHallState
+    {
+        Start,
+    }
+}

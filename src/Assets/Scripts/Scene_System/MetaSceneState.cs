@@ -1,0 +1,11 @@
+namespace GuildHall.Scene
+{
+    public enum MetaSceneState
+    {
+        None,
+        QuestMap,
+        HeroSelection,
+        HeroBuilder,
+        ItemShop
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ThirdPartyIntegration.Steam
+{
+    public class SteamTest : MonoBehaviour
+    {
+    }
+}

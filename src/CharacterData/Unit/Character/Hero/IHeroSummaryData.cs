@@ -1,0 +1,8 @@
+namespace CharacterData.Hero
+{
+    public interface IHeroSummaryData : Unit.ISummaryData
+    {
+        string DefaultName { get; }
+        string EditorName { get; }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+
+namespace GuildHall.Generic
+{
+  public class RightClick : UIBehaviour, IPointerClickHandler
+  {
+    [SerializeField]
+    private UnityEvent _rightClickEvent;
+    /*
+     * IPoinderClick 
+     */
+    public void OnPointerClick(PointerEventData eventData)
+    {
+      if (eventData.button != PointerEventData.InputButton.Right) {
+        return;
+      }
+
+      _rightClickEvent.Invoke();
+    }
+  }
+}

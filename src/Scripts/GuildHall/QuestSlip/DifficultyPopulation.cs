@@ -1,0 +1,27 @@
+using ReusableScripts.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace GuildHall.QuestSlip
+{
+	public class DifficultyPopulation : UIBehaviour
+	{
+		[SerializeField]
+		private GameObject _difficultyUIPrefab;
+
+		[SerializeField]
+		private ToggleGroup _toggleGroup;
+
+		protected override void Start()
+		{
+			base.Start();
+			foreach (DifficultySetting.Difficulty difficulty in Singleton<DifficultySetting.DifficultySettingsRegistry>.Instance.Difficulties)
+			{
+				DifficultyItem component = Object.Instantiate<GameObject>(this._difficultyUIPrefab).GetComponent<DifficultyItem>();
+				component.transform.SetParent(base.transform, false);
+				component.InitializeDifficulty(difficulty, this._toggleGroup);
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using ExtensionMethods;
+
+namespace SolroRel.Adventures
+{
+    public enum HeroAdventureStatus : int
+    {
+        Ready = 0,
+        Wounded = 1,
+        Unavailable = 2
+    }
+}

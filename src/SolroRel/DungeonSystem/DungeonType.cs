@@ -1,0 +1,12 @@
+using System;
+using ExtensionMethods;
+
+namespace SolroRel.DungeonSystem
+{
+    public enum DungeonType : int
+    {
+        Story = 0,
+        MiniMission = 1,
+        Random = 2
+    }
+}

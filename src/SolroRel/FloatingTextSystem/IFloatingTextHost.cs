@@ -1,0 +1,7 @@
+namespace SolroRel.FloatingTextSystem
+{
+    public interface IFloatingTextHost
+    {
+        void AddTextToQueue(FloatingText floatingText);
+    }
+}

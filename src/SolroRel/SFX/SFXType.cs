@@ -1,0 +1,14 @@
+using ExtensionMethods;
+
+namespace SolroRel.SFX
+{
+    public enum SFXType : int
+    {
+        None = 0,
+
+        UnitDropped = 1,
+
+        HitCrunch = 2,
+        HitBlocked = 3
+    }
+}

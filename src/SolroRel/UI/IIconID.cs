@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace SolroRel.UI
+{
+    public enum IconID : int
+    {
+        Melee = 0,
+        Magic = 1,
+        Ranged = 2,
+        Star = 3,
+        StarMinus = 4,
+        StarPlus = 5,
+        Heart = 6,
+        HeartMinus = 7,
+        HeartPlus = 8,
+        Poison = 9,
+        PoisonNullify = 10,
+        Nullify = 11,
+        Fire = 12,
+        FireNullify = 13,
+        Shield = 14,
+        ShieldNullify = 15,
+        Armor = 16,
+        ArmorNullify = 17,
+        ArmorMinus = 18,
+        ArmorPlus = 19,
+        Movement = 20,
+        MovementMinus = 21,
+        MovementPlus = 22,
+        BlueSpecial = 23,
+        RedSpecial = 24,
+        Skull = 25,
+        Clock = 26,
+        Cross = 27,
+        ArrowGradient = 28,
+        ArmorSilhouette = 29,
+        TrinketSilhouette = 30,
+        CrystalSilhoutte = 31,
+        WeaponSilhouette = 32,
+        Dice = 33,
+        Party = 34,
+        Quest = 35,
+        Backpack = 36,
+        Potion = 37,
+        FireStatus = 38,
+        PoisonStatus = 39,
+        Arrow = 40,
+        ArrowArc = 41,
+        Bleed = 42,
+        BleedNullify = 43,
+        Scatter = 44
+    }
+}

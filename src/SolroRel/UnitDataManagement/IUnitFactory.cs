@@ -1,0 +1,7 @@
+namespace SolroRel.UnitDataManagement
+{
+    public interface IUnitFactory
+    {
+        IUnit GetUnit(UnitOrderingForm unitOrder);
+    }
+}

@@ -1,0 +1,11 @@
+using ExtensionMethods;
+
+namespace SolroRel.UnitGroups
+{
+    public enum GroupStatus : int
+    {
+        None = 0,
+        Member = 1,
+        Leader = 2
+    }
+}

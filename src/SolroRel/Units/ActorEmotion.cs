@@ -1,0 +1,13 @@
+using ExtensionMethods;
+
+namespace SolroRel.Units
+{
+    public enum ArmorClass : int
+    {
+        None = 0,
+
+        Light = 1,
+        Medium = 2,
+        Heavy = 3
+    }
+}
