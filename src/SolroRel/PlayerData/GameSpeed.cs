@@ -1,5 +1,3 @@
-using ExtensionMethods;
-
 namespace SolroRel.PlayerSettingsData
 {
     public enum GameSpeed : int

@@ -108,6 +108,4 @@ namespace SolroRel
     public delegate void UnitWasSelected(ICombatObject combatObject);
     public delegate void UnitWasSpawned();
     public delegate void UnitWasUnselected(ICombatObject combatObject);
-
-    public delegate void VolumeChanged();
 }

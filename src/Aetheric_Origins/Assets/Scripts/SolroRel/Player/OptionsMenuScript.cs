@@ -274,8 +274,8 @@ namespace SolroRel.PlayerSettingsData
         /// </summary>
         private void UpdateAutoConfirmButtons()
         {
-            _autoConfirmOn.interactable = !PlayerSettings.ShowActionConfirmation;
-            _autoConfirmOff.interactable = PlayerSettings.ShowActionConfirmation;
+            _autoConfirmOn.interactable = PlayerSettings.ShowActionConfirmation;
+            _autoConfirmOff.interactable = !PlayerSettings.ShowActionConfirmation;
         }
         #endregion Show Action Confirmation Setters
 

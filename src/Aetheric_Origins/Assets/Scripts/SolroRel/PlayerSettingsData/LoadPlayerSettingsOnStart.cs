@@ -1,5 +1,4 @@
 #region Header
-using SolroRel.GridSystem;
 using UnityEngine;
 #endregion Header
 

@@ -1,7 +1,6 @@
 #region Header
 using System;
 using SolroRel.CameraSystem;
-using SolroRel.GridSystem;
 using UnityEngine;
 #endregion Header
 

@@ -1,0 +1,4 @@
+namespace SolroRel
+{
+    public delegate void VolumeChanged();
+}
