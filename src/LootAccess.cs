@@ -4,9 +4,7 @@ using System.Linq;
 using System.Text;
 using DataStorage.Inventory;
 using Loot.Armor;
-using Loot.Crystals;
 using ReusableScripts.Generic;
-using Rewired;
 using UnityEngine;
 
 namespace Loot

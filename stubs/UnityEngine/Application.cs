@@ -13,9 +13,19 @@ namespace UnityEngine
         /// <summary>The folder that saves and settings are written to; the start sets it.</summary>
         public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "SolroRel");
 
+        /// <summary>The game's folder of assets: the checkout's src/ unless the start sets it.</summary>
+        public static string dataPath { get; set; } = FindSourceFolder();
+
         public static bool isPlaying { get { return true; } }
 
         public static void Quit() { Engine.QuitRequested = true; }
+
+        static string FindSourceFolder()
+        {
+            for (var folder = new DirectoryInfo(AppContext.BaseDirectory); folder != null; folder = folder.Parent)
+                if (File.Exists(Path.Combine(folder.FullName, "src", "Game.csproj"))) return Path.Combine(folder.FullName, "src");
+            return Directory.GetCurrentDirectory();
+        }
 
         internal static void RaiseLog(string text, LogType type) { logMessageReceived?.Invoke(text, string.Empty, type); }
     }

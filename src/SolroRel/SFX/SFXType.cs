@@ -1,5 +1,3 @@
-using ExtensionMethods;
-
 namespace SolroRel.SFX
 {
     public enum SFXType : int

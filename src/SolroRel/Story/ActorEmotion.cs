@@ -1,5 +1,3 @@
-using ExtensionMethods;
-
 namespace SolroRel.Story
 {
     public enum ActorEmotion : int

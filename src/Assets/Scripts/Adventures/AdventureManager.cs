@@ -17,7 +17,6 @@ using Loot.Trinket;
 using Loot.Weapon;
 using ReusableScripts.Generic;
 using ReusableScripts.MonoBehaviours;
-using SaveSystem;
 using SolroRel.SceneTransitions;
 using SolroRel.TileObjectives;
 using UnityEngine;

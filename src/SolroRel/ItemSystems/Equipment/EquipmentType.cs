@@ -1,6 +1,5 @@
 using System;
 using SolroRel.Abilities;
-using ExtensionMethods;
 
 namespace SolroRel.ItemSystems.Equipment
 {

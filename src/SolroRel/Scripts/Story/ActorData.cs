@@ -1,5 +1,4 @@
 using UnityEngine;
-using ReusableScripts.Attributes;
 
 namespace SolroRel.Story
 {

@@ -73,7 +73,7 @@ namespace DataStorage
                 {
                     return -1;
                 }
-                return _saveSlots.Aggregate( ( x , curMax ) => x.SaveSlotIdentifier > curMax.SaveSlotIdentifier ? x : curMax ).SaveSlotIdentifier + 1;
+                return _saveSlots.Select( x => x.SaveSlotIdentifier ).DefaultIfEmpty( 0 ).Max() + 1;
             }
         }
 
@@ -158,7 +158,7 @@ namespace DataStorage
             return profile;
         }
 
-        public void SaveAutoSave( bool betweenTile , bool isFirstCreation = false )
+        public void SaveAutoSave( bool betweenTile = true , bool isFirstCreation = false )
         {
             if ( ProfileManagement.Instance.CurrentActiveProfile == null )
             {
@@ -182,7 +182,7 @@ namespace DataStorage
                 {
                     throw new ArgumentException( "You must define a save slot or an auto save if the profile is full already." );
                 }
-                return CreateSaveSlot( _saveSlots.Aggregate( ( x , curMax ) => x.SaveSlotIdentifier > curMax.SaveSlotIdentifier ? x : curMax ).SaveSlotIdentifier + 1 , isTileSave: false, isInitialSave: false);
+                return CreateSaveSlot( _saveSlots.Select( x => x.SaveSlotIdentifier ).DefaultIfEmpty( 0 ).Max() + 1 , isTileSave: false, isInitialSave: false);
             }
 
             saveSlot.Save( saveSlot.IsTileSave , false );

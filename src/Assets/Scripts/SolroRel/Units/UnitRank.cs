@@ -2,6 +2,20 @@ using System.Linq;
 
 namespace SolroRel.Units
 {
+    public enum UnitRank
+    {
+        NONE = 0,
+        None = NONE,
+        Invalid,
+        Insignificant,
+        Minion,
+        Elite,
+        Miniboss,
+        Boss,
+        Spawner,
+        Hero
+    }
+
     public static class UnitRankExtention
     {
         private static UnitRank[] _primaryLeaders = new UnitRank[]

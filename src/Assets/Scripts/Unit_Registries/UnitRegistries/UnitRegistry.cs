@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using CharacterData;
-using CharacterData.Monster;
 using ReusableScripts.Generic;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using EditorData;
-using ReusableScripts.Attributes;
 using SolroRel.Units;
 using UnityEngine;
 using Unit;
@@ -8,7 +7,7 @@ using Unit;
 namespace CharacterData.Hero
 {
     [Serializable]
-    public class HeroSummaryData : ScriptableObject, IDataItem, IHeroSummaryData
+    public class HeroSummaryData : ScriptableObject, IDataItem, IHeroSummaryData, IEditorUnit
     {
         [SerializeField]
         private string _defaultName;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using EditorData;
-using ReusableScripts.Attributes;
+using SolroRel;
 using SolroRel.ItemSystems.Equipment;
 using SolroRel.Story;
 using SolroRel.Units;

@@ -3,8 +3,6 @@ using UnityEngine.Analytics;
 
 using SolroRel.Adventures;
 using SolroRel.Combat;
-using SolroRel.DiceSystem;
-using SolroRel.Dungeons;
 using SolroRel.GridSystem;
 using SolroRel.Units;
 using UnityEngine;

@@ -48,7 +48,7 @@ namespace SolroRel.Adventures
         {
             
         }
-        public GameHeroData(HeroUnitData heroData, ArmorItemData armor, CrystalItemData crystal, TrinketItemData trinket, WeaponItemData weapon)
+        public GameHeroData(HeroUnitData heroData, ArmorItemData armor = null, CrystalItemData crystal = null, TrinketItemData trinket = null, WeaponItemData weapon = null)
         {
             if(heroData == null)
             {

@@ -56,11 +56,13 @@ namespace Loot.Trinket
 
         string EditorData.IDataItem.Name
         {
+            get { return Name; }
             set { Name = value; }
         }
 
         string ILootRegistryItem.UniqueIdentifier
         {
+            get { return UniqueIdentifier; }
             set { UniqueIdentifier = value; }
         }
     }

@@ -84,11 +84,13 @@ namespace Loot.Weapon
 
         string IDataItem.Name
         {
+            get { return Name; }
             set { Name = value; }
         }
 
         string ILootRegistryItem.UniqueIdentifier
         {
+            get { return UniqueIdentifier; }
             set { UniqueIdentifier = value; }
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using CharacterData.Ability;
-using MapBasedExtensions;
 using UnityEngine;
 
 namespace SolroRel.AI

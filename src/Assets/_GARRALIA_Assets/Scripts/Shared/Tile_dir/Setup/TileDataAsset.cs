@@ -20,7 +20,7 @@ namespace SolroRel.DungeonSystem.TileSetup
         private Sprite _defeatImage;
 
         [SerializeField]
-        protected TileSet tileSet = null;
+        protected TileSet tileSet = TileSet.None;
         [SerializeField]
         protected bool random = false;
 

@@ -83,12 +83,14 @@ namespace Loot.Armor
 
         string IDataItem.Name
         {
+            get { return Name; }
             set { Name = value; }
 
         }
 
         string ILootRegistryItem.UniqueIdentifier
         {
+            get { return UniqueIdentifier; }
             set { UniqueIdentifier = value; }
         }
     }

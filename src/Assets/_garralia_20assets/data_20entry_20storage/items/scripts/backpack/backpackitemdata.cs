@@ -61,11 +61,13 @@ namespace Loot.Backpack
 
         string IDataItem.Name
         {
+            get { return Name; }
             set { Name = value; }
         }
 
         string ILootRegistryItem.UniqueIdentifier
         {
+            get { return UniqueIdentifier; }
             set { UniqueIdentifier = value; }
         }
     }

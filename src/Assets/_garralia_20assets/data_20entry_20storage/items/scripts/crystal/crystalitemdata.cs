@@ -70,11 +70,13 @@ namespace Loot.Crystal
 
         string IDataItem.Name
         {
+            get { return Name; }
             set { Name = value; }
         }
 
         string ILootRegistryItem.UniqueIdentifier
         {
+            get { return UniqueIdentifier; }
             set { UniqueIdentifier = value; }
         }
     }

@@ -8,7 +8,6 @@ using SolroRel.DungeonSystem.TileSetup;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using UnityEngine;
-using Event = SolroRel.DungeonSystem.Event;
 
 namespace MainMenu.DemoLevels
 {

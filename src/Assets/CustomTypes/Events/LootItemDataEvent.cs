@@ -1,0 +1,8 @@
+namespace UnityEvent
+{
+	using System;
+	using Loot;
+
+	[Serializable]
+	public class LootItemDataEvent : UnityEngine.Events.UnityEvent<LootItemData> { }
+}

@@ -1,0 +1,7 @@
+namespace CharacterData.AbilityComponent
+{
+    public enum AbilityEffectsID
+    {
+        None
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace CharacterData.AreaEffect
+{
+    [Serializable]
+    public class AreaEffectTileData
+    {
+    }
+}

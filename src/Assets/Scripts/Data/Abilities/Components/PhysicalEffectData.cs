@@ -1,0 +1,9 @@
+using System;
+
+namespace CharacterData.AbilityComponent
+{
+    [Serializable]
+    public class PhysicalEffectData
+    {
+    }
+}

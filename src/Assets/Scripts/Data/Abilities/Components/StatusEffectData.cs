@@ -1,0 +1,16 @@
+using System;
+
+namespace CharacterData.Effects
+{
+    [Serializable]
+    public class StatusEffectData
+    {
+        public StatusEffectData()
+        {
+        }
+
+        public StatusEffectData(StatusEffectData statusEffectData)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Unit
+{
+    public interface ISummaryData
+    {
+        string Identifier { get; }
+        string Name { get; }
+    }
+}

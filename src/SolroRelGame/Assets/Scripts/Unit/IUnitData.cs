@@ -1,0 +1,8 @@
+namespace Unit
+{
+    public interface IUnitData
+    {
+        string Identifier { get; }
+        string Name { get; }
+    }
+}
