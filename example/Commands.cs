@@ -25,6 +25,19 @@ namespace Example
             int space = line.IndexOf(' ');
             string verb = space < 0 ? line : line.Substring(0, space);
             string rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+            try
+            {
+                Dispatch(verb, rest);
+            }
+            catch (Exception e)
+            {
+                // As Unity's event system does, an exception in what the input reached is logged and the game goes on.
+                Debug.LogException(e);
+            }
+        }
+
+        void Dispatch(string verb, string rest)
+        {
             switch (verb)
             {
                 case "frames":
@@ -49,15 +62,39 @@ namespace Example
             }
         }
 
-        /// <summary>Prints the active objects that hold text, buttons, toggles or sliders, with their paths and values.</summary>
+        /// <summary>
+        /// Prints the loaded scenes, then the active objects that hold text, images, buttons or sliders, with their
+        /// paths and values. Where objects share a path, each gets #N, which click and drag take too.
+        /// </summary>
         void Show()
         {
-            _out.WriteLine("scene: " + SceneManager.GetActiveScene().name + ", frame " + Time.frameCount);
-            foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            var active = SceneManager.GetActiveScene();
+            var scenes = Enumerable.Range(0, SceneManager.sceneCount).Select(SceneManager.GetSceneAt).Select(scene => scene == active ? scene.name + " (active)" : scene.name);
+            _out.WriteLine("scenes: " + string.Join(", ", scenes) + "; frame " + Time.frameCount);
+            var objects = UnityEngine.Object.FindObjectsOfType<GameObject>();
+            foreach (var go in objects)
             {
                 string value = Describe(go);
-                if (value != null) _out.WriteLine(PathOf(go) + " " + value);
+                if (value != null) _out.WriteLine(Name(go, objects) + " " + value);
             }
+        }
+
+        /// <summary>The object's path, with #N where other active objects share it.</summary>
+        static string Name(GameObject go, GameObject[] objects)
+        {
+            string path = PathOf(go);
+            var same = objects.Where(other => PathOf(other) == path).ToList();
+            return same.Count == 1 ? path : path + "#" + (same.IndexOf(go) + 1);
+        }
+
+        /// <summary>The active object at PATH, or at PATH#N the Nth of those that share it.</summary>
+        static GameObject Resolve(string name)
+        {
+            int hash = name.LastIndexOf('#');
+            int index = 1;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index)) name = name.Substring(0, hash);
+            else index = 1;
+            return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(go => PathOf(go) == name).Skip(index - 1).FirstOrDefault();
         }
 
         static string Describe(GameObject go)
@@ -68,10 +105,13 @@ namespace Example
                 return string.Format(CultureInfo.InvariantCulture, "[slider {0}..{1} = {2}, x {3}..{4}, y {5}]", slider.minValue, slider.maxValue, slider.value, area.x, area.x + 100, area.y);
             }
             if (go.GetComponent<Button>() is Button button)
-                return button.interactable ? "[button]" : "[button, not interactable]";
+            {
+                var label = go.GetComponentInChildren<TMP_Text>();
+                return (button.interactable ? "[button]" : "[button, not interactable]") + (label == null ? string.Empty : " \"" + label.text + "\"");
+            }
             if (go.GetComponent<TMP_Text>() is TMP_Text text && go.GetComponentInParent<Button>() == null)
                 return "\"" + text.text + "\"";
-            if (go.GetComponent<Image>() is Image image && image.sprite != null)
+            if (go.GetComponent<Image>() is Image image && image.sprite != null && image.enabled)
                 return string.Format(CultureInfo.InvariantCulture, "[image {0}, alpha {1:0.00}]", image.sprite.name, image.color.a);
             return null;
         }
@@ -83,7 +123,7 @@ namespace Example
 
         void WithObject(string path, Action<GameObject> action)
         {
-            var go = GameObject.Find(path);
+            var go = Resolve(path);
             if (go == null) _out.WriteLine("no active object at " + path);
             else action(go);
         }

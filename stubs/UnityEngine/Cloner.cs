@@ -18,8 +18,9 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             if (original is ScriptableObject asset)
             {
-                var copy = ScriptableObject.CreateInstance(asset.GetType());
+                var copy = ScriptableObject.CreateUnawake(asset.GetType());
                 CopyFields(asset, copy, map);
+                ScriptableObject.Wake(copy);
                 copy.name = asset.name + "(Clone)";
                 return copy;
             }

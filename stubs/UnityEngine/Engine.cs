@@ -146,7 +146,7 @@ namespace UnityEngine
         internal static MethodInfo FindMessage(Type type, string name)
         {
             if (_messages.TryGetValue((type, name), out var found)) return found;
-            for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
             {
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
@@ -155,7 +155,7 @@ namespace UnityEngine
             return _messages[(type, name)] = found;
         }
 
-        internal static object Send(MonoBehaviour target, string name)
+        internal static object Send(Object target, string name)
         {
             var method = FindMessage(target.GetType(), name);
             if (method == null) return null;

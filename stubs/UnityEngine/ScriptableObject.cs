@@ -7,11 +7,25 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 
+        /// <summary>A new instance: it is sent Awake and OnEnable, as Unity does.</summary>
         public static ScriptableObject CreateInstance(Type type)
+        {
+            var instance = CreateUnawake(type);
+            Wake(instance);
+            return instance;
+        }
+
+        internal static ScriptableObject CreateUnawake(Type type)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
             instance.name = string.Empty;
             return instance;
+        }
+
+        internal static void Wake(ScriptableObject instance)
+        {
+            Engine.Send(instance, "Awake");
+            Engine.Send(instance, "OnEnable");
         }
     }
 }

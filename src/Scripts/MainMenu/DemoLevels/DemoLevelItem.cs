@@ -1,5 +1,13 @@
 namespace MainMenu.DemoLevels {
+    using System.Linq;
+
+    using DataStorage;
+
+    using DifficultySetting;
+
+    using SolroRel.Adventures;
     using SolroRel.DungeonSystem.TileSetup;
+    using SolroRel.SceneTransitions;
 
     using TMPro;
 
@@ -16,7 +24,14 @@ namespace MainMenu.DemoLevels {
         [SerializeField]
         private TileDataAsset _tileDataAsset;
 
+        private DemoLevelData _demoLevel;
+
         #region Properties
+
+        public DemoLevelData DemoLevel {
+            get { return _demoLevel; }
+            set { _demoLevel = value; }
+        }
 
         public TileDataAsset TileDataAsset {
             get { return _tileDataAsset; }
@@ -30,7 +45,22 @@ namespace MainMenu.DemoLevels {
             _imageDisplay.sprite = image;
         }
 
+        /// <summary>
+        /// Starts the demo's level with the demo's heroes. Quick play saves into the editor profile, which is not
+        /// one of the player's profiles.
+        /// </summary>
         public void LoadGameScene() {
+            if (ProfileManagement.Instance.CurrentActiveProfile == null) {
+                new Profile("Editor Profile", true) { Name = "Editor Profile" }.SaveAutoSave(false, true);
+            }
+
+            HeroPartyInformation.Instance.PackageHeroesQuickPlay(_demoLevel);
+
+            AdventureManager adventureManager = new GameObject("Adventure Manager").AddComponent<AdventureManager>();
+            adventureManager.BeginNewAdventure(_demoLevel.LevelToLoad, HeroPartyInformation.Instance.Heroes.ToList(),
+                DifficultySettingsRegistry.Instance.Difficulties.First(x => x.Name == "Normal"));
+
+            SceneTransition.LoadGameScene(_tileDataAsset.SceneName);
         }
     }
 }

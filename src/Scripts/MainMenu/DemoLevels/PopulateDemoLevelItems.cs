@@ -18,6 +18,7 @@ namespace MainMenu.DemoLevels {
                 obj.transform.SetParent(_parentTransform, false);
                 obj.GetComponent<DemoLevelItem>().UpdateDisplays(data.LevelTitle, data.LevelImage);
                 obj.GetComponent<DemoLevelItem>().TileDataAsset = data.TileToLoad;
+                obj.GetComponent<DemoLevelItem>().DemoLevel = data;
             }
         }
 

@@ -76,6 +76,14 @@ namespace MainMenu.DemoLevels
         [SerializeField]
         private List<CustomHeroInformation> _heroes;
 
+        public LevelData.LevelData LevelToLoad
+        {
+            get
+            {
+                return _levelData;
+            }
+        }
+
         public TileDataAsset TileToLoad
         {
             get
