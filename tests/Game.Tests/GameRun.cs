@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,7 @@ namespace Game.Tests
         public GameRun()
         {
             Application.logMessageReceived += Record;
+            ForgetSingletons();
             Program.Start(DataFolder);
             _commands = new Commands(_output);
         }
@@ -30,6 +32,23 @@ namespace Game.Tests
             _output.GetStringBuilder().Clear();
             foreach (var command in commands) _commands.Run(command);
             return _output.ToString();
+        }
+
+        /// <summary>The game's plain singletons outlive a start; each run begins as a new process would.</summary>
+        static void ForgetSingletons()
+        {
+            foreach (var type in typeof(DataStorage.Profile).Assembly.GetTypes())
+                for (var t = type.BaseType; t != null; t = t.BaseType)
+                    if (t.IsGenericType && !t.ContainsGenericParameters && t.GetGenericTypeDefinition() == typeof(ReusableScripts.Generic.Singleton<>))
+                        t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>From the start, through the main menu's load screen, into the guild hall with a profile.</summary>
+        public void EnterGuildHall(int profile = 1, string slot = "New Game")
+        {
+            RunUntilScene(Scenes.MainMenu);
+            Do("click Canvas/Load", "click Canvas/Load Screen(Clone)/Profiles/Profile Button(Clone)#" + profile, "click Canvas/Load Screen(Clone)/Save Slots/" + slot);
+            RunUntilScene(Scenes.GuildHall);
         }
 
         /// <summary>Runs frames until the scene is active, at most the given number.</summary>

@@ -110,7 +110,7 @@ namespace DataStorage.Heroes
 
             foreach (IHeroSummaryData hero in HeroUnitAssetRegistry.Instance.UnitSummaries.Where(x => x.Identifier == "f400eb43-56cc-4952-8f4c-7133b0682e1d" || x.Identifier == "18302499-538f-4fc1-ac50-aace03368229"))
             {
-                _heroes.Add(new HeroBaseInformation(hero.Identifier, hero.DefaultName, hero.EditorName));
+                _heroes.Add(new HeroBaseInformation(hero.Identifier, hero.DefaultName, hero.EditorName, false));
             }
         }
 
