@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UI.UIElements;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
@@ -10,8 +9,8 @@ namespace Meta
     {
         private static List<HeroSelection> _heroSelections;
 
-        private UnityEvent _heroSelected;
-        private UnityEvent _heroUnselected;
+        private UnityEngine.Events.UnityEvent _heroSelected;
+        private UnityEngine.Events.UnityEvent _heroUnselected;
 
         private void Awake()
         {

@@ -41,6 +41,7 @@ namespace SolroRel
     [Flags]
     public enum CrystalColor
     {
+        None    = 0,
         Red     = 1 << 0,
         Blue    = 1 << 1,
         Green   = 1 << 2,

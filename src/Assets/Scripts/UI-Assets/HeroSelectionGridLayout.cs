@@ -3,7 +3,6 @@ using DataStorage.Heroes;
 using GuildHall.MetaStateData;
 using ReusableScripts.Generic;
 using ReusableScripts.MonoBehaviours;
-using UI.UIElements;
 using UnityEngine;
 using UnityEngine.UI;
 

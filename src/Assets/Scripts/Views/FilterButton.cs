@@ -5,7 +5,6 @@ using Loot.Consumables;
 using Meta.MetaInformation;
 using ReusableScripts.Generic;
 using ReusableScripts.MonoBehaviours;
-using UI.WebGl;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

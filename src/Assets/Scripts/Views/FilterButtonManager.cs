@@ -1,4 +1,3 @@
-using Fabric;
 using GuildHall.Scene;
 using ReusableScripts.Generic;
 using ReusableScripts.MonoBehaviours;

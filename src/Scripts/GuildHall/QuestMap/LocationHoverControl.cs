@@ -7,10 +7,10 @@ namespace GuildHall.QuestMap
 	public class LocationHoverControl : UIBehaviour, IEventSystemHandler, IPointerEnterHandler, IPointerExitHandler
 	{
 		[SerializeField]
-		private UnityEvent _onHoverEnter;
+		private UnityEngine.Events.UnityEvent _onHoverEnter;
 
 		[SerializeField]
-		private UnityEvent _onHoverExit;
+		private UnityEngine.Events.UnityEvent _onHoverExit;
 
 		public void OnPointerEnter(PointerEventData eventData)
 		{

@@ -17,10 +17,10 @@ namespace GuildHall.QuestMap
 		private LocationIdentifier _locationIdentifier;
 
 		[SerializeField]
-		private UnityEvent _onDeselected;
+		private UnityEngine.Events.UnityEvent _onDeselected;
 
 		[SerializeField]
-		private UnityEvent _onSelected;
+		private UnityEngine.Events.UnityEvent _onSelected;
 
 		public bool IsSelected
 		{

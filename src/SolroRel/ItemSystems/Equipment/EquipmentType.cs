@@ -21,6 +21,7 @@ namespace SolroRel.ItemSystems.Equipment
     [Flags]
     public enum WeaponType : int
     {
+        None = 0,
         Dagger = 1,
         Axe = 2,
         Hammer = 4,

@@ -1,4 +1,3 @@
-using CurveElements;
 using DataStorage.Heroes;
 using Extensions;
 using GuildHall.Communications;
@@ -6,10 +5,7 @@ using GuildHall.HeroSelection;
 using GuildHall.MetaStateData;
 using GuildHall.QuestSelectionData;
 using GuildHall.Scene;
-using Localization.Strings;
 using Meta.MetaInformation;
-using STDExtensions;
-using UI.TooltipInformation;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

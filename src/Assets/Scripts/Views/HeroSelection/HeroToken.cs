@@ -9,7 +9,6 @@ using ReusableScripts.MonoBehaviours;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UtilityScripts;
 
 namespace GuildHall.HeroBuilderHeroSelection
 {

@@ -42,8 +42,8 @@ namespace GuildHall.EquipSlots
 
       // Assign the item being held on the mouse to this.
       //  This will fire the SlotManager's event that will update the graphics.
-      MetaInformation.Instance.CurrentlySelectedHero.EquipItem(itemDragHandler.InventoryItem.LootItem);
-      CommunicationHub.Instance.OnHeroItemEquipped.Invoke(itemDragHandler.InventoryItem.LootItem);
+      MetaInformation.Instance.CurrentlySelectedHero.EquipItem((global::Loot.LootItemData)itemDragHandler.InventoryItem.LootItem);
+      CommunicationHub.Instance.OnHeroItemEquipped.Invoke((global::Loot.LootItemData)itemDragHandler.InventoryItem.LootItem);
     }
   }
 }

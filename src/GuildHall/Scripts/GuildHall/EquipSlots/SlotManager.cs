@@ -12,9 +12,9 @@ namespace GuildHall.EquipSlots
     private LootItemData _lootItem;
 
     [SerializeField]
-    private UnityEvent _onHoverEnter;
+    private UnityEngine.Events.UnityEvent _onHoverEnter;
     [SerializeField]
-    private UnityEvent _onHoverExit;
+    private UnityEngine.Events.UnityEvent _onHoverExit;
     [SerializeField]
     private global::UnityEvent.LootItemDataEvent _onLootItemAssigned;
 

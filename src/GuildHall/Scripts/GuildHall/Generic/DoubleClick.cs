@@ -11,7 +11,7 @@ namespace GuildHall.Generic
     private float _clickRegisterTime = 0.200f;
 
     [SerializeField]
-    private UnityEvent _doubleClickEvent;
+    private UnityEngine.Events.UnityEvent _doubleClickEvent;
 
     private float _firstPressTime;
     private bool _waitingForSecondClick;

@@ -7,7 +7,7 @@ namespace GuildHall.Generic
   public class RightClick : UIBehaviour, IPointerClickHandler
   {
     [SerializeField]
-    private UnityEvent _rightClickEvent;
+    private UnityEngine.Events.UnityEvent _rightClickEvent;
     /*
      * IPoinderClick 
      */

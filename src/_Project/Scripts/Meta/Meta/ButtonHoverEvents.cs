@@ -11,10 +11,10 @@ namespace Meta
         #region FIELDS AND PROPERTIES
 
         [SerializeField]
-        private UnityEvent _onPointerEnter;
+        private UnityEngine.Events.UnityEvent _onPointerEnter;
 
         [SerializeField]
-        private UnityEvent _onPointerExit;
+        private UnityEngine.Events.UnityEvent _onPointerExit;
 
         #endregion
 

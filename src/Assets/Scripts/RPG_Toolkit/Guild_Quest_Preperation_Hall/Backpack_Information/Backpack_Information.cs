@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEvent;
 using Loot.Backpack;
-using EditorArrays;
 using Loot;
 using UnityEngine.EventSystems;
 

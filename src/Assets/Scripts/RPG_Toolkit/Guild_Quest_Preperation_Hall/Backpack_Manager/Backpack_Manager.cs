@@ -3,7 +3,6 @@ using UnityEvent;
 using ReusableScripts.Generic;
 using Meta.MetaInformation;
 using Loot.Backpack;
-using ReusableScripts.Containers;
 using Loot;
 using UnityEngine.EventSystems;
 

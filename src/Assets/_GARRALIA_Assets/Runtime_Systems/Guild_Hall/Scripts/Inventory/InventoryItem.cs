@@ -6,7 +6,6 @@ using GuildHall.Communications;
 using GuildHall.MetaStateData;
 using Loot;
 using Loot.Consumables;
-using Loot.Weapons;
 using Meta.MetaInformation;
 using ReusableScripts.Generic;
 using ReusableScripts.MonoBehaviours;

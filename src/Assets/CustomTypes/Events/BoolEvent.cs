@@ -1,0 +1,7 @@
+namespace UnityEvent
+{
+	using System;
+
+	[Serializable]
+	public class BoolEvent : UnityEngine.Events.UnityEvent<bool> { }
+}

@@ -1,0 +1,7 @@
+namespace UnityEvent
+{
+	using System;
+
+	[Serializable]
+	public class IntegerEvent : UnityEngine.Events.UnityEvent<int> { }
+}

@@ -1,0 +1,7 @@
+namespace UnityEvent
+{
+	using System;
+
+	[Serializable]
+	public class StringEvent : UnityEngine.Events.UnityEvent<string> { }
+}
