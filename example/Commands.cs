@@ -99,6 +99,7 @@ namespace Example
 
         static string Describe(GameObject go)
         {
+            if (go.GetComponentsInParent<CanvasGroup>().Any(group => group.enabled && group.alpha <= 0f)) return null;
             if (go.GetComponent<Slider>() is Slider slider)
             {
                 var area = ((RectTransform)slider.transform).position;

@@ -22,12 +22,16 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public void SetInteger(int id, int value) { _parameters[id] = value; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void SetTrigger(int id) { _triggers.Add(id); }
+        public void SetTrigger(int id)
+        {
+            _triggers.Add(id);
+            triggerSet?.Invoke(id);
+        }
+
+        /// <summary>Raised when a trigger is set: the stand-in plays no animation, so a scene raises the animation's events here.</summary>
+        public event System.Action<int> triggerSet;
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { _triggers.Remove(id); }
-
-        /// <summary>Whether a trigger is set and not yet reset (the stand-in's animator consumes none).</summary>
-        public bool IsTriggerSet(string name) { return _triggers.Contains(StringToHash(name)); }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

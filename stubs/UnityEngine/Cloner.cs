@@ -31,7 +31,11 @@ namespace UnityEngine
                 rootCopy = CopyHierarchy(sourceRoot, map);
                 rootCopy.name = sourceRoot.name + "(Clone)";
                 foreach (var pair in map.ToList())
-                    if (pair.Key is Component source && !(source is Transform)) CopyFields(source, pair.Value, map);
+                    if (pair.Key is Component source && !(source is Transform))
+                    {
+                        CopyFields(source, pair.Value, map);
+                        FillSerializedNulls(pair.Value);
+                    }
                 if (parent != null) rootCopy.transform.SetParent(parent, worldSpace);
                 if (position.HasValue)
                 {
@@ -68,6 +72,30 @@ namespace UnityEngine
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (IsSerialized(field) && IsSerializable(field.FieldType))
                         field.SetValue(target, Clone(field.GetValue(source), map));
+        }
+
+        /// <summary>
+        /// Unity's serializer never leaves a serialized field of a serializable class, list or array null: it makes an
+        /// empty one. A new component or asset gets the same.
+        /// </summary>
+        internal static void FillSerializedNulls(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(field) || field.GetValue(target) != null) continue;
+                    var fieldType = field.FieldType;
+                    if (fieldType.IsArray && IsSerializable(fieldType.GetElementType())) field.SetValue(target, Array.CreateInstance(fieldType.GetElementType(), 0));
+                    else if (fieldType == typeof(string)) field.SetValue(target, string.Empty);
+                    else if (!fieldType.IsAbstract && !fieldType.IsValueType && !typeof(Object).IsAssignableFrom(fieldType) && fieldType != typeof(object)
+                             && IsSerializable(fieldType) && fieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        var value = Activator.CreateInstance(fieldType, true);
+                        field.SetValue(target, value);
+                        if (!(value is IList)) FillSerializedNulls(value, depth + 1);
+                    }
+                }
         }
 
         static bool IsSerialized(FieldInfo field)

@@ -84,6 +84,7 @@ namespace UnityEngine
                 foreach (var required in require.Types)
                     if (GetComponent(required) == null) AddComponent(required);
             var component = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerializedNulls(component);
             component.Attach(this);
             _components.Add(component);
             Engine.ComponentAdded(component);

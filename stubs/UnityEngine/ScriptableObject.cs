@@ -24,6 +24,7 @@ namespace UnityEngine
 
         internal static void Wake(ScriptableObject instance)
         {
+            Cloner.FillSerializedNulls(instance);
             Engine.Send(instance, "Awake");
             Engine.Send(instance, "OnEnable");
         }

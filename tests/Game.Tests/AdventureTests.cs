@@ -68,7 +68,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                Assert.DoesNotContain("The Miller's Tale", game.Do("click Canvas/Glossary", "frames 1", "click Glossary(Clone)/Lore", "show"));
+                Assert.DoesNotContain("The Miller's Tale", game.Do("click Canvas/Menu/Glossary", "frames 1", "click Glossary(Clone)/Lore", "show"));
                 QuestCompletion.Instance.RegisterCompletedQuest(Quest, new string[0]);
                 Assert.Contains("Glossary(Clone)/Entries/Glossary Item(Clone) [button, not interactable] \"The Miller's Tale\"",
                     game.Do("click Glossary(Clone)/Tips", "click Glossary(Clone)/Lore", "show"));

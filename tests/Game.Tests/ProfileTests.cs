@@ -14,6 +14,8 @@ namespace Game.Tests
     public class ProfileTests
     {
         const string LoadScreen = "Canvas/Load Screen(Clone)/";
+        const string IronSword = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01";
+        const string HealingDraught = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a06";
 
         [Fact]
         public void ThreeProfilesAreCreatedAndListed()
@@ -40,8 +42,8 @@ namespace Game.Tests
                 game.EnterGuildHall();
                 Assert.Equal(new[] { "Brannoc", "Ysolde" }, MetaInformation.Instance.AvailableHeroes.Select(h => h.HeroUnit.Name).OrderBy(n => n));
                 var inventory = PlayerInventory.Instance.InventoryItems;
-                Assert.Equal(6, inventory.Count);
-                Assert.Equal(2, inventory.Single(i => i.ItemType == ItemType.Consumable).Count);
+                Assert.Equal(11, inventory.Count);
+                Assert.Equal(4, inventory.Single(i => i.ItemIdentifier == HealingDraught).Count);
                 Assert.Single(ProfileManagement.Instance.CurrentActiveProfile.SaveSlots, s => s.IsAutoSave);
             }
         }
@@ -52,17 +54,17 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                game.Do("click Canvas/Save", "frames 1", "click Canvas/Save Screen(Clone)/Save Slots/Save Slot Button(Clone)", "frames 1");
+                game.Do("click Canvas/Menu/Save", "frames 1", "click Canvas/Save Screen(Clone)/Save Slots/Save Slot Button(Clone)", "frames 1");
                 var profile = ProfileManagement.Instance.CurrentActiveProfile;
                 var saved = profile.SaveSlots.Single(s => !s.IsAutoSave);
                 Assert.True(File.Exists(saved.SaveSlotFolderPath + "/Inventory.dat"));
 
-                PlayerInventory.Instance.AddItemToInventory(LootAccess.Instance.GetLootItemFromIdentifier("7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01"));
+                PlayerInventory.Instance.AddItemToInventory(LootAccess.Instance.GetLootItemFromIdentifier(IronSword));
                 HeroList.Instance.RemoveHeroFromRegistry("18302499-538f-4fc1-ac50-aace03368229");
 
-                game.Do("click Canvas/Load", "click " + LoadScreen + "Profiles/Profile Button(Clone)#1", "click " + LoadScreen + "Save Slots/Save Slot " + saved.SaveSlotIdentifier);
+                game.Do("click Canvas/Menu/Load", "click " + LoadScreen + "Profiles/Profile Button(Clone)#1", "click " + LoadScreen + "Save Slots/Save Slot " + saved.SaveSlotIdentifier);
                 game.RunUntilScene(Scenes.GuildHall);
-                Assert.Equal(1, PlayerInventory.Instance.InventoryItems.Single(i => i.ItemType == ItemType.Weapon).Count);
+                Assert.Equal(1, PlayerInventory.Instance.InventoryItems.Single(i => i.ItemIdentifier == IronSword).Count);
                 Assert.All(HeroList.Instance.Heroes, h => Assert.False(h.IsLocked));
             }
         }
@@ -74,8 +76,8 @@ namespace Game.Tests
             {
                 game.EnterGuildHall();
                 for (int i = 0; i < 3; i++)
-                    game.Do("click Canvas/Save", "frames 1", "click Canvas/Save Screen(Clone)/Save Slots/Save Slot Button(Clone)#" + (i + 1), "frames 1");
-                string shown = game.Do("click Canvas/Save", "frames 1", "show");
+                    game.Do("click Canvas/Menu/Save", "frames 1", "click Canvas/Save Screen(Clone)/Save Slots/Save Slot Button(Clone)#" + (i + 1), "frames 1");
+                string shown = game.Do("click Canvas/Menu/Save", "frames 1", "show");
                 Assert.DoesNotContain("New Save", shown);
                 Assert.Equal(3, ProfileManagement.Instance.CurrentActiveProfile.SaveSlots.Count(s => !s.IsAutoSave));
                 Assert.Equal(-1, ProfileManagement.Instance.CurrentActiveProfile.NextSaveSlotIdentifier);
@@ -117,7 +119,7 @@ namespace Game.Tests
             {
                 game.EnterGuildHall();
                 Assert.NotNull(ProfileManagement.Instance.CurrentActiveProfile);
-                game.Do("click Canvas/Main Menu", "click Canvas/Modal Window(Clone)/Buttons/Modal Window Button(Clone)#1");
+                game.Do("click Canvas/Menu/Main Menu", "click Canvas/Modal Window(Clone)/Buttons/Modal Window Button(Clone)#1");
                 game.RunUntilScene(Scenes.MainMenu);
                 Assert.Null(ProfileManagement.Instance.CurrentActiveProfile);
             }
@@ -129,7 +131,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                game.Do("click Canvas/Main Menu", "click Canvas/Modal Window(Clone)/Buttons/Modal Window Button(Clone)#2", "frames 200");
+                game.Do("click Canvas/Menu/Main Menu", "click Canvas/Modal Window(Clone)/Buttons/Modal Window Button(Clone)#2", "frames 200");
                 Assert.Equal(Scenes.GuildHall, SceneManager.GetActiveScene().name);
                 Assert.DoesNotContain("Modal Window", game.Do("show"));
             }

@@ -1,0 +1,28 @@
+using UnityEngine;
+using static Example.Inspector;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        /// <summary>The quest map: one location icon per place on the map.</summary>
+        static void BuildQuestMap(Transform panel)
+        {
+        }
+
+        /// <summary>The quest list of the location chosen.</summary>
+        static void BuildQuestList(Transform panel)
+        {
+        }
+
+        /// <summary>The quest slip: the quest chosen, its heroes, the backpack, the difficulty and Ready.</summary>
+        static void BuildQuestSlip(Transform panel)
+        {
+        }
+
+        /// <summary>The heroes to choose for the quest.</summary>
+        static void BuildHeroSelection(Transform panel)
+        {
+        }
+    }
+}
