@@ -1,6 +1,7 @@
 namespace GuildHall.HeroInformation.Description
 {
     using Assets._GARRALIA_Assets.Runtime_Systems.Meta_World.Scripts.First_Pass.Hero_Builder;
+    using System.Linq;
     using SolroRel;
     using UnityEngine;
     using UnityEngine.EventSystems;
@@ -73,7 +74,8 @@ namespace GuildHall.HeroInformation.Description
             diePrefabToUse.transform.SetParent(this.transform, false);
             diePrefabToUse.transform.localScale *= ((RectTransform)transform).sizeDelta.x / this._noScaleRectSize;
             diePrefabToUse.transform.localPosition = Vector3.zero;
-            diePrefabToUse.GetComponent<DieDisplay>().UpdateDisplay(Singleton<MetaInformation>.Instance.CurrentlySelectedHero.ActionDieFaces);
+            DieDisplay dieDisplay = diePrefabToUse.GetComponent<DieDisplay>();
+            dieDisplay.UpdateDisplay(dieFaces.Concat(Enumerable.Repeat(ActionDiceFace.None, dieDisplay.NumberOfFaces - dieFaces.Length)));
         }
     }
 }
