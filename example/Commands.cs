@@ -13,7 +13,7 @@ namespace Example
     /// <summary>The typed commands: frames, show, click, drag, key, button, mouse and quit.</summary>
     public sealed class Commands
     {
-        const string Help = "commands: frames N | show | click PATH | drag PATH PATH | key NAME | button NAME | mouse X Y | quit";
+        const string Help = "commands: frames N | show | click [right] PATH | drag PATH PATH | key NAME | button NAME | mouse X Y | quit";
         readonly TextWriter _out;
 
         public Commands(TextWriter output) { _out = output; }
@@ -45,7 +45,10 @@ namespace Example
                     else _out.WriteLine("frames needs a count, e.g. frames 60");
                     break;
                 case "show": Show(); break;
-                case "click": WithObject(rest, Click); break;
+                case "click":
+                    bool right = rest.StartsWith("right ");
+                    WithObject(right ? rest.Substring(6) : rest, go => Click(go, right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left));
+                    break;
                 case "drag": Drag(rest); break;
                 case "key":
                     if (Enum.TryParse(rest, true, out KeyCode key))
@@ -135,10 +138,11 @@ namespace Example
             return new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = Input.mousePosition, pressPosition = Input.mousePosition, pointerEnter = over };
         }
 
-        /// <summary>A left click, as the input module sends it: down and up to the pressed handler, then the click.</summary>
-        static void Click(GameObject go)
+        /// <summary>A click, as the input module sends it: down and up to the pressed handler, then the click.</summary>
+        static void Click(GameObject go, PointerEventData.InputButton button)
         {
             var data = Pointer(go);
+            data.button = button;
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
             var pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             data.pointerPress = pressed;
