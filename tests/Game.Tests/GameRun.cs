@@ -51,10 +51,12 @@ namespace Game.Tests
             RunUntilScene(Scenes.GuildHall);
         }
 
-        /// <summary>Runs frames until the scene is active, at most the given number.</summary>
+        /// <summary>Runs one frame, then frames until the scene is active, at most the given number.</summary>
         public void RunUntilScene(string scene, int maxFrames = 1000)
         {
-            for (int i = 0; i < maxFrames && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != scene; i++) Engine.Step();
+            int frames = 0;
+            do Engine.Step();
+            while (++frames < maxFrames && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != scene);
             Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
 
