@@ -79,6 +79,8 @@ namespace SolroRel.Adventures
         [SerializeField] private List<ConsumableItemData> _startingConsumables = new List<ConsumableItemData>();
         [SerializeField] private List<ConsumableItemData> _usedConsumables = new List<ConsumableItemData>();
         [SerializeField] private List<LootItemData> _lootDropped = new List<LootItemData>();
+        [SerializeField] private Loot.Backpack.BackpackItemData _backpack;
+        public Loot.Backpack.BackpackItemData Backpack { get { return _backpack; } }
 
         /// <summary>
         /// Sets the Adventure Manager's initial properties.
@@ -99,6 +101,7 @@ namespace SolroRel.Adventures
 
             _levelData = levelData;
             _startingHeroes = heroes;
+            _backpack = backpack;
 
             if (startingConsumables != null)
             {
