@@ -33,18 +33,8 @@ namespace Game.Tests
         /// <summary>Chooses the quest, as the quest list does, and goes to the hero selection.</summary>
         static void ChooseQuest(GameRun game, string quest)
         {
-            // The hero builder's equip slots are another area's panel: until it is built, its communication has no
-            // slots to fill when a hero is chosen, so its listener is left out.
-            if (Object.FindObjectOfType<EquipSlotsManager>() == null) CommunicationHub.Instance.OnHeroSelected.RemoveAllListeners();
             QuestSelectionInformation.Instance.SelectedQuest = (LevelData.LevelData)LevelDataRegistry.Instance.GetLevelData(quest);
             game.Do("click Canvas/Navigation/Hero Selection/Button", "frames 1");
-        }
-
-        /// <summary>A right click on a hero of the selection; the start's click is a left click.</summary>
-        static void RightClick(string hero)
-        {
-            Object.FindObjectsOfType<HeroItem>().Single(item => item.HeroBuild.HeroUnit.Name == hero)
-                .OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right });
         }
 
         static IEnumerable<string> ChosenHeroes { get { return QuestSelectionInformation.Instance.SelectedHeroes.Select(h => h.HeroUnit.Name); } }
@@ -105,8 +95,7 @@ namespace Game.Tests
                 Assert.Contains(Heroes + "Chosen#2 \"Chosen\"", shown);
                 Assert.Contains(Heroes + "No Gear#1 \"No gear\"", shown);
 
-                RightClick("Brannoc");
-                shown = game.Do("show");
+                shown = game.Do("click right " + Heroes + "Name#1", "show");
                 Assert.Equal(new[] { "Ysolde" }, ChosenHeroes);
                 Assert.Contains(Heroes + "Chosen \"Chosen\"", shown);
                 Assert.Contains("[image Ysolde Card", shown);
@@ -146,8 +135,7 @@ namespace Game.Tests
                 ChooseQuest(game, SunkenCrypt);
                 Assert.DoesNotContain(Slip + "Ready", game.Do("click " + Heroes + "Name#1", "click " + Heroes + "Name#2", "show"));
                 Assert.Contains(Slip + "Ready [button]", game.Do("click " + Difficulties + "#2", "show"));
-                RightClick("Ysolde");
-                Assert.DoesNotContain(Slip + "Ready", game.Do("show"));
+                Assert.DoesNotContain(Slip + "Ready", game.Do("click right " + Heroes + "Name#2", "show"));
             }
         }
 
