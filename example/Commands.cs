@@ -147,10 +147,15 @@ namespace Example
                 ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
         }
 
-        /// <summary>A drag from one object to another: begin and drag on the first, drop on the second, then the end of the drag.</summary>
+        /// <summary>
+        /// A drag from one object to another: begin and drag on the first, drop on the second, then the end of the drag.
+        /// Paths may hold spaces: the two are split at the first space where both name an active object.
+        /// </summary>
         void Drag(string rest)
         {
-            var paths = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            int split = Enumerable.Range(0, rest.Length).Where(i => rest[i] == ' ')
+                .FirstOrDefault(i => Resolve(rest.Substring(0, i)) != null && Resolve(rest.Substring(i + 1).Trim()) != null);
+            var paths = split > 0 ? new[] { rest.Substring(0, split), rest.Substring(split + 1).Trim() } : rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             if (paths.Length < 2)
             {
                 _out.WriteLine("drag needs two paths");
