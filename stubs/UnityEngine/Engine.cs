@@ -76,9 +76,12 @@ namespace UnityEngine
             ProcessDestroyQueue();
         }
 
-        /// <summary>Clears every object, scene, time and input, as a fresh start of the player does.</summary>
+        /// <summary>Ends every object as quitting does (OnDisable, OnDestroy), then clears scenes, time and input for a fresh start.</summary>
         public static void Reset()
         {
+            foreach (var go in _objects.Where(g => !g._destroyed && g.transform.parent == null).ToList())
+                try { DestroyNow(go); }
+                catch (Exception e) { Debug.LogException(e); }
             foreach (var go in _objects) MarkDestroyed(go);
             _objects.Clear();
             _scenes.Clear();

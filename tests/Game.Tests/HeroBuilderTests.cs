@@ -76,9 +76,7 @@ namespace Game.Tests
                 Assert.Contains(Slots + "Weapon/Rarity Border [image Common Border, alpha 1.00]", shown);
                 Assert.Contains(Slots + "Weapon/Dice/Die Face(Clone) [image PowerBonus, alpha 1.00]", shown);
 
-                var rightClick = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Right };
-                ExecuteEvents.Execute(GameObject.Find(Slots + "Weapon"), rightClick, ExecuteEvents.pointerClickHandler);
-                shown = game.Do("frames 1", "show");
+                shown = game.Do("click right " + Slots + "Weapon", "frames 1", "show");
                 Assert.Null(hero.EquippedWeaponItem);
                 Assert.Contains(Slots + "Weapon/Item Image [image Weapon Slot, alpha 0.06]", shown);
                 Assert.DoesNotContain(Slots + "Weapon/Dice/", shown);
