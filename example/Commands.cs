@@ -108,6 +108,11 @@ namespace Example
                 var area = ((RectTransform)slider.transform).position;
                 return string.Format(CultureInfo.InvariantCulture, "[slider {0}..{1} = {2}, x {3}..{4}, y {5}]", slider.minValue, slider.maxValue, slider.value, area.x, area.x + 100, area.y);
             }
+            if (go.GetComponent<Toggle>() is Toggle toggle)
+            {
+                var label = go.GetComponentInChildren<TMP_Text>();
+                return (toggle.isOn ? "[toggle, on]" : "[toggle, off]") + (label == null ? string.Empty : " \"" + label.text + "\"");
+            }
             if (go.GetComponent<Button>() is Button button)
             {
                 var label = go.GetComponentInChildren<TMP_Text>();
