@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Assets._GARRALIA_Assets.Runtime_Systems.Meta_World.Scripts.First_Pass.Hero_Builder;
 using GuildHall;
 using GuildHall.Communications;
@@ -26,7 +25,7 @@ namespace Example
         /// </summary>
         static void BuildHeroInformation(Transform panel)
         {
-            var updated = HeroEvent(panel.GetComponent<HeroInformationCommunication>(), "_onHeroInformationUpdated");
+            var updated = Event(panel.GetComponent<HeroInformationCommunication>(), "_onHeroInformationUpdated");
 
             var information = Element("Hero Card", panel, 200, 340).AddComponent<HeroInformationManager>();
             updated.AddPersistentListener((Action)information.ChangeUnit);
@@ -38,7 +37,7 @@ namespace Example
             var description = Element("Description", panel, 200, 300).AddComponent<HeroDescriptionManager>();
             foreach (var (field, name, y) in new[] { ("_onUnitNameChange", "Name", 300), ("_onUnitDescriptionChange", "Summary", 270),
                 ("_onUnitArmorClassChange", "Armor Class", 240), ("_onUnitWeaponSpecialtyChange", "Weapons", 210), ("_onUnitClassSpecialtyChange", "Crystals", 180) })
-                HeroEvent(description, field).AddPersistentListener(Setter(Label(name, description.transform, string.Empty, 200, y), "text"));
+                Event(description, field).AddPersistentListener(Setter(Label(name, description.transform, string.Empty, 200, y), "text"));
             updated.AddPersistentListener((Action)description.UpdateUnit);
 
             var die = Element("Die", panel, 420, 300, 44, 44).AddComponent<HeroDieManager>();
@@ -71,8 +70,8 @@ namespace Example
         {
             var manager = panel.gameObject.AddComponent<EquipSlotsManager>();
             var communication = panel.GetComponent<EquipSlotCommunication>().Set("_equipSlotsManager", manager);
-            HeroEvent(communication, "_onItemEquipped").AddPersistentListener((Action<LootItemData>)manager.EquipItem);
-            HeroEvent(communication, "_onItemUnequipped").AddPersistentListener((Action<LootItemData>)manager.UnequipItem);
+            Event(communication, "_onItemEquipped").AddPersistentListener((Action<LootItemData>)manager.EquipItem);
+            Event(communication, "_onItemUnequipped").AddPersistentListener((Action<LootItemData>)manager.UnequipItem);
 
             var dieFace = Engine.CreatePrefab("Die Face");
             dieFace.AddComponent<Image>();
@@ -102,8 +101,8 @@ namespace Example
         {
             var group = panel.GetComponent<CanvasGroup>();
             var receiver = panel.GetComponent<LowBarHeroSelectionAnimationController>();
-            HeroEvent(receiver, "_onShow").AddPersistentListener(Setter(group, "interactable"), true);
-            HeroEvent(receiver, "_onHide").AddPersistentListener(Setter(group, "interactable"), false);
+            Event(receiver, "_onShow").AddPersistentListener(Setter(group, "interactable"), true);
+            Event(receiver, "_onHide").AddPersistentListener(Setter(group, "interactable"), false);
 
             var prefab = Engine.CreatePrefab("Hero Token");
             prefab.AddComponent<Image>();
@@ -137,10 +136,10 @@ namespace Example
             go.AddComponent<SlotDropHandler>();
             go.AddComponent<ItemSelection>();
             var unequip = go.AddComponent<UnequipItem>();
-            HeroEvent(go.AddComponent<RightClick>(), "_rightClickEvent").AddPersistentListener((Action)unequip.Unequip);
-            HeroEvent(slot, "_onHoverEnter").AddPersistentListener((Action)background.Selected);
-            HeroEvent(slot, "_onHoverExit").AddPersistentListener((Action)background.Unselect);
-            var assigned = HeroEvent(slot, "_onLootItemAssigned");
+            Event(go.AddComponent<RightClick>(), "_rightClickEvent").AddPersistentListener((Action)unequip.Unequip);
+            Event(slot, "_onHoverEnter").AddPersistentListener((Action)background.Selected);
+            Event(slot, "_onHoverExit").AddPersistentListener((Action)background.Unselect);
+            var assigned = Event(slot, "_onLootItemAssigned");
 
             var image = Element("Item Image", go.transform, x, y, 80, 80).AddComponent<Image>();
             image.sprite = Placeholder(type + " Slot");
@@ -190,17 +189,6 @@ namespace Example
             })
                 component.Set(field, Placeholder(face.ToString()));
             return component;
-        }
-
-        /// <summary>A serialized event field of a component, private or declared on a base type, to wire in the inspector.</summary>
-        static UnityEventBase HeroEvent(Component component, string field)
-        {
-            for (var type = component.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (info != null) return (UnityEventBase)info.GetValue(component);
-            }
-            throw new MissingFieldException(component.GetType().Name, field);
         }
     }
 }

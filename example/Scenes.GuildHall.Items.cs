@@ -35,7 +35,7 @@ namespace Example
             var management = panel.GetComponent<InventoryItemManagement>()
                 .Set("_gridParentObject", items.transform)
                 .Set("_inventoryItemPrefab", InventoryItemPrefab());
-            ItemsEvent(filter, "_onFilterComplete").AddPersistentListener((Action<ItemType>)sorter.SortItems);
+            Event(filter, "_onFilterComplete").AddPersistentListener((Action<ItemType>)sorter.SortItems);
 
             var filters = Element("Filters", panel, 200, 520);
             var filterManager = filters.AddComponent<FilterButtonManager>();
@@ -55,17 +55,17 @@ namespace Example
                 InventoryFilterButton(name, consumables.transform, filter, hover, x, type).Set("_consumableType", consumable);
                 x += 170;
             }
-            ItemsEvent(filterManager, "_equipmentShowing").AddPersistentListener((Action<bool>)equipment.SetActive);
-            ItemsEvent(filterManager, "_consumablesShowing").AddPersistentListener((Action<bool>)consumables.SetActive);
+            Event(filterManager, "_equipmentShowing").AddPersistentListener((Action<bool>)equipment.SetActive);
+            Event(filterManager, "_consumablesShowing").AddPersistentListener((Action<bool>)consumables.SetActive);
 
             var communication = panel.GetComponent<InventoryWindowCommunication>();
-            ItemsEvent(communication, "_onHeroSelection").AddPersistentListener((Action<HeroBuild>)filter.FilterHeroItems);
-            ItemsEvent(communication, "_onHeroSelection").AddPersistentListener((Action)sorter.SortAllItems);
-            ItemsEvent(communication, "_onItemEquipped").AddPersistentListener((Action<LootItemData>)management.ItemWasEquipped);
-            ItemsEvent(communication, "_onItemUnequipped").AddPersistentListener((Action<LootItemData>)management.ItemWasUnequipped);
-            ItemsEvent(communication, "_onConsumableEquipped").AddPersistentListener((Action<LootItemData, int>)management.ItemWasEquipped);
-            ItemsEvent(communication, "_onConsumableUnequipped").AddPersistentListener((Action<LootItemData, int>)management.ItemWasUnequipped);
-            ItemsEvent(communication, "_onMetaSceneChange").AddPersistentListener((Action<MetaSceneState>)filterManager.UpdateMetaStates);
+            Event(communication, "_onHeroSelection").AddPersistentListener((Action<HeroBuild>)filter.FilterHeroItems);
+            Event(communication, "_onHeroSelection").AddPersistentListener((Action)sorter.SortAllItems);
+            Event(communication, "_onItemEquipped").AddPersistentListener((Action<LootItemData>)management.ItemWasEquipped);
+            Event(communication, "_onItemUnequipped").AddPersistentListener((Action<LootItemData>)management.ItemWasUnequipped);
+            Event(communication, "_onConsumableEquipped").AddPersistentListener((Action<LootItemData, int>)management.ItemWasEquipped);
+            Event(communication, "_onConsumableUnequipped").AddPersistentListener((Action<LootItemData, int>)management.ItemWasUnequipped);
+            Event(communication, "_onMetaSceneChange").AddPersistentListener((Action<MetaSceneState>)filterManager.UpdateMetaStates);
         }
 
         /// <summary>A filter button: its press goes to the item filter; a hover plays a sound.</summary>
@@ -73,8 +73,8 @@ namespace Example
         {
             var button = Button(name, parent, null, x, 520);
             var filterButton = button.gameObject.AddComponent<FilterButton>().Set("_itemType", type);
-            ItemsEvent(filterButton, "_buttonPressed").AddPersistentListener((Action<ItemType, ConsumableType>)filter.UpdateFilter);
-            ItemsEvent(button.gameObject.AddComponent<Meta.ButtonHoverEvents>(), "_onPointerEnter").AddPersistentListener((Action)hover.Play);
+            Event(filterButton, "_buttonPressed").AddPersistentListener((Action<ItemType, ConsumableType>)filter.UpdateFilter);
+            Event(button.gameObject.AddComponent<Meta.ButtonHoverEvents>(), "_onPointerEnter").AddPersistentListener((Action)hover.Play);
             return filterButton;
         }
 
@@ -108,13 +108,13 @@ namespace Example
             var item = prefab.AddComponent<GuildHall.Inventory.InventoryItem>()
                 .Set("_characterEquipImage", equippedBy)
                 .Set("_newItemImage", newItem);
-            ItemsEvent(item, "_lootItemUpdated").AddPersistentListener((Action<ILoot>)image.UpdateItem);
-            ItemsEvent(item, "_lootItemUpdated").AddPersistentListener((Action<ILoot>)border.ItemUpdated);
-            ItemsEvent(item, "_onEnabled").AddPersistentListener((Action<bool>)image.UpdateItemEnabled);
-            ItemsEvent(item, "_onEnabled").AddPersistentListener((Action<bool>)border.ItemEnabled);
-            ItemsEvent(item, "_countUpdated").AddPersistentListener((Action<int>)count.UpdateCount);
-            ItemsEvent(item, "_onHoverEnter").AddPersistentListener((Action<bool>)background.UpdateItem, true);
-            ItemsEvent(item, "_onHoverExit").AddPersistentListener((Action<bool>)background.UpdateItem, false);
+            Event(item, "_lootItemUpdated").AddPersistentListener((Action<ILoot>)image.UpdateItem);
+            Event(item, "_lootItemUpdated").AddPersistentListener((Action<ILoot>)border.ItemUpdated);
+            Event(item, "_onEnabled").AddPersistentListener((Action<bool>)image.UpdateItemEnabled);
+            Event(item, "_onEnabled").AddPersistentListener((Action<bool>)border.ItemEnabled);
+            Event(item, "_countUpdated").AddPersistentListener((Action<int>)count.UpdateCount);
+            Event(item, "_onHoverEnter").AddPersistentListener((Action<bool>)background.UpdateItem, true);
+            Event(item, "_onHoverExit").AddPersistentListener((Action<bool>)background.UpdateItem, false);
 
             prefab.AddComponent<InventoryItemDragHandler>().Set("_dragObject", DraggingItemPrefab());
             prefab.AddComponent<PlaySound>();
@@ -124,7 +124,7 @@ namespace Example
                 .Set("_classItemSoundEffect", new AudioClip { name = "Crystal Equip" })
                 .Set("_trinketItemSoundEffect", new AudioClip { name = "Trinket Equip" })
                 .Set("_consumableItemSoundEffect", new AudioClip { name = "Consumable Equip" });
-            ItemsEvent(prefab.AddComponent<DoubleClick>(), "_doubleClickEvent").AddPersistentListener((Action)equip.Equip);
+            Event(prefab.AddComponent<DoubleClick>(), "_doubleClickEvent").AddPersistentListener((Action)equip.Equip);
             return prefab;
         }
 
@@ -146,7 +146,7 @@ namespace Example
             var group = card.AddComponent<CanvasGroup>();
             group.alpha = 0f;
             var manager = panel.GetComponent<CardManager>().Set("_canvasGroup", group);
-            var assigned = ItemsEvent(manager, "_onLootItemAssigned");
+            var assigned = Event(manager, "_onLootItemAssigned");
 
             var background = Element("Background", card.transform, 850, 480).AddComponent<GuildHall.ItemCard.BackgroundManager>()
                 .Set("_commonRaritySprite", Placeholder("Common Card"))
@@ -158,7 +158,7 @@ namespace Example
             assigned.AddPersistentListener((Action<LootItemData>)Label("Type", card.transform, string.Empty, 850, 370).gameObject.AddComponent<ItemTypeManager>().UpdateItem);
             var levelText = Label("Level", card.transform, string.Empty, 1000, 400);
             assigned.AddPersistentListener((Action<LootItemData>)levelText.gameObject.AddComponent<ItemLevelIndicator>().Set("_levelText", levelText).UpdateItem);
-            ItemsEvent(manager, "_onConsumableItemAssigned").AddPersistentListener((Action<bool>)levelText.gameObject.SetActive);
+            Event(manager, "_onConsumableItemAssigned").AddPersistentListener((Action<bool>)levelText.gameObject.SetActive);
             assigned.AddPersistentListener((Action<LootItemData>)Label("Description", card.transform, string.Empty, 850, 340).gameObject.AddComponent<ItemDescriptionManager>().UpdateItem);
 
             var dice = Element("Dice", card.transform, 850, 310);
@@ -171,7 +171,7 @@ namespace Example
             foreach (var (name, field) in new[] { ("Health", "_healthModificationEvent"), ("Armor", "_armorModification"), ("Movement", "_movementModification") })
             {
                 var text = Label(name, stats.transform, string.Empty, x, 280);
-                ItemsEvent(stats, field).AddPersistentListener((Action<int>)text.gameObject.AddComponent<StatModificationItem>().Set("_statTextItem", text).UpdateStat);
+                Event(stats, field).AddPersistentListener((Action<int>)text.gameObject.AddComponent<StatModificationItem>().Set("_statTextItem", text).UpdateStat);
                 x += 60;
             }
             assigned.AddPersistentListener((Action<LootItemData>)stats.UpdateItem);
@@ -198,7 +198,7 @@ namespace Example
         static GameObject AbilityPrefab()
         {
             var prefab = Engine.CreatePrefab("Ability");
-            var assigned = ItemsEvent(prefab.AddComponent<AbilityItemManager>(), "_onAbilityAssigned");
+            var assigned = Event(prefab.AddComponent<AbilityItemManager>(), "_onAbilityAssigned");
             assigned.AddPersistentListener((Action<AbilityData>)Element("Icon", prefab.transform).AddComponent<AbilityItemIconManager>().UpdateAbility);
             assigned.AddPersistentListener((Action<AbilityData>)Label("Name", prefab.transform, string.Empty).gameObject.AddComponent<AbilityItemNameManager>().UpdateAbility);
             assigned.AddPersistentListener((Action<AbilityData>)Label("Description", prefab.transform, string.Empty).gameObject.AddComponent<AbilityItemDescriptionManager>().UpdateAbility);
@@ -216,18 +216,18 @@ namespace Example
             equipped.AddComponent<BackpackDropHandler>();
             var backpack = equipped.AddComponent<BackpackManager>();
             var information = equipped.AddComponent<BackpackInformation>();
-            ItemsEvent(backpack, "_onBackpackEquippedChanged").AddPersistentListener((Action<LootItemData>)information.UpdateEquippedBackpack);
-            ItemsEvent(information, "_onBackpackImageUpdate").AddPersistentListener((Action<Sprite>)equipped.GetComponent<BackpackImage>().UpdateSelectedBackpack);
-            ItemsEvent(information, "_onBackpackTitleUpdate").AddPersistentListener(Setter(Label("Title", panel, string.Empty, 370, 200), "text"));
-            ItemsEvent(information, "_onBackpackDescriptionUpdate").AddPersistentListener(Setter(Label("Description", panel, string.Empty, 370, 170), "text"));
+            Event(backpack, "_onBackpackEquippedChanged").AddPersistentListener((Action<LootItemData>)information.UpdateEquippedBackpack);
+            Event(information, "_onBackpackImageUpdate").AddPersistentListener((Action<Sprite>)equipped.GetComponent<BackpackImage>().UpdateSelectedBackpack);
+            Event(information, "_onBackpackTitleUpdate").AddPersistentListener(Setter(Label("Title", panel, string.Empty, 370, 200), "text"));
+            Event(information, "_onBackpackDescriptionUpdate").AddPersistentListener(Setter(Label("Description", panel, string.Empty, 370, 170), "text"));
             float x = 370;
             foreach (var (name, field) in new[] { ("Health", "_onHealthModificationUpdate"), ("Armor", "_onArmorModificationUpdate"), ("Movement", "_onMovementModificationUpdate") })
             {
                 var text = Label(name, panel, string.Empty, x, 140);
                 var display = text.gameObject.AddComponent<StatModificationDisplay>();
-                ItemsEvent(display, "_onValueUpdate").AddPersistentListener(Setter(text, "text"));
-                ItemsEvent(display, "_onValueColorUpdate").AddPersistentListener(Setter(text, "color"));
-                ItemsEvent(information, field).AddPersistentListener((Action<int>)display.UpdateValue);
+                Event(display, "_onValueUpdate").AddPersistentListener(Setter(text, "text"));
+                Event(display, "_onValueColorUpdate").AddPersistentListener(Setter(text, "color"));
+                Event(information, field).AddPersistentListener((Action<int>)display.UpdateValue);
                 x += 60;
             }
             var unequip = panel.gameObject.AddComponent<BackpackUnequip>().Set("_backpackManager", backpack);
@@ -240,11 +240,11 @@ namespace Example
                 .Set("_itemSlotPrefab", ItemSlotPrefab());
 
             var communication = panel.GetComponent<BackpackEquipCommunication>();
-            ItemsEvent(communication, "_onBackpackEquipped").AddPersistentListener(Setter(backpack, "CurrentlyEquippedBackpack"));
-            ItemsEvent(communication, "_onBackpackEquipped").AddPersistentListener((Action<LootItemData>)slotManager.UpdateEquippedBackpack);
-            ItemsEvent(communication, "_onBackpackUnequipped").AddPersistentListener((Action)backpack.UnequipBackpack);
-            ItemsEvent(communication, "_onBackpackUnequipped").AddPersistentListener((Action)slotManager.BackpackUnequipped);
-            ItemsEvent(communication, "_onItemEquipChanged").AddPersistentListener((Action)slotManager.UpdateItemEquipSlots);
+            Event(communication, "_onBackpackEquipped").AddPersistentListener(Setter(backpack, "CurrentlyEquippedBackpack"));
+            Event(communication, "_onBackpackEquipped").AddPersistentListener((Action<LootItemData>)slotManager.UpdateEquippedBackpack);
+            Event(communication, "_onBackpackUnequipped").AddPersistentListener((Action)backpack.UnequipBackpack);
+            Event(communication, "_onBackpackUnequipped").AddPersistentListener((Action)slotManager.BackpackUnequipped);
+            Event(communication, "_onItemEquipChanged").AddPersistentListener((Action)slotManager.UpdateItemEquipSlots);
         }
 
         /// <summary>A pocket of the backpack: the consumable in it and how many; a click puts them back.</summary>
@@ -257,23 +257,12 @@ namespace Example
             var item = Element("Item", prefab.transform).AddComponent<Image>();
             item.gameObject.SetActive(false);
             var count = Label("Count", item.transform, string.Empty);
-            ItemsEvent(slot, "_onObjectPresent").AddPersistentListener((Action<bool>)item.gameObject.SetActive);
-            ItemsEvent(slot, "_onItemImageUpdate").AddPersistentListener(Setter(item, "sprite"));
-            ItemsEvent(slot, "_onItemCountUpdate").AddPersistentListener(Setter(count, "text"));
+            Event(slot, "_onObjectPresent").AddPersistentListener((Action<bool>)item.gameObject.SetActive);
+            Event(slot, "_onItemImageUpdate").AddPersistentListener(Setter(item, "sprite"));
+            Event(slot, "_onItemCountUpdate").AddPersistentListener(Setter(count, "text"));
             var unequip = prefab.AddComponent<GuildHall.ConsumableItems.UnequipItem>().Set("_itemSlot", slot);
             prefab.GetComponent<Button>().onClick.AddPersistentListener((Action)unequip.UnequipConsumableItem);
             return prefab;
-        }
-
-        /// <summary>A serialized event of a component, private or not, as the inspector shows it.</summary>
-        static UnityEngine.Events.UnityEventBase ItemsEvent(Component component, string field)
-        {
-            for (var type = component.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (info != null) return (UnityEngine.Events.UnityEventBase)info.GetValue(component);
-            }
-            throw new MissingFieldException(component.GetType().Name, field);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GuildHall.Communications;
 using GuildHall.HeroSelection;
 using GuildHall.MetaStateData;
@@ -42,21 +41,21 @@ namespace Example
             readyButton.gameObject.SetActive(false);
 
             communication.Set("_readyButton", readyButton.gameObject);
-            var level = SlipEvent(communication, "_onLevelSelected");
+            var level = Event(communication, "_onLevelSelected");
             level.AddPersistentListener((Action<LevelData.LevelData>)quest.UpdateQuestSelection);
             level.AddPersistentListener((Action<LevelData.LevelData>)heroes.UpdateSelectedQuest);
             level.AddPersistentListener((Action<LevelData.LevelData>)difficulty.UpdateDisplay);
-            var added = SlipEvent(communication, "_onHeroAddedToQuest");
+            var added = Event(communication, "_onHeroAddedToQuest");
             added.AddPersistentListener((Action<HeroBuild>)heroes.HeroAddedToQuest);
             added.AddPersistentListener((Action)ready.UpdateNoGearWarning);
-            var removed = SlipEvent(communication, "_onHeroRemovedFromQuest");
+            var removed = Event(communication, "_onHeroRemovedFromQuest");
             removed.AddPersistentListener((Action<HeroBuild>)heroes.HeroRemovedFromQuest);
             removed.AddPersistentListener((Action)ready.UpdateNoGearWarning);
-            var gear = SlipEvent(communication, "_lootItemsUpdated");
+            var gear = Event(communication, "_lootItemsUpdated");
             gear.AddPersistentListener((Action)heroes.UpdateEquippedHeroes);
             gear.AddPersistentListener((Action)ready.UpdateNoGearWarning);
-            SlipEvent(communication, "_onBackpackEquipped").AddPersistentListener((Action<Loot.LootItemData>)items.UpdateBackpackEquipped);
-            SlipEvent(communication, "_onEquippedConsumableItemsChanged").AddPersistentListener((Action)items.ConsumableItemsChanged);
+            Event(communication, "_onBackpackEquipped").AddPersistentListener((Action<Loot.LootItemData>)items.UpdateBackpackEquipped);
+            Event(communication, "_onEquippedConsumableItemsChanged").AddPersistentListener((Action)items.ConsumableItemsChanged);
         }
 
         /// <summary>The heroes to choose for the quest.</summary>
@@ -65,16 +64,6 @@ namespace Example
             Element("Heroes", panel, 220, 500).AddComponent<HeroesDisplay>().Set("_heroItemPrefab", HeroItemPrefab());
         }
 
-        /// <summary>A serialized UnityEvent field of a component, as the inspector shows it.</summary>
-        static UnityEngine.Events.UnityEventBase SlipEvent(Component component, string field)
-        {
-            for (var type = component.GetType(); type != null; type = type.BaseType)
-            {
-                var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (info != null) return (UnityEngine.Events.UnityEventBase)info.GetValue(component);
-            }
-            throw new MissingFieldException(component.GetType().Name, field);
-        }
 
         /// <summary>A hero's place on the slip: the hero's card, and a mark while the hero has no gear.</summary>
         static GameObject HeroIconPrefab()
@@ -146,11 +135,11 @@ namespace Example
             chosen.SetActive(false);
 
             item.Set("_noGearWarning", noGear);
-            var updated = SlipEvent(item, "_heroBuildUpdated");
+            var updated = Event(item, "_heroBuildUpdated");
             updated.AddPersistentListener((Action<HeroBuild>)portrait.UpdateHeroImage);
             updated.AddPersistentListener((Action<HeroBuild>)name.UpdateName);
             updated.AddPersistentListener((Action<HeroBuild>)level.UpdateHeroLevel);
-            SlipEvent(item, "_onHeroSelect").AddPersistentListener((Action<bool>)chosen.SetActive);
+            Event(item, "_onHeroSelect").AddPersistentListener((Action<bool>)chosen.SetActive);
             return prefab;
         }
     }

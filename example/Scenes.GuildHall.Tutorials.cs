@@ -38,7 +38,7 @@ namespace Example
         static void ShownBy<TAnimation>(TutorialTrigger trigger) where TAnimation : ShowHideAnimationReceiver
         {
             var receiver = trigger.gameObject.AddComponent<TAnimation>();
-            ((UnityEngine.Events.UnityEventBase)typeof(ShowHideAnimationReceiver).GetField("_onShow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(receiver))
+            Event(receiver, "_onShow")
                 .AddPersistentListener((Action)trigger.ShowTutorialWindow);
         }
 

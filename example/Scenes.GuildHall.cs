@@ -30,7 +30,7 @@ namespace Example
             new GameObject("Quest Selection Information").AddComponent<QuestSelectionInformation>();
             var camera = GuildHallCamera();
             var sceneController = new GameObject("Scene Controller").AddComponent<SceneController>();
-            ((UnityEngine.Events.UnityEventBase)sceneController.GetType().GetField("_onSceneStateChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sceneController))
+            Event(sceneController, "_onSceneStateChanged")
                 .AddPersistentListener((Action<MetaSceneState>)camera.SceneStateChanged);
 
             var canvas = Canvas();
@@ -106,7 +106,7 @@ namespace Example
         {
             var panel = Panel<TAnimation>(canvas, name);
             var communication = panel.gameObject.AddComponent<TCommunication>();
-            ((UnityEngine.Events.UnityEventBase)typeof(TCommunication).GetField(interactableEvent, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(communication))
+            Event(communication, interactableEvent)
                 .AddPersistentListener(Setter(panel.GetComponent<CanvasGroup>(), "interactable"));
             return panel;
         }
@@ -126,9 +126,9 @@ namespace Example
         {
             var receiver = panel.AddComponent<TAnimation>();
             var group = panel.GetComponent<CanvasGroup>();
-            ((UnityEngine.Events.UnityEventBase)typeof(ShowHideAnimationReceiver).GetField("_onShow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(receiver))
+            Event(receiver, "_onShow")
                 .AddPersistentListener(Setter(group, "alpha"), 1f);
-            ((UnityEngine.Events.UnityEventBase)typeof(ShowHideAnimationReceiver).GetField("_onHide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(receiver))
+            Event(receiver, "_onHide")
                 .AddPersistentListener(Setter(group, "alpha"), 0f);
         }
 
@@ -144,7 +144,7 @@ namespace Example
             var triggers = camera.AddComponent<CameraAnimationTriggers>();
             var controller = camera.AddComponent<CameraAnimationController>().Set("_animator", animator);
             var communication = camera.AddComponent<CameraCommunication>();
-            ((UnityEngine.Events.UnityEventBase)typeof(CameraCommunication).GetField("_onQuestSelected", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(communication))
+            Event(communication, "_onQuestSelected")
                 .AddPersistentListener(Setter(controller, "QuestSelected"), true);
             animator.triggerSet += id =>
             {
