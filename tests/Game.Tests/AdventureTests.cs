@@ -15,7 +15,6 @@ namespace Game.Tests
 {
     public class AdventureTests
     {
-        const string Quest = "3e0f6a52-1b7c-4d2a-9c11-5a0d2f6b8e01";
 
         static bool Loaded(string scene) { return SceneManager.GetSceneByName(scene).isLoaded; }
 
@@ -26,7 +25,7 @@ namespace Game.Tests
             {
                 game.EnterGuildHall();
                 var adventure = new GameObject("Adventure Manager").AddComponent<AdventureManager>();
-                adventure.BeginNewAdventure((LevelData.LevelData)LevelDataRegistry.Instance.GetLevelData(Quest),
+                adventure.BeginNewAdventure((LevelData.LevelData)LevelDataRegistry.Instance.GetLevelData(Ids.OldMill),
                     MetaInformation.Instance.AvailableHeroes.Select(h => h.HeroSendInformation).ToList(),
                     DifficultySettingsRegistry.Instance.Difficulties.First(d => d.Name == "Hard"));
                 adventure.ContinueToNextEncounter();
@@ -69,7 +68,7 @@ namespace Game.Tests
             {
                 game.EnterGuildHall();
                 Assert.DoesNotContain("The Miller's Tale", game.Do("click Canvas/Menu/Glossary", "frames 1", "click Glossary(Clone)/Lore", "show"));
-                QuestCompletion.Instance.RegisterCompletedQuest(Quest, new string[0]);
+                QuestCompletion.Instance.RegisterCompletedQuest(Ids.OldMill, new string[0]);
                 Assert.Contains("Glossary(Clone)/Entries/Glossary Item(Clone) [button, not interactable] \"The Miller's Tale\"",
                     game.Do("click Glossary(Clone)/Tips", "click Glossary(Clone)/Lore", "show"));
             }

@@ -12,11 +12,6 @@ namespace Game.Tests
 {
     public class HeroBuilderTests
     {
-        const string IronSword = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01";
-        const string LeatherJerkin = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a02";
-        const string EmberCrystal = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a03";
-        const string ShortBow = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a07";
-        const string ChainHauberk = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a08";
         const string Token = "click Canvas/Hero Tokens/Tokens/Hero Token(Clone)#";
         const string Slots = "Canvas/Equip Slots/";
 
@@ -51,8 +46,8 @@ namespace Game.Tests
                 Assert.NotNull(GameObject.Find("Hero Lounge/Ysolde"));
                 Assert.Null(GameObject.Find("Hero Lounge/Corwin"));
 
-                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(IronSword));
-                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(EmberCrystal));
+                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(Ids.IronSword));
+                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(Ids.EmberCrystal));
                 game.Do("frames 1");
                 Assert.Equal(new[] { "PowerBonus", "RedSpecial", "RedSpecial", "-" }, FacesShown());
                 Assert.Contains("Canvas/Hero Information/Attack Pattern/Pattern [image Sword Pattern, alpha 1.00]", game.Do("show"));
@@ -68,9 +63,9 @@ namespace Game.Tests
             using (var game = InHeroBuilder(1))
             {
                 var hero = MetaInformation.Instance.CurrentlySelectedHero;
-                hero.EquipItem(Item(ShortBow));
+                hero.EquipItem(Item(Ids.ShortBow));
                 Assert.Contains(Slots + "Weapon/Rarity Border [image Rare Border, alpha 1.00]", game.Do("show"));
-                hero.EquipItem(Item(IronSword));
+                hero.EquipItem(Item(Ids.IronSword));
                 string shown = game.Do("frames 1", "show");
                 Assert.Contains(Slots + "Weapon/Item Image [image Iron Sword, alpha 1.00]", shown);
                 Assert.Contains(Slots + "Weapon/Rarity Border [image Common Border, alpha 1.00]", shown);
@@ -91,7 +86,7 @@ namespace Game.Tests
                 // An inventory tile as the inventory window makes them, dragged onto the slots.
                 var tile = new GameObject("Tile", typeof(RectTransform));
                 tile.AddComponent<CanvasGroup>();
-                tile.AddComponent<InventoryItem>().Set("_characterEquipImage", new GameObject("Equipped By").AddComponent<Image>()).LootItem = Item(ChainHauberk);
+                tile.AddComponent<InventoryItem>().Set("_characterEquipImage", new GameObject("Equipped By").AddComponent<Image>()).LootItem = Item(Ids.ChainHauberk);
                 tile.AddComponent<InventoryItemDragHandler>();
                 var drag = new PointerEventData(EventSystem.current) { pointerDrag = tile };
 
@@ -111,11 +106,11 @@ namespace Game.Tests
         {
             using (var game = InHeroBuilder(2))
             {
-                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(ShortBow));
-                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(LeatherJerkin));
+                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(Ids.ShortBow));
+                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(Ids.LeatherJerkin));
                 game.Do(Token + 1, "frames 1");
-                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(IronSword));
-                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(EmberCrystal));
+                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(Ids.IronSword));
+                MetaInformation.Instance.CurrentlySelectedHero.EquipItem(Item(Ids.EmberCrystal));
 
                 Assert.Contains("Modal Window(Clone)/Title \"Are You Sure?\"", game.Do("click " + Slots + "Unequip All", "frames 1", "show"));
                 game.Do("click Modal Window(Clone)/Buttons/Modal Window Button(Clone)#2", "frames 1");

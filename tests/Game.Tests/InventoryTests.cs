@@ -14,7 +14,6 @@ namespace Game.Tests
     {
         const string Tiles = "Canvas/Inventory Window/Items/";
         const string Filters = "Canvas/Inventory Window/Filters/";
-        const string HuntingKnife = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a12";
 
         /// <summary>The path that `show` gives the picture of an item's tile, which a click or drag reaches the tile through.</summary>
         static string Tile(string shown, string item)
@@ -44,7 +43,7 @@ namespace Game.Tests
                 // A knife brought home from a quest, before the hall is entered.
                 game.RunUntilScene(Scenes.MainMenu);
                 game.Do("click Canvas/Load", "click Canvas/Load Screen(Clone)/Profiles/Profile Button(Clone)#1", "click Canvas/Load Screen(Clone)/Save Slots/New Game");
-                PlayerInventory.Instance.AddItemToInventory(LootAccess.Instance.GetLootItemFromIdentifier(HuntingKnife));
+                PlayerInventory.Instance.AddItemToInventory(LootAccess.Instance.GetLootItemFromIdentifier(Ids.HuntingKnife));
                 game.RunUntilScene(Scenes.GuildHall);
                 game.Do("frames 1", "click Canvas/Navigation/Hero Builder/Button");
                 var ysolde = Select("Ysolde");

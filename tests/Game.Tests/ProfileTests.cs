@@ -14,8 +14,6 @@ namespace Game.Tests
     public class ProfileTests
     {
         const string LoadScreen = "Canvas/Load Screen(Clone)/";
-        const string IronSword = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01";
-        const string HealingDraught = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a06";
 
         [Fact]
         public void ThreeProfilesAreCreatedAndListed()
@@ -43,7 +41,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "Brannoc", "Ysolde" }, MetaInformation.Instance.AvailableHeroes.Select(h => h.HeroUnit.Name).OrderBy(n => n));
                 var inventory = PlayerInventory.Instance.InventoryItems;
                 Assert.Equal(11, inventory.Count);
-                Assert.Equal(4, inventory.Single(i => i.ItemIdentifier == HealingDraught).Count);
+                Assert.Equal(4, inventory.Single(i => i.ItemIdentifier == Ids.HealingDraught).Count);
                 Assert.Single(ProfileManagement.Instance.CurrentActiveProfile.SaveSlots, s => s.IsAutoSave);
             }
         }
@@ -59,12 +57,12 @@ namespace Game.Tests
                 var saved = profile.SaveSlots.Single(s => !s.IsAutoSave);
                 Assert.True(File.Exists(saved.SaveSlotFolderPath + "/Inventory.dat"));
 
-                PlayerInventory.Instance.AddItemToInventory(LootAccess.Instance.GetLootItemFromIdentifier(IronSword));
+                PlayerInventory.Instance.AddItemToInventory(LootAccess.Instance.GetLootItemFromIdentifier(Ids.IronSword));
                 HeroList.Instance.RemoveHeroFromRegistry("18302499-538f-4fc1-ac50-aace03368229");
 
                 game.Do("click Canvas/Menu/Load", "click " + LoadScreen + "Profiles/Profile Button(Clone)#1", "click " + LoadScreen + "Save Slots/Save Slot " + saved.SaveSlotIdentifier);
                 game.RunUntilScene(Scenes.GuildHall);
-                Assert.Equal(1, PlayerInventory.Instance.InventoryItems.Single(i => i.ItemIdentifier == IronSword).Count);
+                Assert.Equal(1, PlayerInventory.Instance.InventoryItems.Single(i => i.ItemIdentifier == Ids.IronSword).Count);
                 Assert.All(HeroList.Instance.Heroes, h => Assert.False(h.IsLocked));
             }
         }

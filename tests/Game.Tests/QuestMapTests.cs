@@ -20,7 +20,6 @@ namespace Game.Tests
     {
         const string Map = "Canvas/Quest Map/Locations/";
         const string List = "Canvas/Quest List/Quests/";
-        const string OldMill = "3e0f6a52-1b7c-4d2a-9c11-5a0d2f6b8e01";
 
         [Fact]
         public void PickingALocationListsItsQuests()
@@ -47,7 +46,7 @@ namespace Game.Tests
                 AddQuest("Cave Errand", QuestType.Mini, LevelLocation.Caves);
                 game.EnterGuildHall();
                 game.Do("frames 1");
-                Singleton<QuestCompletion>.Instance.RegisterCompletedQuest(OldMill, new string[0]);
+                Singleton<QuestCompletion>.Instance.RegisterCompletedQuest(Ids.OldMill, new string[0]);
 
                 game.Do("click Canvas/Navigation/Quest Map/Button", "click " + Map + "River Flats");
                 var list = Object.FindObjectOfType<ListItemManager>().transform;
@@ -131,7 +130,7 @@ namespace Game.Tests
         static void EnterWithTheOldMillCompleted(GameRun game)
         {
             game.EnterGuildHall();
-            Singleton<QuestCompletion>.Instance.RegisterCompletedQuest(OldMill, new string[0]);
+            Singleton<QuestCompletion>.Instance.RegisterCompletedQuest(Ids.OldMill, new string[0]);
             SceneManager.LoadScene(Scenes.GuildHall);
             game.Do("frames 2");
         }

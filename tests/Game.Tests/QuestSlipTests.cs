@@ -24,8 +24,6 @@ namespace Game.Tests
 {
     public class QuestSlipTests
     {
-        const string OldMill = "3e0f6a52-1b7c-4d2a-9c11-5a0d2f6b8e01";
-        const string SunkenCrypt = "9c4d7e21-6a3b-4f8e-8d52-3b1e0a7c9d02";
         const string Slip = "Canvas/Quest Slip/";
         const string Heroes = "Canvas/Hero Selection/Heroes/Hero Item(Clone)/";
         const string Difficulties = Slip + "Difficulty/Options/Difficulty Toggle(Clone)";
@@ -41,8 +39,8 @@ namespace Game.Tests
 
         static void EquipBackpack()
         {
-            QuestSelectionInformation.Instance.EquippedBackpack = (BackpackItemData)LootAccess.Instance.GetLootItemFromIdentifier("7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a05");
-            QuestSelectionInformation.Instance.AddConsumableItem((ConsumableItemData)LootAccess.Instance.GetLootItemFromIdentifier("7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a06"), 3);
+            QuestSelectionInformation.Instance.EquippedBackpack = (BackpackItemData)LootAccess.Instance.GetLootItemFromIdentifier(Ids.SmallPack);
+            QuestSelectionInformation.Instance.AddConsumableItem((ConsumableItemData)LootAccess.Instance.GetLootItemFromIdentifier(Ids.HealingDraught), 3);
         }
 
         [Fact]
@@ -51,7 +49,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                ChooseQuest(game, OldMill);
+                ChooseQuest(game, Ids.OldMill);
                 game.Do("click " + Heroes + "Name#1");
                 EquipBackpack();
                 string shown = game.Do("show");
@@ -70,7 +68,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                ChooseQuest(game, OldMill);
+                ChooseQuest(game, Ids.OldMill);
                 Assert.Contains(Difficulties + "/Label#1 \"Hard\"", game.Do("show"));
                 string shown = game.Do("click " + Difficulties + "#1", "show");
                 Assert.Contains(Difficulties + "/Information/Difficulty Information(Clone)/Tile Death Recovery \"25%\"", shown);
@@ -89,7 +87,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                ChooseQuest(game, OldMill);
+                ChooseQuest(game, Ids.OldMill);
                 string shown = game.Do("click " + Heroes + "Name#1", "click " + Heroes + "Name#2", "show");
                 Assert.Equal(new[] { "Brannoc", "Ysolde" }, ChosenHeroes);
                 Assert.Contains(Heroes + "Chosen#2 \"Chosen\"", shown);
@@ -101,7 +99,7 @@ namespace Game.Tests
                 Assert.Contains("[image Ysolde Card", shown);
                 Assert.DoesNotContain("[image Brannoc Card", shown);
 
-                ChooseQuest(game, SunkenCrypt);
+                ChooseQuest(game, Ids.SunkenCrypt);
                 shown = game.Do("show");
                 Assert.Empty(ChosenHeroes);
                 Assert.DoesNotContain("Chosen", shown);
@@ -119,7 +117,7 @@ namespace Game.Tests
                 SceneTransition.Load(false, Scenes.GuildHall);
                 game.RunUntilScene(Scenes.Loading);
                 game.RunUntilScene(Scenes.GuildHall);
-                ChooseQuest(game, OldMill);
+                ChooseQuest(game, Ids.OldMill);
                 game.Do("click " + Heroes + "Name#1", "click " + Heroes + "Name#1", "click " + Heroes + "Name#2", "click " + Heroes + "Name#3");
                 Assert.Equal(new[] { "Brannoc", "Ysolde" }, ChosenHeroes);
                 Assert.DoesNotContain(game.Errors, e => e.StartsWith("Can not add"));
@@ -132,7 +130,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 game.EnterGuildHall();
-                ChooseQuest(game, SunkenCrypt);
+                ChooseQuest(game, Ids.SunkenCrypt);
                 Assert.DoesNotContain(Slip + "Ready", game.Do("click " + Heroes + "Name#1", "click " + Heroes + "Name#2", "show"));
                 Assert.Contains(Slip + "Ready [button]", game.Do("click " + Difficulties + "#2", "show"));
                 Assert.DoesNotContain(Slip + "Ready", game.Do("click right " + Heroes + "Name#2", "show"));
@@ -148,7 +146,7 @@ namespace Game.Tests
                 Application.LogCallback record = (message, trace, type) => events.Add(message);
                 Application.logMessageReceived += record;
                 game.EnterGuildHall();
-                ChooseQuest(game, OldMill);
+                ChooseQuest(game, Ids.OldMill);
                 EquipBackpack();
                 string shown = game.Do("click " + Heroes + "Name#1", "click " + Heroes + "Name#2", "click " + Difficulties + "#2", "show");
                 Assert.Contains(Slip + "No Gear Warning \"Some heroes carry no gear\"", shown);
