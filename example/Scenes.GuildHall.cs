@@ -49,7 +49,7 @@ namespace Example
             BuildBackpack(Panel<BackpackEquipCommunication, BackpackEquipAnimationCommunication>(canvas, "Backpack", "_onCanvasGroupInteractability"));
         }
 
-        /// <summary>The buttons shown in the hall itself: save, load, the glossary and the way back to the main menu.</summary>
+        /// <summary>The buttons shown in the hall itself: save, load, the glossary, the way back to the main menu and the options.</summary>
         static GameObject GuildHallMenu(Transform canvas)
         {
             var menu = Element("Menu", canvas, 20, 560);
@@ -73,6 +73,9 @@ namespace Example
                 .Set("_modalWindowPrefab", ModalWindowPrefab())
                 .Set("_modalWindowButtonPrefab", ModalWindowButtonPrefab());
             Button("Main Menu", menu.transform, (Action)mainMenu.ShowMainMenuModalWindow, 20, 440);
+
+            var options = menu.AddComponent<OptionsWindow>().Set("_optionsWindowPrefab", OptionsMenuPrefab());
+            Button("Options", menu.transform, (Action)options.ButtonPressed, 20, 400);
             return menu;
         }
 
