@@ -58,7 +58,14 @@ namespace Example
                     }
                     else _out.WriteLine("no key named " + rest);
                     break;
-                case "button": _out.WriteLine("no input action named " + rest); break;
+                case "button":
+                    if (rest.Length > 0)
+                    {
+                        Rewired.ReInput.Press(rest);
+                        Engine.Step();
+                    }
+                    else _out.WriteLine("button needs an action name, e.g. button Escape");
+                    break;
                 case "mouse": Mouse(rest); break;
                 case "quit": Application.Quit(); break;
                 default: _out.WriteLine(Help); break;

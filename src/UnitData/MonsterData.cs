@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SolroRel.Abilities;
 using SolroRel.DiceSystem;
-using SolroRel.ItemSystems.Inventory;
 
 namespace SolroRel.Units
 {
@@ -55,7 +54,7 @@ namespace SolroRel.Units
 			abilities = ParseAbilities(loadedEnemyData.Abilities);
 			
 			// Use LINQ Function to obtain the Attack that has no Casting Requirement and is triggered on cast. Return Cached Value.
-			_standardAttack = abilities.FirstOrDefault(ability => ability.CastingRequirement == AbilityCastingRequirement.None && ability.TriggerType == AbilityTriggerType.OnCast);
+			_standardAttack = abilities.FirstOrDefault(ability => ability.CastingRequirement == ActionDiceFace.None && ability.TriggerType == AbilityTriggerType.OnCast);
 			
 			/*	Setup AI Data	*/
 			ParseAIData(loadedEnemyData.ArtificialIntelligence);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using SolroRel;
 using SolroRel.Abilities;
-using SolroRel.Demos;
 using System;
 using SolroRel.ItemSystems.Equipment;
 

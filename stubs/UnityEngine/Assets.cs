@@ -1,4 +1,4 @@
-// Stand-in for Unity's art assets: blank placeholders that keep only their name and size.
+// Stand-in for Unity's art assets: blank placeholders that keep only their name and size (a mesh: its number of blend shapes).
 namespace UnityEngine
 {
     public class Texture : Object
@@ -26,6 +26,11 @@ namespace UnityEngine
         {
             return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
         }
+    }
+
+    public sealed class Mesh : Object
+    {
+        public int blendShapeCount { get; set; }
     }
 
     public class TextAsset : Object

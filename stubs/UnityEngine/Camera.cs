@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Camera: one fixed top-down projection. Screen pixel (x, y) looks straight down on
-// world (x / 100, z = y / 100); the camera's own transform does not move it.
+// world (x / 100, z = y / 100) from a height of 20, so a ray of the game's usual length (50) reaches the board;
+// the camera's own transform does not move it.
 namespace UnityEngine
 {
     public struct Ray
@@ -13,7 +14,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public const float PixelsPerUnit = 100f;
-        const float Height = 1000f;
+        const float Height = 20f;
 
         public float fieldOfView { get; set; } = 60f;
 

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.CanvasGroup and CanvasRenderer: a group's alpha and interactable flag, which the
-// selectables below it honour; a renderer keeps its colour.
+// selectables below it honour; a renderer keeps its colour and alpha.
 namespace UnityEngine
 {
     public sealed class CanvasGroup : Behaviour
@@ -18,7 +18,10 @@ namespace UnityEngine
     public sealed class CanvasRenderer : Component
     {
         Color _color = Color.white;
+        float _alpha = 1f;
         public Color GetColor() { return _color; }
         public void SetColor(Color color) { _color = color; }
+        public float GetAlpha() { return _alpha; }
+        public void SetAlpha(float alpha) { _alpha = alpha; }
     }
 }

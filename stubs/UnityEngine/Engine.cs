@@ -66,6 +66,7 @@ namespace UnityEngine
         {
             Time.Advance();
             Input.BeginFrame();
+            Rewired.ReInput.BeginFrame();
             ProcessLoads();
             StartPhase();
             SendToAll("Update");
@@ -94,6 +95,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
+            Rewired.ReInput.Reset();
             _active = new SceneData("Untitled") { IsLoaded = true };
             _scenes.Add(_active);
         }
@@ -230,6 +232,15 @@ namespace UnityEngine
                 mb._enableSent = false;
                 Send(mb, "OnDisable");
             }
+        }
+
+        /// <summary>Sends a message to the awake scripts on an active object, and with children to those below it too.</summary>
+        internal static void SendToScripts(GameObject go, string message, bool children)
+        {
+            if (_suspended > 0 || go == null || !go.activeInHierarchy) return;
+            var scripts = children ? go.GetComponentsInChildren<MonoBehaviour>() : go.GetComponents<MonoBehaviour>();
+            foreach (var mb in scripts)
+                if (mb._awoken && !mb._destroyed) Send(mb, message);
         }
 
         static IEnumerable<MonoBehaviour> Running()

@@ -40,6 +40,7 @@ namespace UnityEngine
                 rotation = worldRotation;
             }
             Engine.HierarchyChanged(gameObject, wasActive);
+            Engine.SendToScripts(gameObject, "OnTransformParentChanged", true);
         }
 
         public bool IsChildOf(Transform parent)

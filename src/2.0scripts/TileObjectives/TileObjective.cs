@@ -94,7 +94,7 @@ namespace SolroRel.TileObjectives
             get { return subsequentObjectives; }
         }
 
-        public UnityEvent triggerOnComplete = new UnityEvent();
+        public UnityEngine.Events.UnityEvent triggerOnComplete = new UnityEngine.Events.UnityEvent();
 
         public HeroUnlocksData HeroUnlocksData
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ReusableScripts.Attributes;
 using SolroRel.Units;
 using UnityEngine;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using ReusableScripts.Attributes;
 using EditorData;
 using CharacterData.Enemy;
 using UnityEngine;

@@ -5,7 +5,7 @@ using UnityEngine;
 
 using SolroRel.Units;
 using SolroRel.DiceSystem;
-using SolroRel.GameState;
+using SolroRel.GameStates;
 using SolroRel.TurnOrderSystem;
 
 namespace SolroRel.AI

@@ -7,8 +7,6 @@ using System.Linq;
 using SolroRel.TurnOrderSystem;
 using SolroRel.GameStates;
 using SolroRel.Combat;
-using SolroRel.DiceBag;
-using SolroRel.Grid;
 using SolroRel.SFX;
 using SolroRel.AI;
 using SolroRel.UI;

@@ -12,6 +12,7 @@ using SolroRel.PlayerSettingsData;
 using SolroRel.InteractableObjects;
 using SolroRel.Tutorials;
 using SolroRel.CombatEvent;
+using UnitActions = SolroRel.Units.UnitActions;
 
 namespace SolroRel.GameStates
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using SolroRel.Combat;
-using SolroRel.GameDataLookups;
 using SolroRel.UnitGroups;
-using SolroRel.Tiles;
 using SolroRel.Units;
 
 namespace SolroRel.Story {

@@ -1,4 +1,3 @@
-using ReusableScripts.Utility;
 using SolroRel.Abilities;
 using SolroRel.Abilities.StatusEffects;
 using SolroRel.Adventures;
@@ -8,7 +7,6 @@ using SolroRel.FloatingTextSystem;
 using SolroRel.GridSystem;
 using SolroRel.Targeting;
 using SolroRel.UnitGroups;
-using SolroRel.UnitTreasure;
 using SolroRel.Units;
 using UnityEngine;
 

@@ -439,7 +439,7 @@ namespace SolroRel.Zones {
 		                                  List<AreaEffectPoint> hitPoints,
 		                                  Abilities.AbilityType abilityType,
 		                                  ActionDiceFace abilityCost,
-										  bool preview) {
+										  bool preview = false) {
 			if (_instance == null) {
 				return;
 			}

@@ -8,6 +8,10 @@ namespace SolroRel.DungeonSystem
     [Serializable]
     public class EncounterData
     {
+        public HeroToken[] HeroTokens = new HeroToken[0];
+        public MonsterToken[] MonsterTokens = new MonsterToken[0];
+        public SpawnerToken[] SpawnerTokens = new SpawnerToken[0];
+
         public EncounterData Clone
         {
             get { return (EncounterData)MemberwiseClone(); }

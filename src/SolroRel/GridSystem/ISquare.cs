@@ -6,7 +6,10 @@ namespace SolroRel.GridSystem
     {
         Normal = 0,
         Wall = 1,
-        None = 2
+        None = 2,
+        Empty = Normal,
+        Open = Normal,
+        Floor = Normal
     }
 
     public enum WallSegmentType : int

@@ -5,7 +5,8 @@ namespace SolroRel.TileObjectives
         Inactive = 0,
         Active = 1,
         Completed = 2,
-        Failed = 3
+        Failed = 3,
+        Queued = 4
     }
 
     public enum VictoryState : int

@@ -1,11 +1,11 @@
 using System;
-using ExtensionMethods;
 
 namespace SolroRel.Units
 {
     [Flags]
     public enum Faction : int
     {
+        Player = 0,
         Kobald = 1,
         GlauerdoomMoor = 2,
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using SolroRel.AI;
-using SolroRel.UnitDataManagement;
-using ScriptableObjects.CharacterData;
-using ExtensionMethods;
 
 namespace SolroRel.Units
 {

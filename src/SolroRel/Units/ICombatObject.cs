@@ -7,7 +7,6 @@ using SolroRel.GridSystem;
 using SolroRel.ItemSystems.Equipment;
 using SolroRel.Targeting;
 using SolroRel.UnitGroups;
-using SolroRel.UnitDataManagement;
 using UnityEngine;
 
 namespace SolroRel.Units

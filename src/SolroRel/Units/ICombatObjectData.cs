@@ -1,4 +1,3 @@
-using SolroRel.UnitDataManagement;
 
 namespace SolroRel.Units
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SolroRel.Grid;
 using SolroRel.InteractableObjects;
 using SolroRel.TileObjectives.UnitTrackers;
 using SolroRel.Units;

@@ -395,7 +395,7 @@ namespace SolroRel.CameraSystem
             if (_instance._playerIsMovingCamera)
                 return;
 
-            if (PlayerSettingsData.PlayerSettings.CameraFocusSetting == CameraFocusSetting.Off)
+            if (PlayerSettingsData.PlayerSettings.CameraFocusSetting == CameraFocusSetting.None)
                 return;
             if (PlayerSettingsData.PlayerSettings.CameraFocusSetting == CameraFocusSetting.ActiveHero &&
                 targetAllegiance != Allegiance.Heroes)
@@ -471,7 +471,7 @@ namespace SolroRel.CameraSystem
             float d = Vector3.Distance(targetPosition, this.cameraPivot.position);
             if (d > 0.2f)
             {
-                if (PlayerSettingsData.PlayerSettings.GameSpeed == GameSpeedSetting.Slow ||
+                if (PlayerSettingsData.PlayerSettings.GameSpeed == PlayerSettingsData.GameSpeed.Normal ||
                     followTarget == null ||
                     d < 5.0f)
                 {

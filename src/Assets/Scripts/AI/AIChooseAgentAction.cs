@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 
-using SolroRel.Pathfinding.AStar;
+using SolroRel.Pathfinding;
 using SolroRel.GridSystem;
 using SolroRel.Zones;
 using SolroRel.Abilities;

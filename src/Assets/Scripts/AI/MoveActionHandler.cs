@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using SolroRel.GameState;
+using SolroRel.GameStates;
 using SolroRel.Units;
 using SolroRel.PlayerSettingsData;
-using SolroRel.Pathfinding.AStar;
+using SolroRel.Pathfinding;
 using SolroRel.GridSystem;
 using SolroRel.Zones;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using SolroRel.PlayerSettingsData;
 using SolroRel.Abilities;
-using SolroRel.BattleActions;
 using SolroRel.Zones;
 using SolroRel.CameraSystem;
 using SolroRel.SFX;

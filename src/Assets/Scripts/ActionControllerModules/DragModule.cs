@@ -1,7 +1,6 @@
 using UnityEngine;
 
 
-using SolroRel.BattleActions;
 using SolroRel.CameraSystem;
 using SolroRel.Units;
 using SolroRel.Abilities;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using SolroRel.BattleActions;
 using SolroRel.Zones;
 using SolroRel.Abilities;
 using SolroRel.InteractableObjects;

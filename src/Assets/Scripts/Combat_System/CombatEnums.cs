@@ -6,7 +6,9 @@ namespace SolroRel
     {
         Single = 0,
         Directional = 1,
-        Self = 2
+        Self = 2,
+        SingleTarget = Single,
+        Centered = Single
     }
 
     public enum AreaEffectType

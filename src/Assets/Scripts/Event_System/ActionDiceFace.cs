@@ -10,6 +10,7 @@ namespace SolroRel
 
         // Represents the value of action dice that haven't been rolled in this round
         None = 0,
+        Default = None,
 
         // Standard Faces
         Skull = 3,

@@ -22,7 +22,7 @@ namespace SolroRel.TileObjectives
 		[SerializeField] private HeroUnlocksData _heroUnlocksData;
 		[SerializeField] private Loot.LootItemData[] _lootRewards = new Loot.LootItemData[0];
 		[SerializeField] protected VictoryState victoryState;		
-		[SerializeField] protected UnityEvent triggerOnComplete;
+		[SerializeField] protected UnityEngine.Events.UnityEvent triggerOnComplete;
 
 		public string ObjectiveName { get { return objectiveName; } }
 		public Allegiance ObjectiveOwner { get { return objectiveOwner; } }
@@ -37,7 +37,7 @@ namespace SolroRel.TileObjectives
 		public HeroUnlocksData HeroUnlocksData { get { return _heroUnlocksData; } }
 		public Loot.LootItemData[] LootRewards { get { return _lootRewards; } }
 		public VictoryState VictoryState { get { return victoryState; } }
-		public UnityEvent TriggerOnComplete { get { return triggerOnComplete; } }
+		public UnityEngine.Events.UnityEvent TriggerOnComplete { get { return triggerOnComplete; } }
 
 		private void Awake()
 		{

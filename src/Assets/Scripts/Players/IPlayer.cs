@@ -18,6 +18,7 @@ namespace SolroRel
     public enum Allegiance
     {
         None = 0,
+        NotSet = None,
         Heroes = 1,
         Consul = 2
     }

@@ -3,8 +3,6 @@ using System.Linq;
 using SolroRel.GridSystem;
 using SolroRel.Abilities;
 using SolroRel.DiceSystem;
-using SolroRel.Units.Loadouts;
-using SolroRel.GridSystem.Squares;
 using SolroRel.Adventures;
 
 namespace SolroRel
@@ -97,7 +95,7 @@ namespace SolroRel
 			void ParseHeroAbilities(GameHeroData gameHeroData)
 			{
 				baseAbilities = base.ParseAbilities(gameHeroData.Abilities);
-				_standardAttack = baseAbilities.FirstOrDefault((ability) => ability.CastingRequirement == CastingRequirement.None && ability.TriggerType == AbilityTriggerType.OnCast);
+				_standardAttack = baseAbilities.FirstOrDefault((ability) => ability.CastingRequirement == ActionDiceFace.None && ability.TriggerType == AbilityTriggerType.OnCast);
 			}
 			void ParseHeroDiceFaces(GameHeroData gameHeroData)
 			{

@@ -11,7 +11,7 @@ namespace SolroRel
 {
 	namespace Units
 	{
-		public abstract class UnitData : CombatObjectData, IDiceContributor, IAITraits, IUnitData
+		public abstract class UnitData : CombatObjectData, IDiceContributor, IAITraits, Unit.IUnitData
 		{
 			#region Fields
 			protected string unitTitle = "Unit Title";
@@ -39,6 +39,10 @@ namespace SolroRel
 			public Unit.IUnitData BaseUnitData
 			{
 				get { return baseUnitData; }
+			}
+			public string Identifier
+			{
+				get { return baseUnitData != null ? baseUnitData.Identifier : string.Empty; }
 			}
 			public int CurrentHealth
 			{

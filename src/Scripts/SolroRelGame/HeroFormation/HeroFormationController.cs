@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using SolroRel.CameraSystem;
 using SolroRel.Abilities;
 using SolroRel.GameStates;
-using SolroRel.Grids;
-using SolroRel.PartySystem;
 using SolroRel.SFX;
 using SolroRel.Units;
 using SolroRel.VFX;

@@ -4,6 +4,12 @@ namespace SolroRel.PlayerData
 {
     public class Player : IPlayer
     {
+        public enum PlayerIndex
+        {
+            Player1 = 0,
+            Player2 = 1
+        }
+
         private readonly int _playerIndex;
         private readonly Allegiance _allegiance;
         private readonly PlayerType _type;
@@ -18,7 +24,7 @@ namespace SolroRel.PlayerData
             _type = type;
         }
 
-        public int PlayerIndex { get { return _playerIndex; } }
+        int IPlayer.PlayerIndex { get { return _playerIndex; } }
         public Allegiance Allegiance { get { return _allegiance; } }
         public PlayerType Type { get { return _type; } }
         public int RewiredPlayerIndex { get { return _rewiredPlayerIndex; } }

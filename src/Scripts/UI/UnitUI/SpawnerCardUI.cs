@@ -1,5 +1,4 @@
 using System.Collections;
-using SolroRel.Utility;
 using SolroRel.Units;
 using TMPro;
 using UnitCard.Data;

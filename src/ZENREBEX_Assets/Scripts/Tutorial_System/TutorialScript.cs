@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Selvefen.Animation;
-using SolroRel.UI.TurnEvents;
 using SolroRel.UI.Menus;
 using SolroRel.UI;
 
@@ -22,9 +21,9 @@ namespace SolroRel.Tutorials
 		private bool			_completed = false;
 
 		[SerializeField][Header("On Start Event")]
-		public UnityEvent		OnStart;
+		public UnityEngine.Events.UnityEvent		OnStart;
 		[Header("On Complete Event")][SerializeField]
-		public UnityEvent		OnComplete;
+		public UnityEngine.Events.UnityEvent		OnComplete;
 
 		public		bool			IgnorePlayerUnitSelection { get { return _ignorePlayerUnitSelection; } }
 		public		bool			AllowUnitActionWheel { get { return _allowUnitActionWheel; } }

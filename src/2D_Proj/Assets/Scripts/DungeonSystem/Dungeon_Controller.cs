@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SolroRel.DungeonSystem;
 using SolroRel.Pathfinding;
-using SolroRel.Core;
 using UnityEngine;
 using SolroRel.Abilities;
 namespace SolroRel.GridSystem {
@@ -54,7 +53,7 @@ namespace SolroRel.GridSystem {
             for (int y = 0; y < grid.GetLength(1); y++) {
                 for (int x = 0; x < grid.GetLength(0); x++) {
                     ISquare square = grid[x, y];
-                    if (square.Type != TileType.Empty) {
+                    if (square.Type != SquareType.Empty) {
                         continue;
                     }
                     Vector3 pos = new Vector3(x, 0, y);
@@ -154,7 +153,7 @@ namespace SolroRel.GridSystem {
                 if (newY < 0 || newY > _instance.SquareScripts.GetLength(1) - 1) {
                     break;
                 }
-                if (newSquare != null && newSquare.Type != TileType.Empty) {
+                if (newSquare != null && newSquare.Type != SquareType.Empty) {
                     newSquare = null;
                 }
             }

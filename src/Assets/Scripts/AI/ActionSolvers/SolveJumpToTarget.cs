@@ -62,7 +62,7 @@ namespace SolroRel.AI.ActionSolvers
                         //Step 5: Pick a point that best gets us a movement closer or further to maximize ability efficiency
                         GridPoint jumpPoint = intersectingPoints[Random.Range(0, intersectingPoints.Count)];
                         //Get a random point that is closest or farthest
-                        if (!isPrimaryTarget || abilityComponent.AttackType == AbilityComponent.AbilityAttackType.Offensive)
+                        if (!isPrimaryTarget || abilityComponent.Type == AbilityType.Offensive)
                         {
                             jumpPoint = GetRandomClosestPoint(intersectingPoints, primaryTarget.GridPoint);
                         }

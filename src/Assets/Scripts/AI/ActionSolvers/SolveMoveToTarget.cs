@@ -50,7 +50,7 @@ namespace SolroRel.AI.ActionSolvers
                     //Step 5: Pick a point that best gets us a movement closer or further to maximize ability efficiency
                     GridPoint destination = intersectingPoints[0];
                     //Get a random point that is closest or farthest
-                    if (!isPrimaryTarget || abilityComponent.AttackType == AbilityComponent.AbilityAttackType.Offensive)
+                    if (!isPrimaryTarget || abilityComponent.Type == AbilityType.Offensive)
                     {
                         destination = GetRandomClosestPoint(intersectingPoints, primaryTarget.GridPoint);
                     }

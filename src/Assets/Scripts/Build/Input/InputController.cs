@@ -4,8 +4,6 @@ using Rewired;
 
 namespace SolroRel
 {
-    public delegate void MouseEnteredNewSquare(ISquareScript squareScript, GridPoint mousePoint);
-    public delegate void MouseMoved(Vector3 mousePos);
 
     public class InputController : MonoBehaviour, 
                                     InputLayer.IReceiveRefinedInput

@@ -409,7 +409,7 @@ namespace SolroRel.Combat
                 float              speedFactor = 0.8f;
 
                 //Quicker pace unless slow speed is ON
-                if (PlayerSettings.GameSpeed != GameSettings.Speeds.Slow) speedFactor = 0.5f;
+                if (PlayerSettings.GameSpeed != GameSpeed.Normal) speedFactor = 0.5f;
 
                 //the time in which the next one will start
                 switch (trigger)

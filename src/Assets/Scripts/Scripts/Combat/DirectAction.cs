@@ -23,7 +23,7 @@ namespace SolroRel.Combat
 
         protected List<IStatusEffect> appliedStatusEffects = new List<IStatusEffect>();
 
-        public DirectActionData(string directSourceName, int healthAdjustment, int armorAdjustment, int blockAdjustment)
+        public DirectActionData(string directSourceName, int healthAdjustment, int armorAdjustment = 0, int blockAdjustment = 0)
         {
             this.directSourceName = directSourceName;
             this.healthAdjustment = healthAdjustment;
@@ -83,7 +83,7 @@ namespace SolroRel.Combat
 
         public override float DefaultDelayTime
         {
-            get { return (PlayerSettings.GameSpeed == GameSettings.Speeds.Slow ? 0.3f : 0.1f); }
+            get { return (PlayerSettings.GameSpeed == GameSpeed.Normal ? 0.3f : 0.1f); }
         }
 
         public ICombatObject DirectTarget

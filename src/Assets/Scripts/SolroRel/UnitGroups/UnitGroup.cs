@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using SolroRel.Units;
-using SolroRel.Managers;
 using SolroRel.TurnOrderSystem;
 
 namespace SolroRel.UnitGroups

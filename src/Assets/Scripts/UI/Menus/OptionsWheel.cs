@@ -62,9 +62,4 @@ namespace SolroRel.UI.Menus
         }
     }
 
-    public enum WheelItemType
-    {
-        Normal = 0,
-        Subcategory = 1
-    }
 }

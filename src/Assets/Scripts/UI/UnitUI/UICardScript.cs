@@ -144,17 +144,17 @@ namespace SolroRel.UI.UnitUI
 			cardManager.OnCardSelected.RemoveListener(PointerClickedCard);
 		}
 
-		protected void PointerEnteredCard(UnitData unitData)
+		protected void PointerEnteredCard(Unit.UnitData unitData)
 		{
 			OnMouseOverUnit(true);
 		}
 
-		protected void PointerExitedCard(UnitData unitData)
+		protected void PointerExitedCard(Unit.UnitData unitData)
 		{
 			OnMouseOverUnit(false);
 		}
 
-		protected void PointerClickedCard(UnitData unitData)
+		protected void PointerClickedCard(Unit.UnitData unitData)
 		{
 		}
 

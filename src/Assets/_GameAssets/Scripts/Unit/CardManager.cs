@@ -81,19 +81,19 @@ namespace UnitCard.Data
 				// Hopefully this will not happen
 				if (_unitData == null || _currentUnitBaseStats == null) { return activeAbilities; }
 				// Grab active abilities from base stats
-				activeAbilities.AddRange(_currentUnitBaseStats.Abilities.Where(ability => ability != null).Where(x => x.CastingRequirement != AbilityCastingRequirement.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));
+				activeAbilities.AddRange(_currentUnitBaseStats.Abilities.Where(ability => ability != null).Where(x => x.CastingRequirement != ActionDiceFace.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));
 				// Grab active abilities from armor
 				if (_armorItem != null)
-				{	activeAbilities.AddRange(_armorItem.Abilities.Where(x => x.CastingRequirement != AbilityCastingRequirement.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)); }
+				{	activeAbilities.AddRange(_armorItem.Abilities.Where(x => x.CastingRequirement != ActionDiceFace.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)); }
 				// Grab active abilities from crystal
 				if (_crystalItem != null)
-				{	activeAbilities.AddRange(_crystalItem.Abilities.Where(x => x.CastingRequirement != AbilityCastingRequirement.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));}
+				{	activeAbilities.AddRange(_crystalItem.Abilities.Where(x => x.CastingRequirement != ActionDiceFace.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));}
 				// Grab active abilities from trinket
 				if (_trinketItem != null)
-				{	activeAbilities.AddRange(_trinketItem.Abilities.Where(x => x.CastingRequirement != AbilityCastingRequirement.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));}
+				{	activeAbilities.AddRange(_trinketItem.Abilities.Where(x => x.CastingRequirement != ActionDiceFace.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));}
 				// Grab active abilities from weapon
 				if (_weaponItem != null)
-				{	activeAbilities.AddRange(_weaponItem.Abilities.Where(x => x.CastingRequirement != AbilityCastingRequirement.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));}
+				{	activeAbilities.AddRange(_weaponItem.Abilities.Where(x => x.CastingRequirement != ActionDiceFace.None || x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast));}
 
 				if (!(_unitData is HeroUnitData))
 				{ return activeAbilities; }
@@ -261,19 +261,19 @@ namespace UnitCard.Data
 				// Hopefully this will not happen
 				if (_unitData == null || _currentUnitBaseStats == null) { return passiveAbilities; }
 				// Grab passive abilities from base stats
-				passiveAbilities.AddRange(_currentUnitBaseStats.Abilities.Where(ability => ability != null).Where(x => x.CastingRequirement == AbilityCastingRequirement.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)));
+				passiveAbilities.AddRange(_currentUnitBaseStats.Abilities.Where(ability => ability != null).Where(x => x.CastingRequirement == ActionDiceFace.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)));
 				// Grab passive abilities from armor
 				if (_armorItem != null)
-				{	passiveAbilities.AddRange(_armorItem.Abilities.Where(x => x.CastingRequirement == AbilityCastingRequirement.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast))); }
+				{	passiveAbilities.AddRange(_armorItem.Abilities.Where(x => x.CastingRequirement == ActionDiceFace.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast))); }
 				// Grab passive abilities from crystal
 				if (_crystalItem != null)
-				{	passiveAbilities.AddRange(_crystalItem.Abilities.Where(x => x.CastingRequirement == AbilityCastingRequirement.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)));}
+				{	passiveAbilities.AddRange(_crystalItem.Abilities.Where(x => x.CastingRequirement == ActionDiceFace.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)));}
 				// Grab passive abilities from trinket
 				if (_trinketItem != null)
-				{	passiveAbilities.AddRange(_trinketItem.Abilities.Where(x => x.CastingRequirement == AbilityCastingRequirement.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)));}
+				{	passiveAbilities.AddRange(_trinketItem.Abilities.Where(x => x.CastingRequirement == ActionDiceFace.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast)));}
 				// Grab passive abilities from weapon
 				if (_weaponItem != null)
-				{	passiveAbilities.AddRange(_weaponItem.Abilities.Where(x => x.CastingRequirement == AbilityCastingRequirement.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast))); }
+				{	passiveAbilities.AddRange(_weaponItem.Abilities.Where(x => x.CastingRequirement == ActionDiceFace.None && !(x.TriggerType == SolroRel.Abilities.AbilityTriggerType.OnCast))); }
 
 				return passiveAbilities;
 			}

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using SolroRel.Players;
 using SolroRel.UnitGroups;
 using SolroRel.Units;
 

@@ -74,7 +74,6 @@ namespace CharacterData.Spawner
             set { _skullPowerRate = value; }
         }
 
-        [UnityEngine.SerializeField]
         public List<DarknessMeterAction> DarknessMeterActions
         {
             get { return _darknessMeterActions ?? (_darknessMeterActions = new List<DarknessMeterAction>()); }
@@ -233,6 +232,7 @@ namespace CharacterData.Spawner
 
         string IEditorUnit.Identifier
         {
+            get { return Identifier; }
             set
             {
                 Identifier = value;
@@ -241,6 +241,7 @@ namespace CharacterData.Spawner
 
         string IEditorUnit.Name
         {
+            get { return Name; }
             set
             {
                 Name = value;
@@ -249,6 +250,7 @@ namespace CharacterData.Spawner
 
         string IDataItem.Name
         {
+            get { return Name; }
             set
             {
                 Name = value;

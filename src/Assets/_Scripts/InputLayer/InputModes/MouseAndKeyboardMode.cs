@@ -154,14 +154,14 @@ namespace SolroRel.InputLayer
 
         public override void KeyboardHighlightFloatingUIPressed()
         {
-            if (InputController.CurrentInputCategory != InputCategory.Tactical) {return;}
+            if (InputController.CurrentInputCategory != InputCategoryID.Gameplay) {return;}
 
             UI.FloatingUIController.ForceHighlightAll(true);
         }
 
         public override void KeyboardHighlightFloatingUIReleased()
         {
-            if (InputController.CurrentInputCategory != InputCategory.Tactical) {return;}
+            if (InputController.CurrentInputCategory != InputCategoryID.Gameplay) {return;}
 
             UI.FloatingUIController.ForceHighlightAll(false);
         }

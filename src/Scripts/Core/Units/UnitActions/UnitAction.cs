@@ -91,7 +91,7 @@ namespace SolroRel
 					{
 						return false;
 					}
-					if (ability.CastingRequirement != CastingRequirement.None && ability.CastingRequirement != unit.AssignedDice)
+					if (ability.CastingRequirement != ActionDiceFace.None && ability.CastingRequirement != unit.AssignedDice)
 					{
 						return false;
 					}

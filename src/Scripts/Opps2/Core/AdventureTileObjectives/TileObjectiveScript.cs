@@ -139,7 +139,7 @@ namespace SolroRel.TileObjectives
 
         private VictoryState _victoryState;
 
-        public UnityEvent triggerOnComplete;
+        public UnityEngine.Events.UnityEvent triggerOnComplete;
 
         public TileObjectiveData
         (
@@ -153,7 +153,7 @@ namespace SolroRel.TileObjectives
             HeroUnlocksData heroUnlocksData,
             LootItemData[] lootRewards,
             VictoryState victoryState,
-            UnityEvent triggerOnComplete
+            UnityEngine.Events.UnityEvent triggerOnComplete
         )
         {
             this._objectiveName = objectiveName;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using SolroRel.Abilities;
-using SolroRel.Grids;
 using SolroRel.GameStates.ActionModules;
 
 namespace SolroRel.GameStates

@@ -14,7 +14,7 @@ using Unit;
 namespace CharacterData.Hero
 {
     [Serializable]
-    public class HeroUnitData : UnitData, IHeroData
+    public class HeroUnitData : Unit.UnitData, IHeroData
     {
         #region Member Variables
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ReusableScripts.Attributes;
 using EditorData;
 using Unit;
 
@@ -10,7 +9,7 @@ namespace CharacterData.Spawner
     /// Holds general data about a spawner.
     /// </summary>
     [Serializable]
-    public class SpawnerSummaryData : ScriptableObject, IDataItem, ISummaryData, ISpawnerSummaryData
+    public class SpawnerSummaryData : ScriptableObject, IDataItem, ISummaryData, ISpawnerSummaryData, IEditorUnit
     {
         #region Member Variables
 

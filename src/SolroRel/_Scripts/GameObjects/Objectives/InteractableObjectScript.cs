@@ -105,7 +105,7 @@ namespace SolroRel
 			[Header("On Interact Events")]
 			[Tooltip("This event is triggered when this object has been interacted with.")]
 			[SerializeField]
-			private UnityEvent _onInteractEvent;
+			private UnityEngine.Events.UnityEvent _onInteractEvent;
 
 			[Header("Zone Properties")]
 			/// <summary>

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SolroRel.Board;
 using SolroRel.UI.Menus;
-using SolroRel.Messaging;
 using SolroRel.ConsumableActions;
 
 namespace SolroRel.UI.Menus

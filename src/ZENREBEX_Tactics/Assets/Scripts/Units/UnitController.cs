@@ -155,7 +155,7 @@ namespace SolroRel.Units
                 }
                 
                 GridPoint pos = _monsterTokens[i].GridPos;
-                SpawnController.SpawnMonsterFromToken(spawnToken, player, pos);
+                SpawnController.SpawnMonsterFromToken(spawnToken, player, pos, null, false, true);
             }
 
             _monsterTokens = new MonsterToken[0];

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using SolroRel.GridSystem;
-using SolroRel.LevelGeneration;
 using UnityEngine;
 #endregion Header
 

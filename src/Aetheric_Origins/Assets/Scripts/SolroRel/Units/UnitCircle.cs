@@ -41,7 +41,7 @@ namespace SolroRel.Units
         /// </summary>
         /// <param name="color">The color the circle will take shape in.</param>
         /// <param name="enableParticle">Whether the circle's ParticleSystem plays.</param>
-        public void ShowCircle(Color color, bool enableParticle)
+        public void ShowCircle(Color color, bool enableParticle = false)
         {
             this.gameObject.SetActive(true);
 

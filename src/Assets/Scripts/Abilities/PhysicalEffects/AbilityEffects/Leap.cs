@@ -2,7 +2,6 @@ using UnityEngine;
 
 using SolroRel.Units;
 using SolroRel.GridSystem;
-using SolroRel.Managers;
 using SolroRel.LineOfSightSystem;
 
 using Selvefen.Animation;
@@ -44,8 +43,8 @@ namespace SolroRel.Abilities.PhysicalEffects
 
             // Visuals
             float totalTime = .3f;
-            Animate.PositionXZ( sourceUnit.transform, targetPosition, totalTime, delay: 0f, onComplete: null );
-            Animate.PositionY( sourceUnit.transform, 1.5f, delay: 0, time: totalTime, easingFunction: AnimationHelper.BellCurve );
+            Animate.PositionXZ( sourceUnit.transform, targetPosition, totalTime, delay: 0f );
+            Animate.PositionY( sourceUnit.transform, 1.5f, 0f, totalTime, delay: 0, curve: AnimationHelper.BellCurve );
             VFX.VFXController.PlayEffectsAt( VFX.VFXType.SmokePuffGround, targetPosition + new Vector3( 0f, .1f, 0f ), totalTime );
             SFX.AudioController.PlaySoundEffect( SFX.SoundEffectID.UnitDropped, targetPosition, totalTime );
 

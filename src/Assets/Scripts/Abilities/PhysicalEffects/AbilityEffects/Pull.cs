@@ -5,7 +5,6 @@ using UnityEngine;
 
 using SolroRel.Units;
 using SolroRel.GridSystem;
-using SolroRel.Managers;
 using SolroRel.LineOfSightSystem;
 
 namespace SolroRel.Abilities.PhysicalEffects
@@ -93,7 +92,7 @@ namespace SolroRel.Abilities.PhysicalEffects
 
                     // Set the new square and animate the movement
                     targetUnit.SetSquare( landingSquare );
-                    Selvefen.Animation.Animate.LocalPosition( targetUnit.transform, targetUnit.CurrentSquare.WorldPos );
+                    Selvefen.Animation.Animate.LocalPosition( targetUnit.transform, targetUnit.CurrentSquare.WorldPos, .2f );
                     Debug.Log( string.Format( "\t战斗日志: {0} 将 {1} 拉近了！", sourceUnit.Name, targetUnit.Name ) );
                 }
             }

@@ -4,7 +4,6 @@ using System.Linq;
 
 using SolroRel.Units;
 using SolroRel.GridSystem;
-using SolroRel.Managers;
 using SolroRel.LineOfSightSystem;
 
 namespace SolroRel.Abilities.PhysicalEffects
@@ -89,7 +88,7 @@ namespace SolroRel.Abilities.PhysicalEffects
                     // Set the source to the new square
                     targetSquare.Occupy( targetUnit as ICombatObject );
                     targetUnit.SetSquare( targetSquare );
-                    Selvefen.Animation.Animate.LocalPosition( targetUnit.transform, targetUnit.CurrentSquare.WorldPos );
+                    Selvefen.Animation.Animate.LocalPosition( targetUnit.transform, targetUnit.CurrentSquare.WorldPos, .2f );
                     Debug.Log( string.Format( "\t战斗日志: {0} 将 {1} 推开了！", sourceUnit.Name, targetUnit.Name ) );
                 }
             }

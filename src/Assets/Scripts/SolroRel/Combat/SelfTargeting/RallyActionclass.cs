@@ -18,7 +18,7 @@ namespace SolroRel.Combat
 
         public override CombatActionType ActionType { get { return CombatActionType.RallyAction; } }
 
-        public override float DefaultDelayTime { get { return (PlayerSettingsData.PlayerSettings.GameSpeed == PlayerSettingsData.GameSpeed.Slow) ? 0.6f : 0.2f; } }
+        public override float DefaultDelayTime { get { return (PlayerSettingsData.PlayerSettings.GameSpeed == PlayerSettingsData.GameSpeed.Normal) ? 0.6f : 0.2f; } }
 
         public override void Preresolve()
         {

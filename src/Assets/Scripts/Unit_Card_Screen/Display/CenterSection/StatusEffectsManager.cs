@@ -13,7 +13,7 @@ namespace UnitCard.Display.CenterSection
     public class StatusEffectsManager : UIBehaviour
     {
         [SerializeField]
-        private UnityEvent _onStatusEffectsUpdated;
+        private UnityEngine.Events.UnityEvent _onStatusEffectsUpdated;
         [SerializeField]
         private GameObject _statusEffectPrefab;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using SolroRel;
 using SolroRel.Abilities.StatusEffects;
-using SolroRel.Abilities.StatusEffects.Debuffs;
 using SolroRel.Combat;
 using SolroRel.Units;
 

@@ -1,4 +1,3 @@
-using SolroRel.Heroes;
 using Selvefen.Animation;
 using UnityEngine;
 using UnityEngine.EventSystems;

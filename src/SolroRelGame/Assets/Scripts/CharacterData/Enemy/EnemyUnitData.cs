@@ -10,7 +10,7 @@ using ReusableScripts.Generic;
 
 namespace CharacterData.Enemy
 {
-    public class EnemyUnitData : UnitData, IEnemyUnitData
+    public class EnemyUnitData : Unit.UnitData, IEnemyUnitData
     {
         #region Member Variables
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using SolroRel.Combat;
 using SolroRel.SFX;
-using SolroRel.Tiles;
 using SolroRel.Units;
 using SolroRel.VFX;
 

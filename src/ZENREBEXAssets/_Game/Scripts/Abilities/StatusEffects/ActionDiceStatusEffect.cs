@@ -3,7 +3,6 @@ using Selvefen.Animation;
 using UnityEngine;
 using SolroRel.Combat;
 using SolroRel.SFX;
-using SolroRel.Tiles;
 using SolroRel.Units;
 using SolroRel.VFX;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using SolroRel.Units;
 using SolroRel.GridSystem;
-using SolroRel.Managers;
 using SolroRel.Spawning;
 
 namespace SolroRel.Abilities

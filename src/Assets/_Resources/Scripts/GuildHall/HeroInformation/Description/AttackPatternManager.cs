@@ -102,7 +102,7 @@ namespace GuildHall.HeroInformation
                         break;
                 }
 
-                this._attackPatternText.text = heroBuild.EquippedWeaponItem.Abilities.First(x => x.CastingRequirement == AbilityElementRequirement.None && x.TriggerType == AbilityTriggerType.OnCast).Description;
+                this._attackPatternText.text = heroBuild.EquippedWeaponItem.Abilities.First(x => x.CastingRequirement == ActionDiceFace.None && x.TriggerType == AbilityTriggerType.OnCast).Description;
             }
         }
     }

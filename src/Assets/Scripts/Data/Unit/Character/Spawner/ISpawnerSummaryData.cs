@@ -1,0 +1,6 @@
+namespace CharacterData.Spawner
+{
+    public interface ISpawnerSummaryData : Unit.ISummaryData
+    {
+    }
+}
