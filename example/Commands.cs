@@ -47,7 +47,11 @@ namespace Example
                 case "show": Show(); break;
                 case "click":
                     bool right = rest.StartsWith("right ");
-                    WithObject(right ? rest.Substring(6) : rest, go => Click(go, right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left));
+                    WithObject(right ? rest.Substring(6) : rest, go =>
+                    {
+                        if (OnBoard(go)) BoardClick(go, right ? "Mouse Secondary" : "Mouse Primary");
+                        else Click(go, right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left);
+                    });
                     break;
                 case "drag": Drag(rest); break;
                 case "key":
@@ -109,6 +113,10 @@ namespace Example
 
         static string Describe(GameObject go)
         {
+            if (go.GetComponent<SolroRel.Units.ICombatObject>() is SolroRel.Units.ICombatObject unit && unit.IsValidTarget)
+                return string.Format("[unit, {0}, health {1}, on {2}]", unit.Allegiance, Health(unit), unit.GridPoint);
+            if (go.GetComponent<SolroRel.ISquareScript>() is SolroRel.ISquareScript square)
+                return square.IsOccupied ? "[square, " + square.OccupyingObject.Name + "]" : null;
             if (go.GetComponentsInParent<CanvasGroup>().Any(group => group.enabled && group.alpha <= 0f)) return null;
             if (go.GetComponent<Slider>() is Slider slider)
             {
@@ -130,6 +138,13 @@ namespace Example
             if (go.GetComponent<Image>() is Image image && image.sprite != null && image.enabled)
                 return string.Format(CultureInfo.InvariantCulture, "[image {0}, alpha {1:0.00}]", image.sprite.name, image.color.a);
             return null;
+        }
+
+        static string Health(SolroRel.Units.ICombatObject unit)
+        {
+            if (unit is SolroRel.Units.IUnitScript hero) return hero.CurrentHealth + "/" + hero.MaxHealth;
+            var spawnPoint = (SolroRel.Units.ISpawnPoint)unit;
+            return spawnPoint.CurrentHealth + "/" + spawnPoint.MaxHealth;
         }
 
         static string PathOf(GameObject go)
@@ -179,6 +194,11 @@ namespace Example
             }
             WithObject(paths[0], from => WithObject(paths[1], to =>
             {
+                if (OnBoard(from))
+                {
+                    BoardDrag(from, to);
+                    return;
+                }
                 var data = Pointer(from);
                 data.pointerPress = ExecuteEvents.ExecuteHierarchy(from, data, ExecuteEvents.pointerDownHandler);
                 data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(from);
@@ -201,8 +221,49 @@ namespace Example
             var parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 2 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
                 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
-                Input.mousePosition = new Vector3(x, y, 0f);
+                MoveMouse(new Vector3(x, y, 0f));
             else _out.WriteLine("mouse needs two numbers, e.g. mouse 300 400");
+        }
+
+        /// <summary>Moves the mouse; Rewired's "Mouse Moved" axis reports it on the next frame.</summary>
+        static void MoveMouse(Vector3 position)
+        {
+            Rewired.ReInput.SetAxis("Mouse Moved", Vector3.Distance(position, Input.mousePosition) + 1f);
+            Input.mousePosition = position;
+        }
+
+        /// <summary>A square of the board or what stands on it: the mouse reaches it through the camera.</summary>
+        static bool OnBoard(GameObject go)
+        {
+            return go.GetComponentInParent<SolroRel.ISquareScript>() != null || go.GetComponentInParent<SolroRel.Units.ICombatObject>() != null;
+        }
+
+        static void MouseOver(GameObject go)
+        {
+            EventSystem.PointerOver = null;
+            MoveMouse(Camera.main.WorldToScreenPoint(go.transform.position));
+            Engine.Step();
+        }
+
+        /// <summary>A click on the board: the mouse moves over the object, then the button goes down for a frame and up.</summary>
+        static void BoardClick(GameObject go, string mouseButton)
+        {
+            MouseOver(go);
+            Rewired.ReInput.Press(mouseButton);
+            Engine.Step();
+            Engine.Step();
+        }
+
+        /// <summary>A drag on the board: the button goes down over one object, is held while the mouse moves to the other, and goes up there.</summary>
+        static void BoardDrag(GameObject from, GameObject to)
+        {
+            MouseOver(from);
+            Rewired.ReInput.Press("Mouse Primary");
+            Engine.Step();
+            Rewired.ReInput.Press("Mouse Primary");
+            MoveMouse(Camera.main.WorldToScreenPoint(to.transform.position));
+            Engine.Step();
+            Engine.Step();
         }
     }
 }

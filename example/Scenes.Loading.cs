@@ -21,11 +21,5 @@ namespace Example
                 .Set("_tileName", Label("Tile Name", tileInfo.transform, string.Empty, 300, 200))
                 .Set("_tileDescription", Label("Tile Description", tileInfo.transform, string.Empty, 300, 160));
         }
-
-        /// <summary>The encounter's scene; the combat is not in the build yet.</summary>
-        static void BuildGame()
-        {
-            new GameObject("Game Controller");
-        }
     }
 }

@@ -43,6 +43,9 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
+        protected override void OnEnable() { current = this; }
+        protected override void OnDisable() { if (current == this) current = null; }
+
         public GameObject currentSelectedGameObject { get; private set; }
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 

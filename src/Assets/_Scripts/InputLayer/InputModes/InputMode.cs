@@ -6,8 +6,8 @@ namespace SolroRel.InputLayer
 {
     /// <summary>
     /// The base of the input modes. While it runs, it hears the raw input controller's events. Mouse and keyboard
-    /// input that a mode does not handle calls <see cref="OnAnyMouseInput"/>, gamepad input calls
-    /// <see cref="OnAnyGamepadInput"/>, so that a mode can hand over to the other.
+    /// input that a mode does not handle calls <see cref="OnAnyMouseInput"/>, gamepad input (a stick off centre)
+    /// calls <see cref="OnAnyGamepadInput"/>, so that a mode can hand over to the other.
     /// </summary>
     public abstract class InputMode : IReceiveRawInput
     {
@@ -147,9 +147,9 @@ namespace SolroRel.InputLayer
         public virtual void GamepadBackButtonPressed(int playerIndex) { OnAnyGamepadInput(); }
         public virtual void GamepadCycleNext(int playerIndex) { OnAnyGamepadInput(); }
         public virtual void GamepadCyclePrev(int playerIndex) { OnAnyGamepadInput(); }
-        public virtual void GamepadPrimaryNav(int playerIndex, Vector2 axisInput) { OnAnyGamepadInput(); }
-        public virtual void GamepadSecondaryNav(int playerIndex, Vector2 axisInput) { OnAnyGamepadInput(); }
-        public virtual void GamepadTertiaryNav(int playerIndex, Vector2 axisInput) { OnAnyGamepadInput(); }
+        public virtual void GamepadPrimaryNav(int playerIndex, Vector2 axisInput) { if (axisInput != Vector2.zero) OnAnyGamepadInput(); }
+        public virtual void GamepadSecondaryNav(int playerIndex, Vector2 axisInput) { if (axisInput != Vector2.zero) OnAnyGamepadInput(); }
+        public virtual void GamepadTertiaryNav(int playerIndex, Vector2 axisInput) { if (axisInput != Vector2.zero) OnAnyGamepadInput(); }
         public virtual void GamepadPrimaryContextMenuPressed(int playerIndex) { OnAnyGamepadInput(); }
         public virtual void GamepadPrimaryContextMenuReleased(int playerIndex) { OnAnyGamepadInput(); }
         public virtual void GamepadSecondaryContextMenuPressed(int playerIndex) { OnAnyGamepadInput(); }
