@@ -82,6 +82,7 @@ namespace Example
             var canvas = Canvas();
             GameSceneUI(canvas);
             UnitInterface(canvas, controllers);
+            GameSceneMenus(canvas, controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>
@@ -121,6 +122,34 @@ namespace Example
                 .Set("_splashRoundCount", Label("Round", splash.transform, string.Empty, 350, 300))
                 .Set("_splashRectTransform", splash.transform)
                 .Set("_splashCanvasGroup", splash.AddComponent<CanvasGroup>());
+        }
+
+        /// <summary>The menu controller, with the roots that its menus open under and the confirmation popup.</summary>
+        static void GameSceneMenus(Transform canvas, GameObject controllers)
+        {
+            var menus = Element("Menus", canvas, 0, 300, 800, 600).transform;
+            controllers.AddComponent<GameSceneMenuController>()
+                .Set("_menuRoot", menus)
+                .Set("_actionConfirmationRoot", menus)
+                .Set("_consumableItemsRoot", menus)
+                .Set("_levelCompletionRoot", menus)
+                .Set("_storyModuleRoot", menus)
+                .Set("_backgroundBlockerPrefab", Engine.CreatePrefab("Background Blocker"))
+                .Set("_confirmationPopupPrefab", ConfirmationPopupPrefab());
+        }
+
+        static GameObject ConfirmationPopupPrefab()
+        {
+            var popup = Engine.CreatePrefab("Confirmation Popup");
+            var box = Element("Box", popup.transform, 300, 300, 200, 100);
+            var script = popup.AddComponent<ConfirmationPopup>()
+                .Set("_confirmBoxTransform", box.transform)
+                .Set("_displayText", Label("Text", box.transform, string.Empty, 300, 320));
+            script.confirmBoxCanvasGroup = box.AddComponent<CanvasGroup>();
+            script.backgroundCanvasGroup = popup.AddComponent<CanvasGroup>();
+            script.confirmButton = Button("Confirm", box.transform, (Action)script.Confirm, 300, 280);
+            script.cancelButton = Button("Cancel", box.transform, (Action)script.Cancel, 400, 280);
+            return popup;
         }
 
         static GameObject TurnOrderIconPrefab()
