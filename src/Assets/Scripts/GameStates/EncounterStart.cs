@@ -6,8 +6,8 @@ using SolroRel.Units;
 namespace SolroRel.GameStates
 {
     /// <summary>
-    /// Builds the board of the loaded tile, spawns its heroes, monsters and spawn points, forms their groups and sets up
-    /// the tile's objectives, then hands over to the hero formation.
+    /// Builds the board of the loaded tile, spawns its heroes, monsters and spawn points ready to act in the first round,
+    /// forms their groups and sets up the tile's objectives, then hands over to the hero formation.
     /// </summary>
     public class EncounterStart : GameState
     {
@@ -32,6 +32,8 @@ namespace SolroRel.GameStates
             DungeonController.GenerateGrid();
             UnitController.SpawnUnitsForEncounter();
             SpawnPointController.Instance.CreateSpawnPointsForEncounter();
+            UnitController.ResetTurnPropertiesForAllUnits();
+            SpawnPointController.ResetTurnPropertiesForAllSpawnPoints();
             UnitGroupController.CreateNewSpawnUnitGroups();
             LevelObjectivesController.SetupQuests();
 
