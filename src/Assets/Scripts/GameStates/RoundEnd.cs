@@ -1,13 +1,14 @@
 using SolroRel.Abilities;
 using SolroRel.Abilities.TileEffects;
+using SolroRel.Combat;
 using SolroRel.GridSystem;
 using SolroRel.Units;
 
 namespace SolroRel.GameStates
 {
     /// <summary>
-    /// Ends the round: the units' round end abilities trigger, status and tile effects tick and every unit is reset for
-    /// the next round, which starts at once.
+    /// Ends the round: the units' round end abilities trigger and status and tile effects tick; once the combat queue has
+    /// resolved what they did, every unit is reset for the next round, which starts at once.
     /// </summary>
     public class RoundEnd : GameState
     {
@@ -34,6 +35,11 @@ namespace SolroRel.GameStates
             SpawnPointController.Instance.TickStatusEffects();
             TileEffectsController.UpdateTileEffects();
 
+            CombatController.RunCombatQueue(BeginNextRound);
+        }
+
+        private void BeginNextRound ()
+        {
             UnitController.ResetTurnPropertiesForAllUnits();
             SpawnPointController.ResetTurnPropertiesForAllSpawnPoints();
 

@@ -42,7 +42,7 @@ namespace SolroRel.Abilities.TileEffects
             }
 
             ICombatObject occupyingCombatObject = squareScript.OccupyingObject;
-            IStatusEffect poison = StatusEffectFactory.CreateStatusEffect(null, StatusEffectID.Fire, damage, 1, StatusEffectID.None);
+            IStatusEffect poison = StatusEffectFactory.CreateStatusEffect(null, StatusEffectID.Poison, damage, 1, StatusEffectID.None);
             CombatController.AddDirectAction(null, occupyingCombatObject, new DirectActionData(new System.Collections.Generic.List<IStatusEffect>() { poison }));
         }
 

@@ -6,8 +6,9 @@ namespace SolroRel.Abilities.StatusEffects
 {
     /// <summary>
     /// The base of the status effects. An effect lasts its life in rounds unless it is persistent; each round tick
-    /// runs its tick effect, counts its life down and removes it from its host when the life is spent. While muted
-    /// its modifications count for nothing.
+    /// runs its tick effect, counts its life down and removes it from its host when the life is spent: that is its
+    /// expiry, and its removal hook runs only for an effect taken off before its time. While muted its
+    /// modifications count for nothing.
     /// </summary>
     public abstract class StatusEffect : IStatusEffect
     {
@@ -20,6 +21,7 @@ namespace SolroRel.Abilities.StatusEffects
         protected bool hidden;
         protected bool muted;
         protected bool hasTickEffect;
+        protected bool expired;
         protected Sprite sprite;
         protected List<StatusEffectID> immunities = new List<StatusEffectID>();
 
@@ -89,6 +91,7 @@ namespace SolroRel.Abilities.StatusEffects
 
             if (life <= 0)
             {
+                expired = true;
                 OnExpire();
 
                 if (target != null)
@@ -100,7 +103,10 @@ namespace SolroRel.Abilities.StatusEffects
 
         public void Remove()
         {
-            OnRemove();
+            if (!expired)
+            {
+                OnRemove();
+            }
         }
 
         public void HostCompletedMove(int distance)
