@@ -27,7 +27,7 @@ namespace Example
             var combatZone = controllers.GetComponent<BoardInformationDisplay>().combatZoneSquarePrefab.GetComponent<CombatZoneSquare>();
             combatZone.renderer = combatZone.GetComponent<MeshRenderer>();
 
-            controllers.AddComponent<CombatController>();
+            if (!controllers.GetComponent<CombatController>()) controllers.AddComponent<CombatController>();
             controllers.AddComponent<TileEffectsController>();
             controllers.AddComponent<FloatingTextController>().floatingTextPrefab = FloatingTextPrefab();
             Icons(controllers);
@@ -57,21 +57,21 @@ namespace Example
         /// </summary>
         static IconManager Icons(GameObject controllers)
         {
-            var icons = controllers.GetComponent<IconManager>();
+            var icons = Object.FindObjectOfType<IconManager>();
             if (icons != null) return icons;
             icons = controllers.AddComponent<IconManager>();
             var dice = new DiceIcons();
             foreach (var field in typeof(IconManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(field => field.FieldType == typeof(Sprite)))
-                field.SetValue(icons, Placeholder(char.ToUpper(field.Name[0]) + field.Name.Substring(1)));
+                field.SetValue(icons, Placeholder(field.Name));
             foreach (var field in typeof(DiceIcons).GetFields())
-                field.SetValue(dice, Placeholder("Dice " + char.ToUpper(field.Name[0]) + field.Name.Substring(1)));
+                field.SetValue(dice, Placeholder("Dice " + field.Name));
             return icons.Set("_diceIcons", dice);
         }
 
         /// <summary>The bubbles over units: an emote, or the face of a die. The scene has one: a second call returns it.</summary>
         static ThoughtBubbleController ThoughtBubbles(GameObject controllers)
         {
-            var thoughts = controllers.GetComponent<ThoughtBubbleController>();
+            var thoughts = Object.FindObjectOfType<ThoughtBubbleController>();
             if (thoughts != null) return thoughts;
             var bubble = Engine.CreatePrefab("Thought Bubble", false);
             new GameObject("Icon").AddComponent<SpriteRenderer>().transform.SetParent(bubble.transform, false);

@@ -172,7 +172,7 @@ namespace Game.Tests
 
                 var poison = chief.Status.GetAllStatusEffects().Single(effect => effect.ID == StatusEffectID.Poison);
                 Assert.Equal((1, 2), (poison.Power, poison.RemainingDuration));
-                Assert.Contains("Debuff <sprite name=\"Poison\">", texts["Kobold Chief"]);
+                Assert.Contains("Debuff <sprite name=\"poison\">", texts["Kobold Chief"]);
 
                 // it hurts on each action that the poisoned unit completes
                 int health = chief.CurrentHealth;
@@ -236,7 +236,7 @@ namespace Game.Tests
                 Assert.Equal(TileEffectID.Fire, brannoc.CurrentSquare.CurrentTileEffect.ID);
                 Assert.NotNull(GameObject.Find("Tile Effect - Fire1 at (2, 5)"));
                 Assert.True(brannoc.Status.HasStatusEffect(StatusEffectID.Fire));
-                Assert.Contains("Debuff <sprite name=\"Fire\">", texts["Brannoc"]);
+                Assert.Contains("Debuff <sprite name=\"fire\">", texts["Brannoc"]);
                 Assert.Empty(game.Errors);
             }
         }
