@@ -1,8 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using DifficultySetting;
 using Example;
+using LevelData;
+using Meta.MetaInformation;
+using SolroRel.Adventures;
+using SolroRel.SceneTransitions;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +21,7 @@ namespace Game.Tests
     {
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Errors = new List<string>();
+        public readonly List<string> Warnings = new List<string>();
         readonly StringWriter _output = new StringWriter();
         readonly Commands _commands;
 
@@ -51,6 +58,16 @@ namespace Game.Tests
             RunUntilScene(Scenes.GuildHall);
         }
 
+        /// <summary>From the guild hall, as the quest slip's Ready does: The Old Mill with the unlocked heroes, to its first tile's loading screen.</summary>
+        public void StartOldMill()
+        {
+            var adventure = new GameObject("Adventure Manager").AddComponent<AdventureManager>();
+            adventure.BeginNewAdventure((LevelData.LevelData)LevelDataRegistry.Instance.GetLevelData(Ids.OldMill),
+                MetaInformation.Instance.AvailableHeroes.Select(h => h.HeroSendInformation).ToList(), DifficultySettingsRegistry.Instance.Difficulties.First());
+            SceneTransition.LoadGameScene(adventure.CurrentTileData.SceneName);
+            RunUntilScene(Scenes.Loading);
+        }
+
         /// <summary>Runs one frame, then frames until the scene is active, at most the given number.</summary>
         public void RunUntilScene(string scene, int maxFrames = 1000)
         {
@@ -63,6 +80,7 @@ namespace Game.Tests
         void Record(string condition, string stackTrace, LogType type)
         {
             if (type == LogType.Error || type == LogType.Exception) Errors.Add(condition);
+            if (type == LogType.Warning) Warnings.Add(condition);
         }
 
         public void Dispose()
