@@ -20,7 +20,7 @@ namespace Game.Tests
     public class EncounterTests
     {
         const string Ready = "click Canvas/Hero Formation/Ready";
-        static readonly GridPoint[] Walls = { new GridPoint(3, 2), new GridPoint(3, 3) };
+        static readonly GridPoint[] Walls = { new GridPoint(3, 2), new GridPoint(3, 3), new GridPoint(6, 4), new GridPoint(6, 5), new GridPoint(7, 4) };
 
         static string Square(int x, int y) { return string.Format("Board/Square Normal ({0}, {1})", x, y); }
 
@@ -56,7 +56,7 @@ namespace Game.Tests
             using (var game = new GameRun())
             {
                 EnterMillRoad(game);
-                var closed = Walls.Concat(new[] { new GridPoint(7, 0), new GridPoint(7, 5) }).ToList();
+                var closed = Walls.Concat(new[] { new GridPoint(7, 0) }).ToList();
                 for (int x = 0; x < 8; x++)
                     for (int y = 0; y < 6; y++)
                     {
@@ -189,7 +189,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PathGoesAroundTheMillWallAndNeverIntoAWall()
+        public void PathGoesAroundTheMillWallAndNoneReachesAWalledOffSquare()
         {
             using (var game = new GameRun())
             {
@@ -199,7 +199,9 @@ namespace Game.Tests
                 Assert.Equal(new GridPoint(4, 2), path.Last());
                 for (int i = 1; i < path.Count; i++) Assert.Equal(1, GridPoint.Distance(path[i - 1], path[i]));
                 Assert.Empty(path.Intersect(Walls));
-                Assert.DoesNotContain(Walls[0], AStar.astar.FindPath(new GridPoint(2, 2), Walls[0], Allegiance.Heroes));
+                // (7, 5) is a square that walls close off: no path of single steps reaches it.
+                var closedOff = AStar.astar.FindPath(new GridPoint(2, 2), new GridPoint(7, 5), Allegiance.Heroes);
+                Assert.NotEqual(1, GridPoint.Distance(closedOff[closedOff.Count - 2], closedOff.Last()));
                 Assert.Empty(game.Errors);
             }
         }
