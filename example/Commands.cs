@@ -115,9 +115,13 @@ namespace Example
         {
             if (go.GetComponent<SolroRel.Units.ICombatObject>() is SolroRel.Units.ICombatObject unit && unit.IsValidTarget)
                 return string.Format("[unit, {0}, health {1}, on {2}]", unit.Allegiance, Health(unit), unit.GridPoint);
+            if (go.GetComponent<SolroRel.DiceSystem.ActionDiceScript>() is SolroRel.DiceSystem.ActionDiceScript die && die != null)
+                return "[die, " + die.DiceFace + (die.IsActive ? "]" : ", not active]");
             if (go.GetComponent<SolroRel.ISquareScript>() is SolroRel.ISquareScript square)
                 return square.IsOccupied ? "[square, " + square.OccupyingObject.Name + "]" : null;
             if (go.GetComponentsInParent<CanvasGroup>().Any(group => group.enabled && group.alpha <= 0f)) return null;
+            if (go.GetComponent<SolroRel.UI.UnitUI.UICardScript>() is SolroRel.UI.UnitUI.UICardScript card && card != null)
+                return "[card, " + card.CombatObject.Name + "]";
             if (go.GetComponent<Slider>() is Slider slider)
             {
                 var area = ((RectTransform)slider.transform).position;
@@ -232,15 +236,18 @@ namespace Example
             Input.mousePosition = position;
         }
 
-        /// <summary>A square of the board or what stands on it: the mouse reaches it through the camera.</summary>
+        /// <summary>A square of the board, what stands on it, or another world object with a collider (a die): the mouse reaches it through the camera.</summary>
         static bool OnBoard(GameObject go)
         {
-            return go.GetComponentInParent<SolroRel.ISquareScript>() != null || go.GetComponentInParent<SolroRel.Units.ICombatObject>() != null;
+            return go.GetComponentInParent<SolroRel.ISquareScript>() != null || go.GetComponentInParent<SolroRel.Units.ICombatObject>() != null || go.GetComponent<Collider>() != null;
         }
 
+        /// <summary>The mouse moves over a world object, leaving the UI object that it was over.</summary>
         static void MouseOver(GameObject go)
         {
+            var left = EventSystem.PointerOver;
             EventSystem.PointerOver = null;
+            if (left != null) ExecuteEvents.ExecuteHierarchy(left, new PointerEventData(EventSystem.current), ExecuteEvents.pointerExitHandler);
             MoveMouse(Camera.main.WorldToScreenPoint(go.transform.position));
             Engine.Step();
         }
@@ -254,14 +261,22 @@ namespace Example
             Engine.Step();
         }
 
-        /// <summary>A drag on the board: the button goes down over one object, is held while the mouse moves to the other, and goes up there.</summary>
+        /// <summary>
+        /// A drag from the board: the button goes down over one object, is held while the mouse moves to the other (on
+        /// the board, or a UI object that the pointer enters), and goes up there.
+        /// </summary>
         static void BoardDrag(GameObject from, GameObject to)
         {
             MouseOver(from);
             Rewired.ReInput.Press("Mouse Primary");
             Engine.Step();
             Rewired.ReInput.Press("Mouse Primary");
-            MoveMouse(Camera.main.WorldToScreenPoint(to.transform.position));
+            if (OnBoard(to)) MoveMouse(Camera.main.WorldToScreenPoint(to.transform.position));
+            else
+            {
+                MoveMouse(to.transform.position);
+                ExecuteEvents.ExecuteHierarchy(to, Pointer(to), ExecuteEvents.pointerEnterHandler);
+            }
             Engine.Step();
             Engine.Step();
         }

@@ -82,6 +82,7 @@ namespace Example
             var canvas = Canvas();
             GameSceneUI(canvas);
             UnitInterface(canvas, controllers);
+            DiceInterface(canvas);
             GameSceneMenus(canvas, controllers);
         }
 

@@ -13,6 +13,7 @@ namespace SolroRel.GameStates
     public class SetupPhase : GameState
     {
         private DiceController _diceController;
+        private ISquareScript _mouseOverSquare;
 
         public SetupPhase (GameController gameController, DungeonController dungeonController, UnitController unitController) :
         base (
@@ -49,6 +50,47 @@ namespace SolroRel.GameStates
         public void AllDiceHaveBeenAssigned ()
         {
             GameController.TransitionToNewGameState(new PrimaryActivationPhase(GameController, DungeonController, UnitController));
+        }
+
+        // The dice are picked with the mouse or the gamepad: the dice controller takes the input while dice are handed out
+        public override void MouseOverSquareChanged (ISquareScript squareScript, GridPoint mousePoint)
+        {
+            _mouseOverSquare = squareScript;
+        }
+
+        public override void MouseMoved ()
+        {
+            _diceController.MouseMoved();
+        }
+
+        public override void MousePrimaryPressed ()
+        {
+            _diceController.MousePrimaryPressed();
+        }
+
+        public override void MousePrimaryReleased (float holdTime)
+        {
+            _diceController.ReleasedClickOverSquare(_mouseOverSquare);
+        }
+
+        public override void GamepadPrimaryCycleNext ()
+        {
+            SelectionController.CycleNextCanReceiveDice(TurnOrder.CurrentPlayerIndex);
+        }
+
+        public override void GamepadPrimaryCyclePrev ()
+        {
+            SelectionController.CyclePrevCanReceiveDice(TurnOrder.CurrentPlayerIndex);
+        }
+
+        public override void GamepadPrimaryNav (Vector2 axisInput, NavDir navDir)
+        {
+            _diceController.GamepadPrimaryNav(navDir);
+        }
+
+        public override void GamepadConfirmButtonPressed ()
+        {
+            _diceController.AssignSelectedDiceToSelectedUnit();
         }
     }
 }

@@ -130,6 +130,11 @@ namespace SolroRel
 			{
 				List<ActionDiceFace> diceFaceDataToUse = new List<ActionDiceFace>();
 				diceFaceDataToUse.AddRange(baseDiceFaces);
+				// The smallest die that holds the faces, as the guild hall shows it: its other side is blank
+				if (diceFaceDataToUse.Count % 2 == 1)
+				{
+					diceFaceDataToUse.Add(ActionDiceFace.None);
+				}
 				return new ActionDiceData(Allegiance, diceFaceDataToUse.ToArray());
 			}
 			#endregion
