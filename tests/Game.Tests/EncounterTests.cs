@@ -143,7 +143,7 @@ namespace Game.Tests
                     if (followAnyUnit) game.Do("click Canvas/Options", "frames 1", "click Options Menu(Clone)/Camera Focus/Active Unit", "click Options Menu(Clone)/Confirm");
                     EnterMillRoad(game);
                     Random.InitState(1); // the kobolds' squads roll the first turns
-                    game.Do(Ready, "frames 60");
+                    game.Do(Ready, "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign", "frames 60");
                     var kobold = UnitController.GetActiveUnit();
                     Assert.Equal(Allegiance.Consul, kobold.Allegiance);
                     var pivot = SimpleCameraControls.Instance.cameraPivot.position;
