@@ -83,6 +83,7 @@ namespace Example
             GameSceneUI(canvas);
             UnitInterface(canvas, controllers);
             GameSceneMenus(canvas, controllers);
+            UnitActionMenus(controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>

@@ -29,6 +29,7 @@ namespace Example
             Engine.RegisterScene(Game, BuildGame);
             foreach (var environment in Resources.LoadAll<TileDataAsset>("Tile Data Assets").Select(tile => tile.SceneName).Distinct())
                 Engine.RegisterScene(environment, () => new GameObject("Environment"));
+            Engine.RegisterScene("Mill Road", BuildMillRoad);
         }
 
         static void BuildSplash()

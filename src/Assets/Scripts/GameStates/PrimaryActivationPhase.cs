@@ -11,12 +11,14 @@ namespace SolroRel.GameStates
     /// <summary>
     /// The units act, token by token in the turn order. The activation controller runs each activation; on an AI
     /// token the AI controller drives it through the game state's commands. When no token is left, the round ends.
+    /// A unit that the player selects (by a click, or by cycling) becomes the active unit, if it may act.
     /// </summary>
     public class PrimaryActivationPhase : GameState
     {
         private ActivationController _activationController;
         private bool _commitedToActivation;
         private UnitGroup _activeUnitGroup;
+        private ISquareScript _mouseOverSquare;
 
         public PrimaryActivationPhase (GameController gameController, DungeonController dungeonController, UnitController unitController) :
         base (
@@ -41,6 +43,7 @@ namespace SolroRel.GameStates
         {
             _activationController = new ActivationController(this);
             _activationController.Start();
+            SelectionController.OnUnitSelected += UnitWasSelected;
 
             TurnOrder.Instance.StartUnitActivationPhase();
 
@@ -49,6 +52,7 @@ namespace SolroRel.GameStates
 
         public override void End ()
         {
+            SelectionController.OnUnitSelected -= UnitWasSelected;
             _activationController.End();
         }
 
@@ -77,6 +81,11 @@ namespace SolroRel.GameStates
             {
                 _activationController.StartNewTurn(TurnOrder.CurrentPlayerIndex);
             }
+        }
+
+        private void UnitWasSelected (ICombatObject combatObject)
+        {
+            _activationController.AttemptToSetActiveUnit(combatObject as IUnitScript);
         }
 
         public void CommitActivation (IUnitScript unit)
@@ -121,12 +130,18 @@ namespace SolroRel.GameStates
         #region Input
         public override void MouseOverSquareChanged (ISquareScript squareScript, GridPoint mousePoint)
         {
+            _mouseOverSquare = squareScript;
             _activationController.MouseEnteredNewSquare(squareScript, mousePoint);
         }
 
         public override void MousePrimaryPressed ()
         {
             _activationController.MousePrimaryPressed();
+
+            if (_mouseOverSquare != null && _mouseOverSquare.IsOccupiedByUnit && _mouseOverSquare.OccupyingObject != SelectionController.SelectedObject)
+            {
+                SelectionController.SelectUnit(_mouseOverSquare.OccupyingObject);
+            }
         }
 
         public override void MousePrimaryReleased (float holdTime)

@@ -94,6 +94,16 @@ namespace SolroRel.Units
             }
         }
 
+        /// <summary>
+        /// The unit now stands on the square: the combat events tell the listeners (a leader's rally, the objectives'
+        /// zones) that it entered it.
+        /// </summary>
+        public override void SetSquare(ISquareScript squareScript)
+        {
+            base.SetSquare(squareScript);
+            CombatEvents.UnitEnteredSquare(this);
+        }
+
         #endregion
 
         #region COMBAT PROPERTY INTERFACE IMPLEMENTATION
