@@ -84,6 +84,7 @@ namespace Example
             UnitInterface(canvas, controllers);
             DiceInterface(canvas);
             GameSceneMenus(canvas, controllers);
+            UnitActionMenus(controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>
