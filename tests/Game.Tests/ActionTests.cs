@@ -33,7 +33,7 @@ namespace Game.Tests
                 game.RunUntilScene(Scenes.MainMenu);
                 game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
                 game.RunUntilScene(Scenes.Game);
-                game.Do("frames 5", "click Canvas/Hero Formation/Ready");
+                game.Do("frames 5", "click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
                 for (int i = 0; i < 200 && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || Active == null); i++) Engine.Step();
                 Assert.NotNull(Active);
                 if (firstTurn == null ? !TurnOrder.IsAITurn : firstTurn()) return game;
