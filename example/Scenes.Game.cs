@@ -82,7 +82,9 @@ namespace Example
             var canvas = Canvas();
             GameSceneUI(canvas);
             UnitInterface(canvas, controllers);
+            DiceInterface(canvas);
             GameSceneMenus(canvas, controllers);
+            UnitActionMenus(controllers);
             AbilityControllers(controllers);
         }
 

@@ -39,20 +39,19 @@ namespace Game.Tests
             return game;
         }
 
-        /// <summary>Round 1, at its first token, the heroes' (the seed rolls that initiative).</summary>
+        /// <summary>Round 1 at its first token, on the first seed that gives it to the heroes; the dice are handed out at random.</summary>
         static GameRun HeroTurn()
         {
-            var game = Formation();
-            UnityEngine.Random.InitState(4);
-            game.Do("click Canvas/Hero Formation/Ready");
-            for (int i = 0; i < 600 && GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase; i++)
+            for (int seed = 1; seed < 20; seed++)
             {
-                // with a dice controller in the scene the dice phase waits for the dice: these attacks need none
-                if (i == 300 && GameController.Instance.CurrentGameStateInput is SetupPhase dice) dice.AllDiceHaveBeenAssigned();
-                Engine.Step();
+                var game = Formation();
+                UnityEngine.Random.InitState(seed);
+                game.Do("click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
+                for (int i = 0; i < 200 && GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase; i++) Engine.Step();
+                if (TurnOrder.IsHumanTurn) return game;
+                game.Dispose();
             }
-            Assert.True(TurnOrder.IsHumanTurn);
-            return game;
+            throw new InvalidOperationException("no seed gives the heroes the first turn");
         }
 
         static IUnitScript Unit(string name, int index = 0) { return UnitController.GetUnits().Where(unit => unit.Name == name).ElementAt(index); }
@@ -113,6 +112,8 @@ namespace Game.Tests
             {
                 IUnitScript brannoc = Unit("Brannoc"), chief = Unit("Kobold Chief");
                 Place(chief, 2, 2);
+                brannoc.Status.RemoveOnRoundEndEffects(); // the dice's bonuses left aside
+                chief.Status.RemoveOnRoundEndEffects();
                 chief.Status.ApplyStatusEffect(StatusEffectFactory.CreateStatusEffect(null, StatusEffectID.Block, 1, 1));
                 brannoc.Status.ApplyStatusEffect(StatusEffectFactory.CreateStatusEffect(null, StatusEffectID.Enpower, 1, 1));
                 int brannocArmor = brannoc.CurrentArmor;
