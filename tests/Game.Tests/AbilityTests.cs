@@ -22,7 +22,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Attacks, abilities and their effects on the demo level's first tile, Mill Road (walls on (3, 2) and (3, 3)):
+    /// Attacks, abilities and their effects on the demo level's first tile, Mill Road (walls on (3, 2) and (3, 3), and in its far corner):
     /// Brannoc with the Iron Sword, Ysolde, the Kobold Chief (armor 1, health 4) and two Kobold Cutters.
     /// </summary>
     public class AbilityTests
@@ -35,7 +35,6 @@ namespace Game.Tests
             game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
             game.RunUntilScene(Scenes.Game);
             game.Do("frames 5");
-            Walls();
             return game;
         }
 
@@ -59,15 +58,6 @@ namespace Game.Tests
         static ISquareScript Square(int x, int y) { return DungeonController.GetSquareScript(x, y); }
 
         static IAbilityComponent Ability(IUnitScript unit, string name) { return unit.GetAbilities(AbilityTriggerType.OnCast).First(a => a.Name == name).GetFirst(); }
-
-        /// <summary>
-        /// Mill Road's walls, as its tile data draws them: the stand-in's asset loader skips a field named "type", so
-        /// the squares of the tile data load as Normal.
-        /// </summary>
-        static void Walls()
-        {
-            foreach (int y in new[] { 2, 3 }) ((Square)DungeonController.Instance.CurrentGridData.GetGrid()[3, y]).SetSquareType(SquareType.Wall);
-        }
 
         /// <summary>Moves a unit to a square as the physical effects do.</summary>
         static void Place(IUnitScript unit, int x, int y)
