@@ -114,7 +114,7 @@ namespace Example
         static string Describe(GameObject go)
         {
             if (go.GetComponent<SolroRel.Units.ICombatObject>() is SolroRel.Units.ICombatObject unit && unit.IsValidTarget)
-                return string.Format("[unit, {0}, health {1}, on {2}]", unit.Allegiance, Health(unit), unit.GridPoint);
+                return string.Format("[unit, {0}, health {1}, on {2}{3}]", unit.Allegiance, Health(unit), unit.GridPoint, unit.Active ? ", active" : string.Empty);
             if (go.GetComponent<SolroRel.DiceSystem.ActionDiceScript>() is SolroRel.DiceSystem.ActionDiceScript die && die != null)
                 return "[die, " + die.DiceFace + (die.IsActive ? "]" : ", not active]");
             if (go.GetComponent<SolroRel.ISquareScript>() is SolroRel.ISquareScript square)
