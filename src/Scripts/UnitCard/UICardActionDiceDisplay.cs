@@ -24,7 +24,7 @@ namespace SolroRel.UI.UnitUI
 
 		public void OnPointerEnter(PointerEventData eventData)
 		{
-			if (_mouseOver || _actionDiceFace == ActionDiceFace.NoFace)
+			if (_mouseOver || _actionDiceFace == ActionDiceFace.None)
 			{
 				return;
 			}

@@ -131,6 +131,7 @@ namespace Loot
                 }
 
                 // Only Consumables can drop more than once.
+                itemList = new List<LootItemData>(itemList);
                 itemList.RemoveAll(x => x == null || (x.Type != ItemType.Consumable && 
                     (
                         PlayerInventory.Instance.InventoryItems.Any(y => y.ItemIdentifier == x.UniqueIdentifier) ||

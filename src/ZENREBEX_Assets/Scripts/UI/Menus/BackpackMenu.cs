@@ -6,6 +6,7 @@ using SolroRel.Combat;
 using SolroRel.ConsumableActions;
 using SolroRel.GameStates;
 using SolroRel.Tutorials;
+using SolroRel.TurnOrderSystem;
 using SolroRel.Units;
 
 namespace SolroRel.UI.Menus
@@ -32,13 +33,13 @@ namespace SolroRel.UI.Menus
 			}
 		}
 
-		//	a consumable takes the place of the active unit's action, and waits for any combat to end
+		//	a consumable takes the place of the action of the player's active unit, and waits for any combat to end
 		public bool							CanUseConsumableItem
 		{
 			get
 			{
 				IUnitScript activeUnit = ActivationController.Instance != null ? ActivationController.Instance.ActiveUnit : null;
-				return activeUnit != null && !activeUnit.PerformedActionThisTurn && !CombatController.InProgress;
+				return activeUnit != null && !TurnOrder.IsAITurn && !activeUnit.PerformedActionThisTurn && !CombatController.InProgress;
 			}
 		}
 
@@ -58,9 +59,16 @@ namespace SolroRel.UI.Menus
 
 		//	***	PUBLIC INTERFACE	***
 		//
-		//	called by the backpack button
-		public void OpenBackpack()
+		//	called by the backpack button: it opens the backpack, or shuts it again while no consumable is being aimed
+		public void ToggleBackpack()
 		{
+			if (GameSceneMenuController.ActiveMenu != null && GameSceneMenuController.ActiveMenu.MenuID == GameSceneMenuID.ConsumableItems)
+			{
+				if (!ConsumableActionController.Active)
+					CloseBackpack();
+				return;
+			}
+
 			//	a tutorial may keep the backpack shut
 			if (TutorialController.Instance
 				&& TutorialController.Instance.ActiveTutorial
@@ -78,7 +86,9 @@ namespace SolroRel.UI.Menus
 		//	the active unit has used a consumable: that was its action for this turn
 		public void UnitUsedAConsumableAction()
 		{
-			ActivationController.Instance.ActiveUnit.CompletedAbilityAction();
+			IUnitScript activeUnit = ActivationController.Instance.ActiveUnit;
+			activeUnit.CompletedAbilityAction();
+			ActivationController.Instance.SkipActionCommand(activeUnit);
 		}
 	}
 }

@@ -54,7 +54,7 @@ namespace UnitCard.Display.CenterSection
             UpdateTextDisplay();
         }
 
-        public void UpdateUnit(UnitData unit)
+        public void UpdateUnit(Unit.UnitData unit)
         {
             if (unit == null)
             {
