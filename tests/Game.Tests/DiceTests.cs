@@ -61,7 +61,7 @@ namespace Game.Tests
                 game.Do("drag " + Dice + "d4 (Heroes) Canvas/Unit Cards/Monster Cards/Monster Card - Kobold Chief", "frames 30");
                 Assert.Equal(ActionDiceFace.None, Unit("Kobold Chief").AssignedDice);
                 Assert.Contains(Dice + "d4 (Heroes) [die, PowerBonus]", game.Do("show"));
-                Assert.Equal(3, Object.FindObjectOfType<DiceController>().RemainingDiceCount);
+                Assert.Equal(4, Object.FindObjectOfType<DiceController>().RemainingDiceCount); // with the Kobold Den's d4
             }
         }
     }

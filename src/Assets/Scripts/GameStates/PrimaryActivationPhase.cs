@@ -1,5 +1,6 @@
 using SolroRel.Abilities;
 using SolroRel.AI;
+using SolroRel.Combat;
 using SolroRel.TurnOrderSystem;
 using SolroRel.UnitGroups;
 using SolroRel.GridSystem;
@@ -10,7 +11,8 @@ namespace SolroRel.GameStates
 {
     /// <summary>
     /// The units act, token by token in the turn order. The activation controller runs each activation; on an AI
-    /// token the AI controller drives it through the game state's commands. When no token is left, the round ends.
+    /// token the AI controller drives it through the game state's commands. What an activation leaves in the combat
+    /// queue (a spawn point's reinforcements) resolves before the next token. When no token is left, the round ends.
     /// A unit that the player selects (by a click, or by cycling) becomes the active unit, if it may act.
     /// </summary>
     public class PrimaryActivationPhase : GameState
@@ -123,6 +125,18 @@ namespace SolroRel.GameStates
                 return;
             }
 
+            if (CombatController.PendingActionsCount > 0)
+            {
+                CombatController.RunCombatQueue(NextActivation);
+            }
+            else
+            {
+                NextActivation();
+            }
+        }
+
+        private void NextActivation ()
+        {
             TurnOrder.Instance.CheckForNewTurn();
             StartActivation();
         }
