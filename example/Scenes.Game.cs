@@ -87,6 +87,7 @@ namespace Example
             UnitActionMenus(controllers);
             AbilityControllers(controllers);
             LootAndBackpack(canvas, controllers);
+            AIControllers(controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>
