@@ -80,8 +80,7 @@ namespace Example
 
         /// <summary>
         /// The environment of the first tile, Mill Road: a lever west of the heroes' start, which a hero beside it can
-        /// pull. The tile's objective that needs the lever comes with the objectives; until then the lever is live from
-        /// the first round.
+        /// pull while the tile's objective that needs it is active.
         /// </summary>
         static void BuildMillRoad()
         {
@@ -103,7 +102,7 @@ namespace Example
                     GridPoint.North, GridPoint.NorthEast, GridPoint.East, GridPoint.SouthEast,
                     GridPoint.South, GridPoint.SouthWest, GridPoint.West, GridPoint.NorthWest
                 });
-            GameController.OnRoundStart += () => { if (script) script.Enable(); };
+            MillRoadObjectives(environment.transform, script);
         }
     }
 }

@@ -86,6 +86,7 @@ namespace Example
             GameSceneMenus(canvas, controllers);
             UnitActionMenus(controllers);
             AbilityControllers(controllers);
+            EncounterEndParts(canvas, controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>

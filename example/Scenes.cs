@@ -28,8 +28,9 @@ namespace Example
             Engine.RegisterScene(GuildHall, BuildGuildHall);
             Engine.RegisterScene(Game, BuildGame);
             foreach (var environment in Resources.LoadAll<TileDataAsset>("Tile Data Assets").Select(tile => tile.SceneName).Distinct())
-                Engine.RegisterScene(environment, () => new GameObject("Environment"));
+                Engine.RegisterScene(environment, BuildEnvironment);
             Engine.RegisterScene("Mill Road", BuildMillRoad);
+            Engine.RegisterScene("Mill Cellar", BuildMillCellar);
         }
 
         static void BuildSplash()

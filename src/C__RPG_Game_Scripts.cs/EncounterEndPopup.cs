@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ReusableScripts.MonoBehaviours;
-using ReusableScripts.Audio;
 using ReusableScripts.Generic;
 using DataStorage;
 using TMPro;
@@ -269,22 +268,22 @@ namespace SolroRel.UI
 
         private void ShowRestartQuestConfirmation()
         {
-            GameSceneMenuController.ShowConfirmationPopup("确定重新开始整个任务?\n(将会丢失所有进度)", SingletonMonoBehaviour<AdventureManager>.Instance.RestartQuest);
+            GameSceneMenuController.ShowConfirmationPopup("确定重新开始整个任务?\n(将会丢失所有进度)", SingletonMonoBehaviour<AdventureManager>.Instance.RestartQuest, null);
         }
 
         private void ShowReplayEncounterConfirmation()
         {
-            GameSceneMenuController.ShowConfirmationPopup("确定重新开始该遭遇战?", SingletonMonoBehaviour<AdventureManager>.Instance.ReplayLastEncounter);
+            GameSceneMenuController.ShowConfirmationPopup("确定重新开始该遭遇战?", SingletonMonoBehaviour<AdventureManager>.Instance.ReplayLastEncounter, null);
         }
 
         private void ShowReturnToGuildhallConfirmation()
         {
-            GameSceneMenuController.ShowConfirmationPopup("确定放弃该任务?\n(将会丢失所有进度)", SingletonMonoBehaviour<AdventureManager>.Instance.RetreatToGuildhall);
+            GameSceneMenuController.ShowConfirmationPopup("确定放弃该任务?\n(将会丢失所有进度)", SingletonMonoBehaviour<AdventureManager>.Instance.RetreatToGuildhall, null);
         }
 
         private void ShowMainMenuConfirmation()
         {
-            GameSceneMenuController.ShowConfirmationPopup("确定退至主菜单?\n(将会丢失所有进度)", SingletonMonoBehaviour<AdventureManager>.Instance.ExitToMainMenu);
+            GameSceneMenuController.ShowConfirmationPopup("确定退至主菜单?\n(将会丢失所有进度)", SingletonMonoBehaviour<AdventureManager>.Instance.ExitToMainMenu, null);
         }
 
         public void ContinueButtonPressed()

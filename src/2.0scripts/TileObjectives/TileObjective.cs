@@ -23,7 +23,7 @@ namespace SolroRel.TileObjectives
             get { return objectiveName; }
         }
 
-        protected ObjectiveState currentState = 0;
+        protected ObjectiveState currentState = ObjectiveState.Queued;
 
         protected List<string> subsequentObjectives = new List<string>();
         protected bool hidden;

@@ -304,9 +304,6 @@ namespace SolroRel.Adventures
         {
             if (QuestIsCompleted)
             {
-                Singleton<QuestCompletion>.Instance.RegisterCompletedQuest(_levelData.UniqueIdentifier, 
-                    _startingHeroes.Select(x => x.BaseHeroData.Identifier).ToArray());
-                
                 SaveGame(true);
                 SceneTransition.Load(false, "Guild Hall");
             }
