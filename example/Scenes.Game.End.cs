@@ -208,15 +208,15 @@ namespace Example
         }
 
         /// <summary>
-        /// The second tile of The Old Mill, the cellar under the millstones: the heroes must clear it of its kobolds,
-        /// the chief and his cutter.
+        /// The second tile of The Old Mill, the cellar under the millstones: the heroes must clear it of the two Kobold
+        /// Cutters that hold it.
         /// </summary>
         static void BuildMillCellar()
         {
             var environment = new GameObject("Environment");
             var objectives = EnvironmentObjectives(environment.transform);
             TileObjective(objectives, "Clear the Cellar",
-                Requirement(ObjectiveRequirementType.KillAllOfType, "Defeat the kobolds", -1, new[] { "Kobold Chief", "Kobold Cutter" }),
+                Requirement(ObjectiveRequirementType.KillAllOfType, "Defeat the kobolds", -1, new[] { "Kobold Cutter" }),
                 VictoryState.Victory);
         }
 

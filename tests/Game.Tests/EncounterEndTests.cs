@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using DataStorage;
 using DataStorage.Inventory;
@@ -160,6 +159,9 @@ namespace Game.Tests
                 game.Do("click " + Popup + "Guild Hall");
                 game.RunUntilScene(Scenes.GuildHall);
                 Assert.True(AdventureManager.InstanceIsNull);
+                string saved = ProfileManagement.Instance.CurrentActiveProfile.SaveSlots.Single(slot => slot.IsAutoSave).SaveSlotFolderPath;
+                QuestCompletion.Instance.Load(saved);
+                PlayerInventory.Instance.Load(saved);
                 Assert.Single(QuestCompletion.Instance.CompletedQuests, quest => quest.QuestIdentifier == Ids.OldMill);
                 Assert.Equal(2, PlayerInventory.Instance.InventoryItems.Single(item => item.ItemIdentifier == SmokeBomb).Count);
             }
