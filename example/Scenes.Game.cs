@@ -88,6 +88,7 @@ namespace Example
             AbilityControllers(controllers);
             LootAndBackpack(canvas, controllers);
             AIControllers(controllers);
+            EncounterEndParts(canvas, controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>
