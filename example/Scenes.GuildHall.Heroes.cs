@@ -20,8 +20,7 @@ namespace Example
     {
         /// <summary>
         /// The hero builder's view of the hero chosen: name and specialties, the die of the hero's faces, the attack
-        /// pattern, the 3D model, and the lounging models of the unlocked heroes in the hall. The unit card
-        /// (HeroCardManager) belongs to the combat scene and is left out; HeroInformationManager's events fed it.
+        /// pattern, the 3D model, the lounging models of the unlocked heroes in the hall, and the unit card.
         /// </summary>
         static void BuildHeroInformation(Transform panel)
         {
@@ -50,6 +49,7 @@ namespace Example
             foreach (var weapon in new[] { "Axe", "Bow", "Crossbow", "Dagger", "Greatsword", "Hammer", "Lance", "Staff", "Sword" })
                 pattern.Set("_" + weapon.ToLowerInvariant() + "PatternImage", Placeholder(weapon + " Pattern"));
             updated.AddPersistentListener((Action)pattern.UpdateHero);
+            BuildHeroCard(panel);
 
             // The model stands in the hall, in front of the hero builder's camera shot.
             new GameObject("Hero Builder Model").AddComponent<HeroModelManager>();

@@ -23,7 +23,7 @@ namespace SolroRel.VFX
 
 		[SerializeField]
 		[HeaderAttribute("On Complete")]
-		private UnityEvent _onComplete;
+		private UnityEngine.Events.UnityEvent _onComplete;
 
 		[SerializeField]
 		private float _delayAfterSpawn = 1;

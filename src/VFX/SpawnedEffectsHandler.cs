@@ -12,7 +12,7 @@ namespace SolroRel.VFX
 		
 		private AudioEvent _spawnAudioEvent;
 
-		private UnityEvent _onComplete;
+		private UnityEngine.Events.UnityEvent _onComplete;
 
 		private float _delayAfterSpawn = 1;
 
@@ -38,7 +38,7 @@ namespace SolroRel.VFX
 		}
 
 		public void Setup(float delayBeforeSpawn, float delayAfterSpawn, List<GameObject> visualEffectsPrefabs, List<Vector3> spawnLocations, bool staggerEffects, float delayBetweenSpawns,
-		                  AudioEvent spawnAudioEvent, bool cleanUpEffects, float delayUntilCleanUp, UnityEvent onComplete){
+		                  AudioEvent spawnAudioEvent, bool cleanUpEffects, float delayUntilCleanUp, UnityEngine.Events.UnityEvent onComplete){
 			_delayBeforeSpawn 		= delayBeforeSpawn;
 			_delayAfterSpawn		= delayAfterSpawn;
 			_visualEffectsPrefabs 	= new List<GameObject>(visualEffectsPrefabs);

@@ -1,5 +1,3 @@
-using ExtensionMethods;
-
 namespace SolroRel.Adventures
 {
     public enum HeroAdventureStatus : int

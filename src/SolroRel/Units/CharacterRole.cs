@@ -1,5 +1,3 @@
-using ExtensionMethods;
-
 namespace SolroRel.Units
 {
     public enum CharacterRole : int

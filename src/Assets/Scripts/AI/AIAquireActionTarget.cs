@@ -7,12 +7,12 @@ namespace SolroRel.AI
 
         }
 
-        public SolroRel.GridSystem.ISquareScript AimedActionTarget()
+        public SolroRel.ISquareScript AimedActionTarget()
         {
             return null;
         }
 
-        public SolroRel.GridSystem.ISquareScript MoveTarget()
+        public SolroRel.ISquareScript MoveTarget()
         {
             return null;
         }

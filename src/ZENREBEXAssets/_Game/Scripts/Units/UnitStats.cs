@@ -1,3 +1,5 @@
+using SolroRel.UnitDataManagement;
+
 namespace SolroRel.Units
 {
     public class UnitStats : IUnitStats
@@ -15,11 +17,11 @@ namespace SolroRel.Units
             armorBase = armor;
         }
 
-        public int HealthTotal => healthTotal;
+        public int MaxHealth => healthTotal;
 
-        public int MovementAmount => movementAmount;
+        public int Movement => movementAmount;
 
-        public int ArmorBase => armorBase;
+        public int Armor => armorBase;
 
         public static UnitStats Default => new UnitStats(4, 4, 0); //已定义 常规4血 4移 0护甲
     }

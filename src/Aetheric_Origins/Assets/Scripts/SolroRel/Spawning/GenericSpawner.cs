@@ -2,10 +2,8 @@
 using System.Collections.Generic;
 using ReusableScripts.MonoBehaviours;
 using SolroRel.Adventures;
-using SolroRel.CharacterData.Enemy;
+using CharacterData.Enemy;
 using SolroRel.GridSystem;
-using SolroRel.MapDataExchange;
-using SolroRel.Players;
 using SolroRel.UnitGroups;
 using SolroRel.Units;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using SolroRel.Units;
 using SolroRel.Combat;
-using SolroRel.Managers;
 
 namespace SolroRel.Abilities
 {

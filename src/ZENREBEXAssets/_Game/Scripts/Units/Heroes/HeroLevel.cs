@@ -1,4 +1,5 @@
 using SolroRel.Abilities;
+using SolroRel.UnitDataManagement;
 
 namespace SolroRel.Units.Heroes
 {
