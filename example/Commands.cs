@@ -263,7 +263,7 @@ namespace Example
 
         /// <summary>
         /// A drag from the board: the button goes down over one object, is held while the mouse moves to the other (on
-        /// the board, or a UI object that the pointer enters), and goes up there.
+        /// the board, a frame on each square between, or a UI object that the pointer enters), and goes up there.
         /// </summary>
         static void BoardDrag(GameObject from, GameObject to)
         {
@@ -271,7 +271,18 @@ namespace Example
             Rewired.ReInput.Press("Mouse Primary");
             Engine.Step();
             Rewired.ReInput.Press("Mouse Primary");
-            if (OnBoard(to)) MoveMouse(Camera.main.WorldToScreenPoint(to.transform.position));
+            if (OnBoard(to))
+            {
+                Vector3 start = from.transform.position, end = to.transform.position;
+                int squares = Mathf.RoundToInt(Mathf.Max(Mathf.Abs(end.x - start.x), Mathf.Abs(end.z - start.z)));
+                for (int i = 1; i < squares; i++)
+                {
+                    MoveMouse(Camera.main.WorldToScreenPoint(Vector3.Lerp(start, end, (float)i / squares)));
+                    Engine.Step();
+                    Rewired.ReInput.Press("Mouse Primary");
+                }
+                MoveMouse(Camera.main.WorldToScreenPoint(end));
+            }
             else
             {
                 MoveMouse(to.transform.position);

@@ -47,7 +47,8 @@ namespace Example
                 {
                     DemoLevel("Level Assets/The Old Mill",
                         DemoHero("Brannoc (f400eb43-56cc-4952-8f4c-7133b0682e1d)", "Iron Sword (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01)", null, "Ember Crystal (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a03)", null),
-                        DemoHero("Ysolde (18302499-538f-4fc1-ac50-aace03368229)", null, "Leather Jerkin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a02)", null, "Lucky Coin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a04)"))
+                        DemoHero("Ysolde (18302499-538f-4fc1-ac50-aace03368229)", null, "Leather Jerkin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a02)", null, "Lucky Coin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a04)")),
+                    TutorialDemoLevel()
                 });
         }
 

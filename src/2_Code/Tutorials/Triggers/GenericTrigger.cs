@@ -13,7 +13,7 @@ namespace SolroRel.Tutorials
 		protected bool deactivateWhenTriggered = true;
 
 		[SerializeField]
-		protected UnityEvent OnTrigger;
+		protected UnityEngine.Events.UnityEvent OnTrigger;
 
 		protected bool _active;
 		public bool Active { get { return _active; } }

@@ -409,6 +409,7 @@ namespace SolroRel.Units
             activationInProgress = false;
             UpdateActivationCircleState();
             OnStatChange();
+            CombatEvents.UnitActivationHasEnded(this);
         }
 
         /// <summary>
