@@ -10,10 +10,10 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    /// <summary>The typed commands: frames, show, click, drag, key, button, mouse and quit.</summary>
+    /// <summary>The typed commands: frames, show, click, drag, type, key, button, mouse and quit.</summary>
     public sealed class Commands
     {
-        const string Help = "commands: frames N | show | click [right] PATH | drag PATH PATH | key NAME | button NAME | mouse X Y | quit";
+        const string Help = "commands: frames N | show | click [right] PATH | drag PATH PATH | type PATH TEXT | key NAME | button NAME | mouse X Y | quit";
         readonly TextWriter _out;
 
         public Commands(TextWriter output) { _out = output; }
@@ -54,6 +54,7 @@ namespace Example
                     });
                     break;
                 case "drag": Drag(rest); break;
+                case "type": Type(rest); break;
                 case "key":
                     if (Enum.TryParse(rest, true, out KeyCode key))
                     {
@@ -203,6 +204,11 @@ namespace Example
                     BoardDrag(from, to);
                     return;
                 }
+                if (ExecuteEvents.GetEventHandler<IPointerDownHandler>(from) == null && ExecuteEvents.GetEventHandler<IDragHandler>(from) == null)
+                {
+                    MouseDrag(from, to);
+                    return;
+                }
                 var data = Pointer(from);
                 data.pointerPress = ExecuteEvents.ExecuteHierarchy(from, data, ExecuteEvents.pointerDownHandler);
                 data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(from);
@@ -218,6 +224,39 @@ namespace Example
                 ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
                 data.dragging = false;
             }));
+        }
+
+        /// <summary>
+        /// A drag of a UI object that takes no drag events: the game reads the mouse's button itself, as on the board.
+        /// The pointer enters the object, the button goes down, and it is held while the pointer leaves for the other
+        /// object, where it goes up.
+        /// </summary>
+        static void MouseDrag(GameObject from, GameObject to)
+        {
+            MoveMouse(from.transform.position);
+            ExecuteEvents.ExecuteHierarchy(from, Pointer(from), ExecuteEvents.pointerEnterHandler);
+            Rewired.ReInput.Press("Mouse Primary");
+            Engine.Step();
+            Rewired.ReInput.Press("Mouse Primary");
+            ExecuteEvents.ExecuteHierarchy(from, Pointer(to), ExecuteEvents.pointerExitHandler);
+            MoveMouse(to.transform.position);
+            ExecuteEvents.ExecuteHierarchy(to, Pointer(to), ExecuteEvents.pointerEnterHandler);
+            Engine.Step();
+            Engine.Step();
+            ExecuteEvents.ExecuteHierarchy(to, Pointer(to), ExecuteEvents.pointerExitHandler);
+        }
+
+        /// <summary>Types TEXT into the input field at PATH, as the keyboard would, replacing what it held. PATH may hold spaces.</summary>
+        void Type(string rest)
+        {
+            int split = Enumerable.Range(0, rest.Length).Where(i => rest[i] == ' ')
+                .FirstOrDefault(i => Resolve(rest.Substring(0, i)) is GameObject go && go.GetComponent<InputField>() != null);
+            if (split <= 0)
+            {
+                _out.WriteLine("type needs an input field's path and the text, e.g. type Canvas/Name Ysolde");
+                return;
+            }
+            Resolve(rest.Substring(0, split)).GetComponent<InputField>().text = rest.Substring(split + 1);
         }
 
         void Mouse(string rest)

@@ -89,6 +89,7 @@ namespace Example
             LootAndBackpack(canvas, controllers);
             AIControllers(controllers);
             EncounterEndParts(canvas, controllers);
+            StoryParts(canvas, controllers);
         }
 
         /// <summary>The squares of the board: a collider that the mouse's ray hits, and the square's script.</summary>

@@ -14,7 +14,7 @@ namespace Example
     public static partial class Scenes
     {
         /// <summary>The places on the map that the quests use.</summary>
-        static readonly LevelLocation[] MapLocations = { LevelLocation.RiverFlats, LevelLocation.Caves };
+        static readonly LevelLocation[] MapLocations = { LevelLocation.RiverFlats, LevelLocation.Caves, LevelLocation.EastBank };
 
         /// <summary>
         /// The quest map: one location icon per place on the map, hidden until a quest available there is registered.

@@ -31,6 +31,7 @@ namespace Example
                 Engine.RegisterScene(environment, BuildEnvironment);
             Engine.RegisterScene("Mill Road", BuildMillRoad);
             Engine.RegisterScene("Mill Cellar", BuildMillCellar);
+            RegisterStoryScenes();
         }
 
         static void BuildSplash()
