@@ -32,6 +32,7 @@ namespace Example
             Engine.RegisterScene("Mill Road", BuildMillRoad);
             Engine.RegisterScene("Mill Cellar", BuildMillCellar);
             Engine.RegisterScene("Training Yard", BuildTrainingYard);
+            RegisterStoryScenes();
         }
 
         static void BuildSplash()
