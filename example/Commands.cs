@@ -77,8 +77,8 @@ namespace Example
         }
 
         /// <summary>
-        /// Prints the loaded scenes, then the active objects that hold text, images, buttons or sliders, with their
-        /// paths and values. Where objects share a path, each gets #N, which click and drag take too.
+        /// Prints the loaded scenes, then the active objects that hold text, images, buttons, sliders or sounds, with
+        /// their paths and values. Where objects share a path, each gets #N, which click and drag take too.
         /// </summary>
         void Show()
         {
@@ -119,6 +119,8 @@ namespace Example
                 return "[die, " + die.DiceFace + (die.IsActive ? "]" : ", not active]");
             if (go.GetComponent<SolroRel.ISquareScript>() is SolroRel.ISquareScript square)
                 return square.IsOccupied ? "[square, " + square.OccupyingObject.Name + "]" : null;
+            if (go.GetComponents<AudioSource>().Select(Sound).Where(sound => sound != null).ToList() is var sounds && sounds.Count > 0)
+                return string.Join(" ", sounds);
             if (go.GetComponentsInParent<CanvasGroup>().Any(group => group.enabled && group.alpha <= 0f)) return null;
             if (go.GetComponent<SolroRel.UI.UnitUI.UICardScript>() is SolroRel.UI.UnitUI.UICardScript card && card != null)
                 return "[card, " + card.CombatObject.Name + "]";
@@ -142,6 +144,14 @@ namespace Example
             if (go.GetComponent<Image>() is Image image && image.sprite != null && image.enabled)
                 return string.Format(CultureInfo.InvariantCulture, "[image {0}, alpha {1:0.00}]", image.sprite.name, image.color.a);
             return null;
+        }
+
+        /// <summary>An audio source that plays a clip, or has played a one-shot, with its volume.</summary>
+        static string Sound(AudioSource source)
+        {
+            string playing = source.isPlaying ? string.Format(CultureInfo.InvariantCulture, "[audio {0}, volume {1:0.00}{2}]", source.clip.name, source.volume, source.loop ? ", looped" : string.Empty) : null;
+            string oneShot = source.lastOneShot != null ? string.Format(CultureInfo.InvariantCulture, "[audio one-shot {0}, volume {1:0.00}]", source.lastOneShot.name, source.lastOneShotVolume) : null;
+            return playing == null || oneShot == null ? playing ?? oneShot : playing + " " + oneShot;
         }
 
         static string Health(SolroRel.Units.ICombatObject unit)

@@ -23,6 +23,7 @@ namespace Example
         {
             new GameObject("Save Information Clearing").AddComponent<SaveInformationClearing>();
             new GameObject("Hero Party Information").AddComponent<HeroPartyInformation>();
+            MainMenuPlatform();
 
             var canvas = Canvas();
             Button("Options", canvas, null, 20, 400).gameObject.AddComponent<OptionsButton>()

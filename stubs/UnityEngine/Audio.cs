@@ -1,4 +1,5 @@
-// Stand-in for Unity's audio: a clip is a blank placeholder, and an AudioSource keeps its clip, volume and playing flag.
+// Stand-in for Unity's audio: a clip is a blank placeholder, and an AudioSource keeps its clip, volume and playing flag,
+// and the last one-shot it played with its volume (not Unity's API: what the start's show prints in place of the sound).
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -21,6 +22,13 @@ namespace UnityEngine
 
         public void Play() { isPlaying = m_Clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public AudioClip lastOneShot { get; private set; }
+        public float lastOneShotVolume { get; private set; }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            lastOneShot = clip;
+            lastOneShotVolume = volumeScale * m_Volume;
+        }
     }
 }

@@ -61,7 +61,7 @@ namespace UnityEngine
 
         public static void Frames(int count) { for (int i = 0; i < count && !QuitRequested; i++) Step(); }
 
-        /// <summary>One frame: loads, Start, Update, Invoke, coroutines, LateUpdate, end of frame, then destruction.</summary>
+        /// <summary>One frame: loads, Start, FixedUpdate (one fixed step a frame), Update, Invoke, coroutines, LateUpdate, end of frame, then destruction.</summary>
         public static void Step()
         {
             Time.Advance();
@@ -69,6 +69,7 @@ namespace UnityEngine
             Rewired.ReInput.BeginFrame();
             ProcessLoads();
             StartPhase();
+            SendToAll("FixedUpdate");
             SendToAll("Update");
             RunInvocations();
             RunCoroutines(false);
