@@ -21,9 +21,10 @@ namespace Game.Tests
     public class PlatformTests
     {
         /// <summary>The demo level (The Old Mill, Normal) at its first tile, Mill Road, on the hero formation.</summary>
-        static GameRun DemoLevel()
+        static GameRun DemoLevel(int seed = 0)
         {
             var game = new GameRun();
+            if (seed > 0) UnityEngine.Random.InitState(seed);
             game.RunUntilScene(Scenes.MainMenu);
             game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
             game.RunUntilScene(Scenes.Game);
@@ -94,15 +95,29 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The first seed on which round 1 reaches a hero's token with the Kobold Den still at no darkness power.</summary>
+        static GameRun HeroTurnWithTheDenAtNoPower()
+        {
+            for (int seed = 1; seed <= 50; seed++)
+            {
+                var game = DemoLevel(seed);
+                game.Do("click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
+                for (int i = 0; i < 200 && !(GameController.CurrentGameStateID == GameStateID.PrimaryActionPhase && TurnOrder.IsHumanTurn); i++)
+                    Engine.Step();
+                if (TurnOrder.IsHumanTurn && Den.DarknessPower == 0) return game;
+                game.Dispose();
+            }
+            throw new InvalidOperationException("no seed gives a hero's turn with the den at no power");
+        }
+
+        static SpawnPoint Den { get { return (SpawnPoint)SpawnPointController.GetSpawnPoints().Single(); } }
+
         [Fact]
         public void TheKoboldDenSoundsAsItGainsPowerAndTheCutterItCallsAsItSpawns()
         {
-            using (var game = DemoLevel())
+            using (var game = HeroTurnWithTheDenAtNoPower())
             {
-                game.Do("click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
-                for (int i = 0; i < 3000 && !(GameController.CurrentGameStateID == GameStateID.PrimaryActionPhase && TurnOrder.IsHumanTurn && !CombatController.InProgress); i++)
-                    Engine.Step();
-                var den = (SpawnPoint)SpawnPointController.GetSpawnPoints().Single();
+                var den = Den;
                 var sounds = AudioController.Instance.sfxAudioSource;
 
                 den.AssignActionDice(ActionDiceFace.Skull);
