@@ -13,6 +13,7 @@ using SolroRel.TurnOrderSystem;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -22,24 +23,6 @@ namespace Game.Tests
     /// </summary>
     public class AITests
     {
-        /// <summary>Round 1 once its first unit is active, on the first seed that gives the wanted first turn.</summary>
-        static GameRun Round1(Func<bool> firstTurn)
-        {
-            for (int seed = 1; seed <= 50; seed++)
-            {
-                var game = new GameRun();
-                UnityEngine.Random.InitState(seed);
-                game.RunUntilScene(Scenes.MainMenu);
-                game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-                game.RunUntilScene(Scenes.Game);
-                game.Do("frames 5", "click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
-                for (int i = 0; i < 200 && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || Active == null); i++) Engine.Step();
-                if (Active != null && firstTurn()) return game;
-                game.Dispose();
-            }
-            throw new InvalidOperationException("no seed gives the wanted first turn");
-        }
-
         /// <summary>
         /// Runs frames until the condition holds, as a player who only ends the heroes' turns would play: the dice are
         /// handed out by Auto Assign, each hero ends its turn through the action wheel, the kobolds act on their own.
@@ -57,8 +40,6 @@ namespace Game.Tests
             }
             Assert.True(done());
         }
-
-        static IUnitScript Active { get { return ActivationController.Instance == null ? null : ActivationController.Instance.ActiveUnit; } }
 
         static IUnitScript Unit(string name) { return UnitController.GetUnits().First(unit => unit.Name == name); }
 

@@ -11,6 +11,7 @@ using SolroRel.UnitGroups;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -19,30 +20,6 @@ namespace Game.Tests
     {
         const string Wheel = "Canvas/Menus/Action Wheel/Items/";
         const string Bubble = "Canvas/Menus/Action Confirmation/";
-
-        /// <summary>
-        /// Round 1 of the demo level's first tile once its first unit is active, on the first seed that gives the
-        /// wanted first turn (by default the heroes').
-        /// </summary>
-        static GameRun Round1(Func<bool> firstTurn = null)
-        {
-            for (int seed = 1; seed <= 50; seed++)
-            {
-                var game = new GameRun();
-                UnityEngine.Random.InitState(seed);
-                game.RunUntilScene(Scenes.MainMenu);
-                game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-                game.RunUntilScene(Scenes.Game);
-                game.Do("frames 5", "click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
-                for (int i = 0; i < 200 && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || Active == null); i++) Engine.Step();
-                Assert.NotNull(Active);
-                if (firstTurn == null ? !TurnOrder.IsAITurn : firstTurn()) return game;
-                game.Dispose();
-            }
-            throw new InvalidOperationException("no seed gives the wanted first turn");
-        }
-
-        static IUnitScript Active { get { return ActivationController.Instance == null ? null : ActivationController.Instance.ActiveUnit; } }
 
         static IUnitScript Unit(string name) { return UnitController.GetUnits().First(unit => unit.Name == name); }
 

@@ -7,8 +7,12 @@ using DifficultySetting;
 using Example;
 using LevelData;
 using Meta.MetaInformation;
+using SolroRel;
 using SolroRel.Adventures;
+using SolroRel.GameStates;
 using SolroRel.SceneTransitions;
+using SolroRel.TurnOrderSystem;
+using SolroRel.Units;
 using UnityEngine;
 using Xunit;
 
@@ -67,6 +71,31 @@ namespace Game.Tests
             SceneTransition.LoadGameScene(adventure.CurrentTileData.SceneName);
             RunUntilScene(Scenes.Loading);
         }
+
+        /// <summary>
+        /// Round 1 of the demo level's first tile once its first unit is active, on the first seed that gives the
+        /// wanted first turn (by default the heroes').
+        /// </summary>
+        public static GameRun Round1(Func<bool> firstTurn = null)
+        {
+            for (int seed = 1; seed <= 50; seed++)
+            {
+                var game = new GameRun();
+                UnityEngine.Random.InitState(seed);
+                game.RunUntilScene(Scenes.MainMenu);
+                game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
+                game.RunUntilScene(Scenes.Game);
+                game.Do("frames 5", "click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
+                for (int i = 0; i < 200 && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || Active == null); i++) Engine.Step();
+                Assert.NotNull(Active);
+                if (firstTurn == null ? !TurnOrder.IsAITurn : firstTurn()) return game;
+                game.Dispose();
+            }
+            throw new InvalidOperationException("no seed gives the wanted first turn");
+        }
+
+        /// <summary>The unit whose activation runs, if any.</summary>
+        public static IUnitScript Active { get { return ActivationController.Instance == null ? null : ActivationController.Instance.ActiveUnit; } }
 
         /// <summary>Runs one frame, then frames until the scene is active, at most the given number.</summary>
         public void RunUntilScene(string scene, int maxFrames = 1000)

@@ -17,6 +17,7 @@ using SolroRel.TurnOrderSystem;
 using SolroRel.Units;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -54,8 +55,6 @@ namespace Game.Tests
             }
             throw new InvalidOperationException("no seed gives the heroes the first turn");
         }
-
-        static IUnitScript Active { get { return ActivationController.Instance == null ? null : ActivationController.Instance.ActiveUnit; } }
 
         static IUnitScript Unit(string name) { return UnitController.GetUnits().First(unit => unit.Name == name); }
 
