@@ -85,16 +85,23 @@ namespace Example
         static void BuildMillRoad()
         {
             var environment = new GameObject("Environment");
-            var lever = new GameObject("Lever");
-            lever.transform.SetParent(environment.transform, false);
-            lever.transform.position = new Vector3(0f, 0f, 2f);
-            var graphics = new GameObject("Lever Graphics");
-            graphics.transform.SetParent(lever.transform, false);
-            var script = lever.AddComponent<InteractableObjectScript>()
-                .Set("objectName", "Lever")
-                .Set("objectiveTag", "Lever")
+            var lever = Interactable(environment.transform, "Lever", new GridPoint(0, 2));
+            MillRoadObjectives(environment.transform, lever);
+        }
+
+        /// <summary>An object on the board that a hero on one of the eight squares around it can use while an objective that needs it is active.</summary>
+        static InteractableObjectScript Interactable(Transform environment, string name, GridPoint point)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(environment, false);
+            go.transform.position = new Vector3(point.x, 0f, point.y);
+            var graphics = new GameObject(name + " Graphics");
+            graphics.transform.SetParent(go.transform, false);
+            return go.AddComponent<InteractableObjectScript>()
+                .Set("objectName", name)
+                .Set("objectiveTag", name)
                 .Set("graphicsObject", graphics)
-                .Set("gridPoint", new GridPoint(0, 2))
+                .Set("gridPoint", point)
                 .Set("allegianceRequirement", Allegiance.Heroes)
                 .Set("unitAnim", CharacterAnimationType.Interact)
                 .Set("interactionZonePoints", new List<GridPoint>
@@ -102,7 +109,6 @@ namespace Example
                     GridPoint.North, GridPoint.NorthEast, GridPoint.East, GridPoint.SouthEast,
                     GridPoint.South, GridPoint.SouthWest, GridPoint.West, GridPoint.NorthWest
                 });
-            MillRoadObjectives(environment.transform, script);
         }
     }
 }

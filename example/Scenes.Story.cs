@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using CharacterData.Hero;
 using Loot;
 using SolroRel;
-using SolroRel.Abilities;
 using SolroRel.Adventures;
-using SolroRel.InteractableObjects;
 using SolroRel.Story;
 using SolroRel.TileObjectives;
 using SolroRel.UI;
@@ -121,28 +118,6 @@ namespace Example
             var moorEvent = new UnityEngine.Events.UnityEvent();
             moorEvent.AddPersistentListener((Action<GameObject>)story.TriggerStoryModule, moored.gameObject);
             moor.Set("triggerOnComplete", moorEvent);
-        }
-
-        /// <summary>An object on the board that a hero on a square beside it (not across a corner) can use while an objective that needs it is active.</summary>
-        static InteractableObjectScript Interactable(Transform environment, string name, GridPoint point)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(environment, false);
-            go.transform.position = new Vector3(point.x, 0f, point.y);
-            var graphics = new GameObject(name + " Graphics");
-            graphics.transform.SetParent(go.transform, false);
-            return go.AddComponent<InteractableObjectScript>()
-                .Set("objectName", name)
-                .Set("objectiveTag", name)
-                .Set("graphicsObject", graphics)
-                .Set("gridPoint", point)
-                .Set("allegianceRequirement", Allegiance.Heroes)
-                .Set("unitAnim", CharacterAnimationType.Interact)
-                .Set("interactionZonePoints", new List<GridPoint>
-                {
-                    GridPoint.North, GridPoint.NorthEast, GridPoint.East, GridPoint.SouthEast,
-                    GridPoint.South, GridPoint.SouthWest, GridPoint.West, GridPoint.NorthWest
-                });
         }
 
         /// <summary>
