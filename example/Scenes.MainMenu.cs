@@ -19,6 +19,9 @@ namespace Example
 {
     public static partial class Scenes
     {
+        const string Brannoc = "Brannoc (f400eb43-56cc-4952-8f4c-7133b0682e1d)";
+        const string Ysolde = "Ysolde (18302499-538f-4fc1-ac50-aace03368229)";
+
         static void BuildMainMenu()
         {
             new GameObject("Save Information Clearing").AddComponent<SaveInformationClearing>();
@@ -47,8 +50,8 @@ namespace Example
                 .Set("_demoLevels", new List<DemoLevelData>
                 {
                     DemoLevel("Level Assets/The Old Mill",
-                        DemoHero("Brannoc (f400eb43-56cc-4952-8f4c-7133b0682e1d)", "Iron Sword (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01)", null, "Ember Crystal (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a03)", null),
-                        DemoHero("Ysolde (18302499-538f-4fc1-ac50-aace03368229)", null, "Leather Jerkin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a02)", null, "Lucky Coin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a04)")),
+                        DemoHero(Brannoc, "Iron Sword (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a01)", null, "Ember Crystal (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a03)", null),
+                        DemoHero(Ysolde, null, "Leather Jerkin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a02)", null, "Lucky Coin (7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a04)")),
                     TutorialDemoLevel()
                 });
         }

@@ -14,9 +14,6 @@ namespace Example
 {
     public static partial class Scenes
     {
-        const string Brannoc = "Brannoc (f400eb43-56cc-4952-8f4c-7133b0682e1d)";
-        const string Ysolde = "Ysolde (18302499-538f-4fc1-ac50-aace03368229)";
-
         /// <summary>
         /// The tutorial quest, The Training Yard, as a demo level of the main menu: its tutorial gives it its own
         /// heroes, so the demo's are the same two.
