@@ -45,18 +45,6 @@ namespace Game.Tests
 
         static List<IUnitScript> Cutters { get { return UnitController.GetUnits().Where(unit => unit.Name == "Kobold Cutter" && unit.IsValidTarget).ToList(); } }
 
-        static SpawnPoint Den { get { return (SpawnPoint)SpawnPointController.GetSpawnPoints().Single(); } }
-
-        /// <summary>Moves a unit to a square as the physical effects do.</summary>
-        static void Place(IUnitScript unit, int x, int y)
-        {
-            var square = DungeonController.GetSquareScript(x, y);
-            unit.CurrentSquare.ClearOccupation();
-            square.Occupy(unit);
-            unit.SetSquare(square);
-            unit.SetPosition(square.WorldPos);
-        }
-
         /// <summary>The first hero that a hit reaches from now on.</summary>
         static Func<IUnitScript> FirstHeroHit()
         {

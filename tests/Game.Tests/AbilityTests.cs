@@ -18,6 +18,7 @@ using SolroRel.Units;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -58,15 +59,6 @@ namespace Game.Tests
         static ISquareScript Square(int x, int y) { return DungeonController.GetSquareScript(x, y); }
 
         static IAbilityComponent Ability(IUnitScript unit, string name) { return unit.GetAbilities(AbilityTriggerType.OnCast).First(a => a.Name == name).GetFirst(); }
-
-        /// <summary>Moves a unit to a square as the physical effects do.</summary>
-        static void Place(IUnitScript unit, int x, int y)
-        {
-            unit.CurrentSquare.ClearOccupation();
-            Square(x, y).Occupy(unit);
-            unit.SetSquare(Square(x, y));
-            unit.SetPosition(Square(x, y).WorldPos);
-        }
 
         /// <summary>
         /// Starts something that queues combat actions, runs the queue if nothing runs it yet, and runs frames until the

@@ -10,6 +10,7 @@ using Meta.MetaInformation;
 using SolroRel;
 using SolroRel.Adventures;
 using SolroRel.GameStates;
+using SolroRel.GridSystem;
 using SolroRel.SceneTransitions;
 using SolroRel.TurnOrderSystem;
 using SolroRel.Units;
@@ -94,8 +95,21 @@ namespace Game.Tests
             throw new InvalidOperationException("no seed gives the wanted first turn");
         }
 
+        /// <summary>Mill Road's spawner, the Kobold Den.</summary>
+        public static SpawnPoint Den { get { return (SpawnPoint)SpawnPointController.GetSpawnPoints().Single(); } }
+
         /// <summary>The unit whose activation runs, if any.</summary>
         public static IUnitScript Active { get { return ActivationController.Instance == null ? null : ActivationController.Instance.ActiveUnit; } }
+
+        /// <summary>Moves a unit to a square as the physical effects do.</summary>
+        public static void Place(IUnitScript unit, int x, int y)
+        {
+            var square = DungeonController.GetSquareScript(x, y);
+            unit.CurrentSquare.ClearOccupation();
+            square.Occupy(unit);
+            unit.SetSquare(square);
+            unit.SetPosition(square.WorldPos);
+        }
 
         /// <summary>Runs one frame, then frames until the scene is active, at most the given number.</summary>
         public void RunUntilScene(string scene, int maxFrames = 1000)

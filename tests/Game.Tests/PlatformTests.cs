@@ -14,6 +14,7 @@ using ThirdPartyIntegration.Generic;
 using ThirdPartyIntegration.Steam;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -95,27 +96,10 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The first seed on which round 1 reaches a hero's token with the Kobold Den still at no darkness power.</summary>
-        static GameRun HeroTurnWithTheDenAtNoPower()
-        {
-            for (int seed = 1; seed <= 50; seed++)
-            {
-                var game = DemoLevel(seed);
-                game.Do("click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
-                for (int i = 0; i < 200 && !(GameController.CurrentGameStateID == GameStateID.PrimaryActionPhase && TurnOrder.IsHumanTurn); i++)
-                    Engine.Step();
-                if (TurnOrder.IsHumanTurn && Den.DarknessPower == 0) return game;
-                game.Dispose();
-            }
-            throw new InvalidOperationException("no seed gives a hero's turn with the den at no power");
-        }
-
-        static SpawnPoint Den { get { return (SpawnPoint)SpawnPointController.GetSpawnPoints().Single(); } }
-
         [Fact]
         public void TheKoboldDenSoundsAsItGainsPowerAndTheCutterItCallsAsItSpawns()
         {
-            using (var game = HeroTurnWithTheDenAtNoPower())
+            using (var game = Round1(() => TurnOrder.IsHumanTurn && Den.DarknessPower == 0))
             {
                 var den = Den;
                 var sounds = AudioController.Instance.sfxAudioSource;
