@@ -32,9 +32,7 @@ namespace Game.Tests
         static GameRun Formation()
         {
             var game = new GameRun();
-            game.RunUntilScene(Scenes.MainMenu);
-            game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-            game.RunUntilScene(Scenes.Game);
+            game.EnterDemoLevel();
             game.Do("frames 5");
             return game;
         }

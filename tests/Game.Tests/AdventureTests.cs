@@ -49,9 +49,7 @@ namespace Game.Tests
         {
             using (var game = new GameRun())
             {
-                game.RunUntilScene(Scenes.MainMenu);
-                game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-                game.RunUntilScene(Scenes.Game);
+                game.EnterDemoLevel();
                 game.Do("frames 5");
                 Assert.True(Loaded("Mill Road"));
                 var heroes = AdventureManager.Instance.AllHeroes;

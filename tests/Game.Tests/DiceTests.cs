@@ -22,9 +22,7 @@ namespace Game.Tests
         static GameRun AtTheDicePhase()
         {
             var game = new GameRun();
-            game.RunUntilScene(Scenes.MainMenu);
-            game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-            game.RunUntilScene(Scenes.Game);
+            game.EnterDemoLevel();
             Random.InitState(4);
             game.Do("frames 5", "click Canvas/Hero Formation/Ready", "frames 240");
             return game;

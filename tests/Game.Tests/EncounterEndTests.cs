@@ -11,6 +11,7 @@ using SolroRel.Units;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -21,17 +22,6 @@ namespace Game.Tests
         const string SmokeBomb = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a10";
         const string Confirm = "Canvas/Menus/Confirmation Popup/Box/Confirm";
         static readonly string[] PopupButtons = { "Continue", "Guild Hall", "Retreat", "Save", "Load", "Replay", "Restart", "Main Menu" };
-
-        /// <summary>The demo level (The Old Mill, Normal difficulty) at its first tile, once the objectives are set up.</summary>
-        static GameRun DemoLevel()
-        {
-            var game = new GameRun();
-            game.RunUntilScene(Scenes.MainMenu);
-            game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-            game.RunUntilScene(Scenes.Game);
-            game.Do("frames 30");
-            return game;
-        }
 
         static IUnitScript Unit(string name) { return UnitController.GetUnits().First(unit => unit.Name == name); }
 

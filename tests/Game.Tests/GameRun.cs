@@ -63,6 +63,23 @@ namespace Game.Tests
             RunUntilScene(Scenes.GuildHall);
         }
 
+        /// <summary>From the start, through the main menu's first demo level (The Old Mill, Normal), into its first tile.</summary>
+        public void EnterDemoLevel()
+        {
+            RunUntilScene(Scenes.MainMenu);
+            Do("click Canvas/Demo Levels/Demo Level(Clone)");
+            RunUntilScene(Scenes.Game);
+        }
+
+        /// <summary>The demo level at its first tile, Mill Road, on the hero formation, once the objectives are set up.</summary>
+        public static GameRun DemoLevel()
+        {
+            var game = new GameRun();
+            game.EnterDemoLevel();
+            game.Do("frames 30");
+            return game;
+        }
+
         /// <summary>From the guild hall, as the quest slip's Ready does: The Old Mill with the unlocked heroes, to its first tile's loading screen.</summary>
         public void StartOldMill()
         {
@@ -83,9 +100,7 @@ namespace Game.Tests
             {
                 var game = new GameRun();
                 UnityEngine.Random.InitState(seed);
-                game.RunUntilScene(Scenes.MainMenu);
-                game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-                game.RunUntilScene(Scenes.Game);
+                game.EnterDemoLevel();
                 game.Do("frames 5", "click Canvas/Hero Formation/Ready", "frames 240", "click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign");
                 for (int i = 0; i < 200 && (GameController.CurrentGameStateID != GameStateID.PrimaryActionPhase || Active == null); i++) Engine.Step();
                 Assert.NotNull(Active);

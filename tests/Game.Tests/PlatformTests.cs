@@ -21,18 +21,6 @@ namespace Game.Tests
     /// <summary>Analytics, achievements and sign-in, crash reporting, and the combat's music and sounds.</summary>
     public class PlatformTests
     {
-        /// <summary>The demo level (The Old Mill, Normal) at its first tile, Mill Road, on the hero formation.</summary>
-        static GameRun DemoLevel(int seed = 0)
-        {
-            var game = new GameRun();
-            if (seed > 0) UnityEngine.Random.InitState(seed);
-            game.RunUntilScene(Scenes.MainMenu);
-            game.Do("click Canvas/Demo Levels/Demo Level(Clone)");
-            game.RunUntilScene(Scenes.Game);
-            game.Do("frames 30");
-            return game;
-        }
-
         /// <summary>The log lines written while the action runs.</summary>
         static List<string> Logged(Action run)
         {
