@@ -22,6 +22,11 @@ namespace SolroRel.Tutorials
 			GameController.OnGameStateChanged -= OnGameStateChanged;
 		}
 
+		private void OnDestroy()
+		{
+			GameController.OnGameStateChanged -= OnGameStateChanged;
+		}
+
 		private void OnGameStateChanged(GameStateID gameStateID)
 		{
 			if (gameStateID == _targetGameState && !_invoked)
