@@ -56,7 +56,7 @@ namespace GuildHall.QuestSelectionData
         }
 
         /// <summary>
-        /// Remove the entry of a given consumable item from the list of equipped consumables.
+        /// Remove a quantity of a given consumable item from the list of equipped consumables.
         /// </summary>
         public void RemoveConsumableItems(ConsumableItemData consumableItem, int count = 1)
         {
@@ -78,8 +78,12 @@ namespace GuildHall.QuestSelectionData
                 return;
             }
 
-            KeyValuePair<ConsumableItemData, int> itemToRemove = _equippedConsumableItems.First(x => x.Key.UniqueIdentifier == consumableItem.UniqueIdentifier);
-            _equippedConsumableItems.Remove(itemToRemove);
+            int indexToRemove = _equippedConsumableItems.FindIndex(x => x.Key.UniqueIdentifier == consumableItem.UniqueIdentifier);
+            KeyValuePair<ConsumableItemData, int> itemToRemove = _equippedConsumableItems[indexToRemove];
+            if (itemToRemove.Value > count)
+                _equippedConsumableItems[indexToRemove] = new KeyValuePair<ConsumableItemData, int>(itemToRemove.Key, itemToRemove.Value - count);
+            else
+                _equippedConsumableItems.RemoveAt(indexToRemove);
         }
 
         public void RemoveItemByStacks(ConsumableItemData consumableItem, int stacks = 1)
