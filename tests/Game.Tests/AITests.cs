@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Example;
 using SolroRel;
+using SolroRel.AI.ActionSolvers;
 using SolroRel.Combat;
 using SolroRel.CombatEvent;
 using SolroRel.DiceSystem;
@@ -10,7 +11,9 @@ using SolroRel.GameStates;
 using SolroRel.GridSystem;
 using SolroRel.PlayerSettingsData;
 using SolroRel.TurnOrderSystem;
+using SolroRel.UnitGroups;
 using SolroRel.Units;
+using SolroRel.Zones;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.GameRun;
@@ -143,6 +146,25 @@ namespace Game.Tests
                 // The next round the reinforcements act on the kobolds' tokens.
                 var newcomers = Cutters.Skip(2).ToList();
                 PlayUntil(game, () => newcomers.Any(cutter => cutter.MovedThisTurn));
+                Assert.Empty(game.Errors);
+            }
+        }
+
+        [Fact]
+        public void AFleeingUnitMovesTowardsTheNearestSquadLeaderEvenIfItIsListedFirst()
+        {
+            using (var game = DemoLevel())
+            {
+                IUnitScript chief = Unit("Kobold Chief");
+                var leaders = UnitGroupController.GetAllSquadLeaders();
+                Assert.Same(chief, leaders[0]);
+                IUnitScript mover = UnitController.GetUnits().First(unit => unit.Name == "Kobold Cutter" && !leaders.Contains(unit));
+                Place(Unit("Ysolde"), 5, 5);
+                Place((IUnitScript)leaders[1], 0, 5);
+                Place(mover, 6, 0);
+                var walkable = GridZoneController.GetWalkablePointsFrom(mover.CurrentSquare, mover.MovementRange, mover as ICombatObject);
+                var move = new SolveMoveToNearestSquadLeader().Solve(mover);
+                Assert.Equal(walkable.Min(point => GridPoint.Distance(point, chief.GridPoint)), GridPoint.Distance(move.target, chief.GridPoint));
                 Assert.Empty(game.Errors);
             }
         }

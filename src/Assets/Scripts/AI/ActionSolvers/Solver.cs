@@ -114,8 +114,8 @@ namespace SolroRel.AI.ActionSolvers
             ICombatObject combatObject = null;
             float minDistance = float.PositiveInfinity;
 
-            //We've already calculated if we're within range, so we can skip the first one (because it is probably the closest)
-            for (int i = 1; i < combatObjects.Count; i++)
+            //Check every object, including the first one, to find the closest
+            for (int i = 0; i < combatObjects.Count; i++)
             {
                 float distance = GridPoint.Distance(combatObjects[i].GridPoint, target);
                 if (distance < minDistance)
