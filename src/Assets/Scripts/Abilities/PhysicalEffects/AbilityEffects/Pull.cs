@@ -64,7 +64,7 @@ namespace SolroRel.Abilities.PhysicalEffects
                 // List of available squares we can pull this unit to
                 List<ISquareScript> validLandingSquares = GetValidLandingSquares( source, targetUnit.CurrentSquare.GridPoint );
                 if( validLandingSquares.Count == 0 )
-                    return;
+                    continue;
 
                 // We currently only allow to pull by distance 1!
 
