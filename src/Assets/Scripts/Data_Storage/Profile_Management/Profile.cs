@@ -152,6 +152,7 @@ namespace DataStorage
             using ( FileStream openingFileStream = File.Open( profilePath , FileMode.Open ) )
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new ProfileSerializationBinder();
                 profile = (Profile)binaryFormatter.Deserialize( openingFileStream );
             }
 
@@ -222,6 +223,17 @@ namespace DataStorage
             info.AddValue( _timeCreatedSerializationIdentifier , _timeCreated );
             info.AddValue( _lastSaveSerializationIdentifier , _lastSaveTime );
             info.AddValue( _uniqueIdentifierSerializationIdentifier , _uniqueIdentifier );
+        }
+
+        private sealed class ProfileSerializationBinder : SerializationBinder
+        {
+            public override Type BindToType( string assemblyName , string typeName )
+            {
+                if ( typeName == typeof( Profile ).FullName ) return typeof( Profile );
+                if ( typeName == typeof( string ).FullName ) return typeof( string );
+                if ( typeName == typeof( DateTime ).FullName ) return typeof( DateTime );
+                throw new SerializationException( "Unexpected type in profile file: " + typeName );
+            }
         }
     }
 }
