@@ -143,7 +143,8 @@ namespace SolroRel
 
             UnitHelper.Initialize(UnitController.Instance, SpawnPointController.Instance);
 
-            StoryController.Instance.Initialize();
+            if (StoryController.Instance)
+                StoryController.Instance.Initialize();
         }
 
         public IPlayer GetPlayer(int playerIndex)
