@@ -191,11 +191,15 @@ namespace LevelData
         {
             LevelData copy = CreateInstance<LevelData>();
 
-            copy._levelTilData = _levelTilData;
+            copy._levelLocation = _levelLocation;
+            copy._levelTilData = new List<TileDataAsset>(LevelTileData);
             copy._maximumHeroes = _maximumHeroes;
             copy._minimumHeroes = _minimumHeroes;
             copy._questName = _questName;
             copy._questSummary = _questSummary;
+            copy._questType = _questType;
+            copy._referenceName = _referenceName;
+            copy._unlockRestrictions = new List<LevelData>(UnlockRestrictions);
 
             return copy;
         }
