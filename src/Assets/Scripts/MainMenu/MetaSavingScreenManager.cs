@@ -35,6 +35,14 @@ namespace GuildHall.Saving
 		public void Initialize(Profile profile)
 		{
 			_profile = profile;
+
+			// Replace the slots built from the default profile with ones for this profile
+			foreach (SaveSlotButton existingButton in _saveSlotParent.GetComponentsInChildren<SaveSlotButton>(true))
+			{
+				Destroy(existingButton.gameObject);
+			}
+
+			BuildSaveSlots();
 		}
 
 		private void BuildSaveSlots()
