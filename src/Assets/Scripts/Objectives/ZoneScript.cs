@@ -61,6 +61,8 @@ namespace SolroRel.TileObjectives
 
 			_zoneWasOverriden = false;
 			_overridePoints = new List<GridPoint>();
+
+			_zone = GetZone();
 		}
 
 		private void GenerateZoneSquares()
