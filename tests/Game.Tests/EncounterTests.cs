@@ -199,9 +199,8 @@ namespace Game.Tests
                 Assert.Equal(new GridPoint(4, 2), path.Last());
                 for (int i = 1; i < path.Count; i++) Assert.Equal(1, GridPoint.Distance(path[i - 1], path[i]));
                 Assert.Empty(path.Intersect(Walls));
-                // (7, 5) is a square that walls close off: no path of single steps reaches it.
-                var closedOff = AStar.astar.FindPath(new GridPoint(2, 2), new GridPoint(7, 5), Allegiance.Heroes);
-                Assert.NotEqual(1, GridPoint.Distance(closedOff[closedOff.Count - 2], closedOff.Last()));
+                // (7, 5) is a square that walls close off: no path reaches it.
+                Assert.Empty(AStar.astar.FindPath(new GridPoint(2, 2), new GridPoint(7, 5), Allegiance.Heroes));
                 Assert.Empty(game.Errors);
             }
         }

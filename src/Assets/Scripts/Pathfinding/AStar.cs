@@ -72,6 +72,11 @@ namespace SolroRel.Pathfinding
 
             List<PathNode> path = new List<PathNode>();
 
+            if (!closed.Exists(n => n.Matches(end)))
+            {
+                return path;
+            }
+
             //We're starting at the end node. In order to work 
             //(The end might not have a parent)
             for (PathNode n = end; n != null; n = n.parent)
@@ -160,8 +165,9 @@ namespace SolroRel.Pathfinding
 
                     if (inOpen && cost < neighbor.G)
                     {
-                        open.Remove(neighbor);
-                        closed.Add(neighbor);
+                        neighbor.G = cost;
+                        neighbor.SetParent(chosenNode, i);
+                        neighbor.DoHeuristic(end);
                     }
                     else if (inClosed && cost < neighbor.G)
                     {
