@@ -37,6 +37,14 @@ namespace SavingLoading.Saving
 		public void Initialize(Profile profile)
 		{
 			_profile = profile;
+
+			// Rebuild save slot objects for the given profile
+			foreach (SaveSlotButton existingButton in _saveSlotParent.GetComponentsInChildren<SaveSlotButton>(true))
+			{
+				Destroy(existingButton.gameObject);
+			}
+
+			BuildSaveSlots();
 		}
 
 		private void BuildSaveSlots()
