@@ -56,7 +56,7 @@ namespace SolroRel.UnitGroups
             bool groupMouseOver     = _members.Any((ICombatObject unit) => unit is IUnitScript && (unit as IUnitScript).MouseOver);
             bool highlightMembers   = groupIsActive || groupIsSelected || groupMouseOver;
 
-            if (highlightMembers != _highlightMembers)
+            if (highlightMembers != _highlightMembers || groupIsActive != _groupIsActive || groupIsSelected != _groupIsSelected)
             {
                 _highlightMembers   = highlightMembers;
                 _groupIsActive      = groupIsActive;
