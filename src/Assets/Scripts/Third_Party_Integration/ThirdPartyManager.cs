@@ -59,7 +59,7 @@ namespace ThirdPartyIntegration
                         _achievements = new Dictionary<AchievementIdentifier, Achievement>();
                         foreach (Achievement a in achs)
                         {
-                            _achievements.Add(ToAchieve(a.id), a);
+                            _achievements[ToAchieve(a.id)] = a;
                         }
                         _loaded = true;
                     });
