@@ -72,6 +72,8 @@ namespace SolroRel.UI
 
         public void Show()
         {
+            CancelInvoke("SetInactive");
+
             confirmBox.enabled = true;
             background.enabled = true;
 
