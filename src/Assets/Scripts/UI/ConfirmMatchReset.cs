@@ -57,6 +57,7 @@ namespace SolroRel.UI
 
         public void Show()
         {
+            CancelInvoke("SetInactive");
             confirmBox.enabled = true;
             background.enabled = true;
 
