@@ -63,6 +63,8 @@ namespace UnitCard.Display.CenterSection
                 _crystalLevel = 0;
                 _weaponLevel = 0;
                 _trinketLevel = 0;
+                _isEnemy = false;
+                _isSpawner = false;
             }
             else
             {
