@@ -65,7 +65,11 @@ namespace UnitCard.Display.CenterSection
             }
 
             var statusEffectToRemove = _statusEffects.FirstOrDefault(icon => icon.StatusEffect == statusEffect);
-            if (statusEffectToRemove) _statusEffects.Remove(statusEffectToRemove);
+            if (statusEffectToRemove)
+            {
+                _statusEffects.Remove(statusEffectToRemove);
+                Destroy(statusEffectToRemove.gameObject);
+            }
 
             _onStatusEffectsUpdated.Invoke();
         }
@@ -91,7 +95,7 @@ namespace UnitCard.Display.CenterSection
 
             var statusEffectData = _statusEffects.First(x => x.StatusEffect == statusEffect);
             _statusEffects.Remove(statusEffectData);
-            Destroy(statusEffectData);
+            Destroy(statusEffectData.gameObject);
         }
     }
 }
