@@ -55,7 +55,7 @@ namespace GuildHall.Inventory
                         .Where(x => x.LootItem.UniqueIdentifier == _inventoryItem.LootItem.UniqueIdentifier)
                         .Aggregate((x, curMax) => x.Count > curMax.Count ? x : curMax);
 
-                    if (!QuestSelectionInformation.Instance.CanAddItem(maxInvItem.LootItem as ConsumableItemData, _inventoryItem.Count))
+                    if (!QuestSelectionInformation.Instance.CanAddItem(maxInvItem.LootItem as ConsumableItemData, maxInvItem.Count))
                         return;
 
                     QuestSelectionInformation.Instance.AddConsumableItem(maxInvItem.LootItem as ConsumableItemData, maxInvItem.Count);
