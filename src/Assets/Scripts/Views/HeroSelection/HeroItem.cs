@@ -32,17 +32,28 @@ namespace GuildHall.HeroSelection
 
         public void Initialize(HeroBuild heroBuild)
         {
+            if (_heroBuild != null)
+                _heroBuild.HeroBuildUpdated.RemoveListener(OnHeroBuildUpdated);
+
             _heroBuild = heroBuild;
 
-            heroBuild.HeroBuildUpdated.AddListener(() =>
-            {
-                _heroBuildUpdated.Invoke(_heroBuild);
-            });
-
-            heroBuild.HeroBuildUpdated.AddListener(() => TurnOnNoGearWarning(_heroBuild.HeroLevel <= 0));
+            heroBuild.HeroBuildUpdated.AddListener(OnHeroBuildUpdated);
 
             TurnOnNoGearWarning(_heroBuild.HeroLevel <= 0);
             _heroBuildUpdated.Invoke(heroBuild);
+        }
+
+        private void OnHeroBuildUpdated()
+        {
+            _heroBuildUpdated.Invoke(_heroBuild);
+            TurnOnNoGearWarning(_heroBuild.HeroLevel <= 0);
+        }
+
+        protected override void OnDestroy()
+        {
+            if (_heroBuild != null)
+                _heroBuild.HeroBuildUpdated.RemoveListener(OnHeroBuildUpdated);
+            base.OnDestroy();
         }
 
         private void RemoveHero()
