@@ -25,6 +25,8 @@ namespace GuildHall.HeroBuilderHeroSelection
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            if (_heroBuild != null)
+                _heroBuild.HeroBuildUpdated.RemoveListener(UpdateNoGearToken);
             if (!CommunicationHub.InstanceIsNull)
             {
                 CommunicationHub.Instance.OnHeroAddedToQuest.RemoveListener(HeroQuestUpdateCheck);
