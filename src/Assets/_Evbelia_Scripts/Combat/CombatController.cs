@@ -184,6 +184,7 @@ namespace SolroRel.Combat
             if (_combatInProgress)
             {
                 Debug.LogWarning("RunCombatSequence Warning! combat is already in progress!");
+                return;
             }
             
             
