@@ -127,7 +127,7 @@ namespace GuildHall.QuestSelectionData
                 Debug.LogWarning("Trying to equip a consumable item with an amount higher than its stack limit.");
                 return false;
             }
-            return _equippedBackpack.SlotCount > _equippedConsumables.EquippedConsumableItems.Count;
+            return _equippedBackpack != null && _equippedBackpack.SlotCount > _equippedConsumables.EquippedConsumableItems.Count;
         }
         
         public bool CanAddSelectedHero(HeroBuild heroBuild)
@@ -173,14 +173,14 @@ namespace GuildHall.QuestSelectionData
 
         private void QuestUpdated()
         {
-            if (_selectedQuest == null)
-            {
-                _heroSelection.ClearSelectedHeroes();
-            }
             List<HeroBuild> heroesToRemove = new List<HeroBuild>(_heroSelection.SelectedHeroes);
             foreach (HeroBuild heroToRemove in heroesToRemove)
             {
                 RemoveSelectedHero(heroToRemove);
+            }
+            if (_selectedQuest == null)
+            {
+                _heroSelection.ClearSelectedHeroes();
             }
         }
 
