@@ -69,27 +69,27 @@ namespace CharacterData
 
         System.Collections.ObjectModel.ReadOnlyCollection<SolroRel.AI.IAgentAction> IArtificialIntelligenceData.AimedAgentActions
         {
-            get { return _aimedAgentActions.Cast<IAgentAction>().ToList().AsReadOnly(); }
+            get { return AimedAgentActions.Cast<IAgentAction>().ToList().AsReadOnly(); }
         }
 
         System.Collections.ObjectModel.ReadOnlyCollection<AITarget> IArtificialIntelligenceData.DefensiveTargets
         {
-            get { return _defensiveTargets.AsReadOnly(); }
+            get { return DefensiveTargets.AsReadOnly(); }
         }
 
         System.Collections.ObjectModel.ReadOnlyCollection<AITarget> IArtificialIntelligenceData.NeutralTargets
         {
-            get { return _neutralTargets.AsReadOnly(); }
+            get { return NeutralTargets.AsReadOnly(); }
         }
 
         System.Collections.ObjectModel.ReadOnlyCollection<AITarget> IArtificialIntelligenceData.OffensiveTargets
         {
-            get { return _offensiveTargets.AsReadOnly(); }
+            get { return OffensiveTargets.AsReadOnly(); }
         }
 
         System.Collections.ObjectModel.ReadOnlyCollection<SolroRel.AI.IAgentAction> IArtificialIntelligenceData.MovementAgentActions
         {
-            get { return _movementAgentActions.Cast<IAgentAction>().ToList().AsReadOnly(); }
+            get { return MovementAgentActions.Cast<IAgentAction>().ToList().AsReadOnly(); }
         }
     }
 }
