@@ -149,7 +149,7 @@ namespace UnitCard.Data
 				maxArmor += _currentUnitBaseStats.MaxArmor;
 				// Skip everything about armor for non-player stuff
 				if (!(_unitData is HeroUnitData))
-				{ return maxArmor; }
+				{ return _unitData is EnemyUnitData && _difficultySetting != null ? Mathf.RoundToInt(maxArmor * _difficultySetting.EnemyArmorStatModifier) : maxArmor; }
 
 				if (_armorItem != null)	        {	maxArmor += _armorItem.ArmorModification;   }
 				if (_crystalItem != null)		{	maxArmor += _crystalItem.ArmorModification;	}
@@ -205,7 +205,7 @@ namespace UnitCard.Data
 				movement += _currentUnitBaseStats.Movement;
 				// Skip everything about movement for non-player or spawner stuff
 				if (_unitData is SpawnerUnitData) { return 0; }
-				if (_unitData is EnemyUnitData)	{ return movement; }
+				if (_unitData is EnemyUnitData)	{ return _difficultySetting != null ? Mathf.RoundToInt(movement * _difficultySetting.EnemyMovementStatModifier) : movement; }
 
 				if (_armorItem != null)			{ movement += _armorItem.MovementModification; }
 				if (_crystalItem != null)		{ movement += _crystalItem.MovementModification; }
