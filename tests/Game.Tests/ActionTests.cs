@@ -138,5 +138,15 @@ namespace Game.Tests
                 Assert.Equal(GroupStatus.Member, loner.GroupStatus);
             }
         }
+
+        [Fact]
+        public void AQuickSecondRightClickStillOpensTheWheel()
+        {
+            using (var game = Round1())
+            {
+                Assert.Contains(Wheel, game.Do("click right " + Square(4, 4), "click right " + Active.Name, "frames 30", "show"));
+                Assert.Empty(game.Errors);
+            }
+        }
     }
 }

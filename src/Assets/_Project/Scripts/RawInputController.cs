@@ -132,6 +132,10 @@ namespace SolroRel.InputLayer.RawInput
             // Mouse Two input
             if (SystemPlayer.GetButtonDoublePressDown("Mouse Secondary", DOUBLE_CLICK_TIME))
             {
+                if (OnMouseSecondaryPressed != null)
+                {
+                    OnMouseSecondaryPressed();
+                }
             }
             else if (SystemPlayer.GetButtonDown("Mouse Secondary"))
             {
@@ -151,6 +155,10 @@ namespace SolroRel.InputLayer.RawInput
             // Mouse Three input
             if (SystemPlayer.GetButtonDoublePressDown("Mouse Tertiary", DOUBLE_CLICK_TIME))
             {
+                if (OnMouseTertiaryPressed != null)
+                {
+                    OnMouseTertiaryPressed();
+                }
             }
             else if (SystemPlayer.GetButtonDown("Mouse Tertiary"))
             {
@@ -464,6 +472,8 @@ namespace SolroRel.InputLayer.RawInput
             PersistentSingletonMonoBehaviour<RawInputController>.Instance.OnPrimaryContextMenuReleased              = null;
             PersistentSingletonMonoBehaviour<RawInputController>.Instance.OnSecondaryContextMenuPressed             = null;
             PersistentSingletonMonoBehaviour<RawInputController>.Instance.OnSecondaryContextMenuReleased            = null;
+
+            PersistentSingletonMonoBehaviour<RawInputController>.Instance.OnGamepadZoomToggle                       = null;
         }
     }
 }
