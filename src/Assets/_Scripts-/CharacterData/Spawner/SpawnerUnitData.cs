@@ -128,6 +128,8 @@ namespace CharacterData.Spawner
             data._startingPower = _startingPower;
             data._darknessMeterActions = new List<DarknessMeterAction>(_darknessMeterActions);
             data._powerRate = _powerRate;
+            data._dieFaces = new List<ActionDiceFace>(DieFaces);
+            data._skullPowerRate = _skullPowerRate;
 
             return data;
         }
