@@ -49,7 +49,7 @@ namespace SolroRel.UnitDataManagement
         public int CurrentHealth
         {
             get { return _unitStats.MaxHealth - _totalDamage; }
-            set { _totalDamage += -value; }
+            set { _totalDamage = _unitStats.MaxHealth - value; }
         }
 
         public IAbility DefenseSpecial
