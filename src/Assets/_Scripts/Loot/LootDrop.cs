@@ -84,7 +84,7 @@ namespace Loot
             // Adjust Rates
             float totalRarityRate = commonCount + rareCount + mysticCount;
 
-            float randomNumber = Random.Range(0f, totalRarityRate + 1);
+            float randomNumber = Random.Range(0f, totalRarityRate);
             if (randomNumber < commonCount)
             {
                 return LootRarity.Common;
