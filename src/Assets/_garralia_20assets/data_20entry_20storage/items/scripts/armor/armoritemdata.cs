@@ -74,6 +74,8 @@ namespace Loot.Armor
             member._dieFaces           = new List<ActionDiceFace>( _dieFaces );
             member._armorModification  = _armorModification;
             member._movementModification = _movementModification;
+            member._healthModification = _healthModification;
+            member.Rarity   = Rarity;
             member._level    = _level;
             member._description = _description;
             member._image  = _image;
