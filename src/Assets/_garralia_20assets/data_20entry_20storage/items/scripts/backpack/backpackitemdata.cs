@@ -50,6 +50,7 @@ namespace Loot.Backpack
             member._description        = _description;
             member._image              = _image;
             member._level              = _level;
+            member.Rarity              = Rarity;
             member._armorModification  = _armorModification;
             member._healthModification = _healthModification;
             member._movementModification = _movementModification;
