@@ -58,6 +58,7 @@ namespace Loot.Crystal
             member._abilities            = new List< AbilityData >( _abilities );
             member._crystalColor         = _crystalColor;
             member._level                = _level;
+            member.Rarity                = Rarity;
             member._name                 = _name;
             member._description          = _description;
             member._image                = _image;
