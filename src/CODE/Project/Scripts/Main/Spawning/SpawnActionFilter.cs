@@ -56,6 +56,11 @@ namespace SolroRel.Spawning
 
             List<SpawnToken> filteredSpawnPool = new List<SpawnToken>(spawnPool);
 
+            if (independentFactionFilter != Faction.Player) 
+            {
+                filteredSpawnPool = filteredSpawnPool.Where (x => ((x.Faction & independentFactionFilter) != 0)).ToList ();
+            }
+
             if (independentRankFilter != UnitRank.NONE) 
             {
                 filteredSpawnPool = filteredSpawnPool.Where (x => ((x.Rank & independentRankFilter) != 0)).ToList ();
