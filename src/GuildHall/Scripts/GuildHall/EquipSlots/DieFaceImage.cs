@@ -112,6 +112,8 @@ namespace GuildHall.EquipSlots
         case ActionDiceFace.MagicBonus:
           _dieFaceImage.sprite = _magicBonus;
           break;
+        case ignoreCase:
+          break;
         default:
           throw new ArgumentOutOfRangeException("dieFace", dieFace, null);
       }
