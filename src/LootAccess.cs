@@ -199,6 +199,11 @@ namespace Loot
                     .Where(y => rarity == LootRarity.Unknown || y.Rarity == rarity)).Where(x => PlayerInventory.Instance
                                     .InventoryItems.All(y => y.ItemIdentifier != x.Identifier)).ToList();
 
+            if (restrictedItems.Count == 0)
+            {
+                return null;
+            }
+
             var randomIndex = UnityEngine.Random.Range(0, restrictedItems.Count);
 
             var resourcesPath = BuildItemResourcesPath(restrictedItems[randomIndex].Type, restrictedItems[randomIndex].Name, restrictedItems[randomIndex].Identifier);
@@ -232,6 +237,11 @@ namespace Loot
             // Add any mystic loot.
             lootChoices.AddRange(itemPack.MysticLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
 
+            if (lootChoices.Count == 0)
+            {
+                return null;
+            }
+
             // Return a random item.
             return lootChoices[UnityEngine.Random.Range(0, lootChoices.Count)];
         }
@@ -263,6 +273,11 @@ namespace Loot
             lootChoices.AddRange(itemPack.MysticLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemPack.ContainsItem(x) && !restrictiveItems.Contains(x)));
 
             lootChoices.RemoveAll(x => PlayerInventory.Instance.InventoryItems.Any(y => y.ItemIdentifier == x.UniqueIdentifier) && x.ItemType != ItemType.Consumable);
+
+            if (lootChoices.Count == 0)
+            {
+                return null;
+            }
 
             // Return a random item.
             return lootChoices[UnityEngine.Random.Range(0, lootChoices.Count)];
