@@ -51,6 +51,7 @@ namespace GuildHall.ItemCard.Abilities
                                     x.TriggerType != AbilityTriggerType.OnCast).ToArray());
                     break;
                 case ItemType.Crystal:
+                    _passiveAbilitiesText.text = string.Empty;
                     if(MetaInformation.Instance.CurrentlySelectedHero == null)
                         break;
 
