@@ -70,9 +70,9 @@ namespace SolroRel.AI
 				case AgentActionType.MoveToTarget:
 					return new SolveJumpToTarget().Solve(unit, enemyTargets, ability);
 				case AgentActionType.MoveToNearestAlly:
-					return new SolveJumpToTarget().Solve(unit, enemyTargets, ability);
+					return new SolveJumpToTarget().Solve(unit, allyTargets, ability);
 				case AgentActionType.MoveToAllies:
-					return new SolveJumpToTarget().Solve(unit, enemyTargets, ability);
+					return new SolveJumpToTarget().Solve(unit, allyTargets, ability);
 				case AgentActionType.MoveToNearestSquadLeader:
 					return new SolveJumpToTarget().Solve(unit, allyTargets, ability);
 				default:
