@@ -62,5 +62,16 @@ namespace Game.Tests
                 Assert.Equal(4, Object.FindObjectOfType<DiceController>().RemainingDiceCount); // with the Kobold Den's d4
             }
         }
+
+        [Fact]
+        public void AutoAssignPutsEachDieOnItsOwnTurnOrderSlot()
+        {
+            using (var game = AtTheDicePhase())
+            {
+                string shown = game.Do("click Canvas/Dice Assignment/Dice Assignment Panel(Clone)/Auto Assign", "frames 1", "show");
+                Assert.Equal(4, shown.Split('\n').Count(line => line.Contains("Canvas/Turn Order/") && line.Contains("/Dice")));
+                Assert.Empty(game.Errors);
+            }
+        }
     }
 }

@@ -542,6 +542,9 @@ namespace SolroRel.DiceSystem
         ICombatObject combatObj = diceTakerList [Random.Range (0, diceTakerList.Count)];
         diceTakerList.Remove (combatObj);
         AssignDiceToCombatObject (dice, combatObj);
+        if (_currentDicePool.Count > 0 && diceTakerList.Count > 0) {
+          BeginDiceSelection ();
+        }
       }
 
       _autoAssign = false;
