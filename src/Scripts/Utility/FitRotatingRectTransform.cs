@@ -48,6 +48,7 @@ namespace ReusableScripts.UGUI
         protected override void OnTransformParentChanged()
         {
             base.OnTransformParentChanged();
+            _parentRectTransform = null;
             SetRectTransformValues();
         }
 
