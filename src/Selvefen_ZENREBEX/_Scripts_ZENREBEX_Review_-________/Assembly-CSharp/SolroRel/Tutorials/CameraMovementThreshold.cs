@@ -161,7 +161,7 @@ namespace SolroRel.Tutorials
 
 				if (currEulerAngles != _lastCameraEulerAngles)
 				{
-					float rotateAmount = Vector3.Angle(currEulerAngles, _lastCameraEulerAngles);
+					float rotateAmount = Quaternion.Angle(Quaternion.Euler(currEulerAngles), Quaternion.Euler(_lastCameraEulerAngles));
 					_currentRotateThreshold -= rotateAmount;
 
 					if(_currentRotateThreshold <= 0f)
