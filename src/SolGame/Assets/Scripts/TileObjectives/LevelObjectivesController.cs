@@ -60,7 +60,7 @@ namespace SolroRel.TileObjectives
 
 		IEnumerator AttemptSetup()
 		{
-			while ( true )
+			for ( int attempt = 0; attempt < 10; attempt++ )
 			{
 				yield return new WaitForSeconds( 0.1f );
 
@@ -69,9 +69,11 @@ namespace SolroRel.TileObjectives
 				if ( levelObjectivesScript != null )
 				{
 					Setup( levelObjectivesScript );
-					break;
+					yield break;
 				}
 			}
+
+			Setup( null );
 		}
 
 		void Setup( LevelObjectivesScript levelObjectivesScript )
