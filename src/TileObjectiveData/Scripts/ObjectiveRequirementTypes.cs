@@ -82,6 +82,7 @@ namespace SolroRel.TileObjectives.RuntimeClasses {
 			enabled = true;
 			CombatEvent.CombatEvents.OnUnitHasDied += UnitHasDied;
 			UpdateRunningTargetList ();
+			_livingCount = runningTargetList.Count;
 		}
 
 		protected override void Disable() {
