@@ -7,6 +7,7 @@ using SolroRel.Adventures;
 using SolroRel.Combat;
 using SolroRel.GameStates;
 using SolroRel.TileObjectives;
+using SolroRel.UI;
 using SolroRel.Units;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -183,6 +184,19 @@ namespace Game.Tests
                 game.Do("click " + Confirm);
                 game.RunUntilScene(Scenes.GuildHall);
                 Assert.True(AdventureManager.InstanceIsNull);
+            }
+        }
+
+        [Fact]
+        public void CancellingARestartLeavesThePopupInCharge()
+        {
+            using (var game = DemoLevel())
+            {
+                KillAll(game, Allegiance.Consul);
+                game.Do("click " + Popup + "Restart", "frames 30", "click Canvas/Menus/Confirmation Popup/Box/Cancel", "frames 30");
+                Assert.Contains(Popup + "Continue [button]", game.Do("show"));
+                Assert.True(GameSceneMenuController.AMenuIsActive);
+                Assert.Empty(game.Errors);
             }
         }
     }

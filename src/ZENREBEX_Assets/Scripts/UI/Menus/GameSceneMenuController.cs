@@ -42,6 +42,8 @@ namespace SolroRel.UI
 		
 		IMenuScript			_activeConfirmationPopup;
 
+		MenuScript			_menuUnderPopup;
+
 		CanvasGroup			_backgroundBlocker;
 
 		public static IMenuScript		ActiveMenu { get { return (_instance != null) ? _instance._activeMenu : null; } }
@@ -133,7 +135,10 @@ namespace SolroRel.UI
 				if (menu == _activeConfirmationPopup)
 					_activeConfirmationPopup = null;
 				if (menu == _activeMenu)
-					_activeMenu = null;
+				{
+					_activeMenu = _menuUnderPopup;
+					_menuUnderPopup = null;
+				}
 				menu.CloseAndDestroy();
 			}
 			AMenuWasClosed();
@@ -288,6 +293,7 @@ namespace SolroRel.UI
 
 			ConfirmationPopup menuScript = go.GetComponent<ConfirmationPopup>();
 			menuScript.Setup(this, displayText, confirmActionDelegate, cancelActionDelegate);
+			_menuUnderPopup = _activeMenu;
 			_activeMenu = menuScript;
 			menuScript.Show();
 
