@@ -39,6 +39,7 @@ namespace Loot.Trinket
             trinket._abilities = new List<AbilityData>(_abilities);
             trinket._dieFaces = new List<ActionDiceFace>(_dieFaces);
             trinket._level = _level;
+            trinket.Rarity = Rarity;
             trinket._name = _name;
             trinket._description = _description;
             trinket._image = _image;

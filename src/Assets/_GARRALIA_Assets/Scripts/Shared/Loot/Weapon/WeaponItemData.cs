@@ -60,6 +60,7 @@ namespace Loot.Weapon
             weapon._abilities = new List<AbilityData>(_abilities);
             weapon._dieFaces = new List<ActionDiceFace>(_dieFaces);
             weapon._level = _level;
+            weapon.Rarity = Rarity;
             weapon._weaponPrefab = _weaponPrefab;
             weapon._weaponType = _weaponType;
             weapon._name = _name;
