@@ -116,6 +116,11 @@ namespace CharacterData.Spawner
             UnitRank rank = _rankFilter;
             int level = _levelFilter;
             List<CharacterData.Enemy.EnemySummaryData> enemySummaries = new List<CharacterData.Enemy.EnemySummaryData>(enemyList);
+            if (_factionFilter != Faction.Player)
+            {
+                enemySummaries = enemySummaries.Where(x => (x.Faction & _factionFilter) != 0).ToList();
+            }
+
             if (rank != UnitRank.None)
             {
                 enemySummaries = enemySummaries.Where(x => (x.Rank & rank) != 0).ToList();
