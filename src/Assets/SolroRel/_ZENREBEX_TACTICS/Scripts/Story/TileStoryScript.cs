@@ -28,7 +28,8 @@ namespace SolroRel.Story
 
 		public void TriggerStoryModule(GameObject storyModulePrefab)
 		{
-			StoryController.Instance.QueueUpStoryModule(storyModulePrefab);
+			if (StoryController.Instance)
+				StoryController.Instance.QueueUpStoryModule(storyModulePrefab);
 		}
 	}
 }
