@@ -153,6 +153,7 @@ namespace SolroRel.Adventures
                     
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter =
                         new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    binaryFormatter.Binder = new DataStorage.SaveFileBinder();
                     var adventureData = (AdventureSaveData)binaryFormatter.Deserialize(fileStream);
 
                     if (adventureData.LevelDataID == null || adventureData.Heroes.Count == 0)

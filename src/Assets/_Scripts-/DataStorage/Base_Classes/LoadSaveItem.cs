@@ -45,6 +45,7 @@ namespace DataStorage
             using (FileStream file = File.Open(filePath, FileMode.Open))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveFileBinder();
                 loadedInformation = (TSerializable) bf.Deserialize(file);
             }
 

@@ -125,6 +125,7 @@ namespace DataStorage
             using (FileStream file = File.Open(saveSlotPath, FileMode.Open))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new SaveFileBinder();
                 newSaveSlot = (SaveSlot)bf.Deserialize(file);
             }
 
