@@ -91,7 +91,7 @@ namespace SolroRel.VFX
 			if(_staggerEffects){
 				foreach(Vector3 location in _spawnLocations){
 					foreach(GameObject effectsPrefab in _visualEffectsPrefabs){
-						_effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity) as GameObject );	
+						_effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity));	
 						
 						if(AudioController.Instance){
 							AudioController.Instance.PlayAudioEvent(_spawnAudioEvent);
@@ -105,7 +105,7 @@ namespace SolroRel.VFX
 			else{
 				foreach(Vector3 location in _spawnLocations){
 					foreach(GameObject effectsPrefab in _visualEffectsPrefabs){
-						_effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity) as GameObject );	
+						_effectsInstances.Add(Instantiate(effectsPrefab, location, Quaternion.identity));	
 					}
 				}
 				

@@ -56,7 +56,7 @@ namespace SolroRel.Story
 
       foreach (var heroData in heroes)
       {
-        var newAvailableHero = Instantiate(_availableHeroPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        var newAvailableHero = Instantiate(_availableHeroPrefab, Vector3.zero, Quaternion.identity);
         var newparentTransform = newAvailableHero.transform as RectTransform;
         newparentTransform.SetParent(_availableHeroRoot, false);
 

@@ -57,7 +57,7 @@ namespace SolroRel.ThoughtBubbles
                 yield break;
             }
 
-            GameObject bubble = Instantiate(_thoughtBubblePrefab) as GameObject;
+            GameObject bubble = Instantiate(_thoughtBubblePrefab);
             bubble.transform.SetParent(target.transform, false);
             bubble.transform.localPosition = Vector3.up * _heightAboveTarget;
 

@@ -40,7 +40,7 @@ namespace SolroRel.Tutorials
 		{
 			foreach(GridPoint gridPoint in _arrowLocations)
 			{
-				GameObject instance = Instantiate(_arrowPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject instance = Instantiate(_arrowPrefab, Vector3.zero, Quaternion.identity);
 				instance.transform.position = new Vector3(gridPoint.x, 1.5f, gridPoint.y);
 				_arrowInstances.Add(instance);
 			}

@@ -77,7 +77,7 @@ namespace SolroRel.TileObjectives
 				{
 					//Spawn the zone square
 					Vector3 point = new Vector3(gridPoint.x, 0.05f, gridPoint.y);
-					GameObject zoneSquare = Instantiate(zoneSquarePrefab, point, Quaternion.identity) as GameObject;
+					GameObject zoneSquare = Instantiate(zoneSquarePrefab, point, Quaternion.identity);
 					zoneSquare.transform.SetParent(transform);
 					zoneSquare.name = string.Format("Square {0} at {1}", squareIndex, gridPoint);
 

@@ -59,7 +59,7 @@ namespace SolroRel.Units
             SpawnPoint newSpawnPoint = null;
 
             var spawnPos = square.WorldPos;
-            var spawnPointInstance = Instantiate(spawnPointPrefab, spawnPos, Quaternion.identity) as GameObject;
+            var spawnPointInstance = Instantiate(spawnPointPrefab, spawnPos, Quaternion.identity);
 
             GameObject newGraphicsPrefab = null;
 

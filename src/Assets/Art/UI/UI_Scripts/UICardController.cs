@@ -207,7 +207,7 @@ namespace SolroRel.UI.UnitUI
             }
             else
             {
-                GameObject cardObject = Instantiate(_instance.unitCardPrefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                GameObject cardObject = Instantiate(_instance.unitCardPrefab, new Vector3(0, 0, 0), Quaternion.identity);
                 cardManager = cardObject.GetComponent<CardManager>();
                 RectTransform cardObjectTransform = cardObject.GetComponent<RectTransform>();
                 cardObjectTransform.SetParent(_instance._cardPoolRoot, false);

@@ -131,7 +131,7 @@ namespace SolroRel.UI.Menus
 
                 Vector3 newPosition = new Vector3(x, y);
 
-                GameObject newObj = GameObject.Instantiate(subitemPrefab, newPosition, Quaternion.identity) as GameObject;
+                GameObject newObj = GameObject.Instantiate(subitemPrefab, newPosition, Quaternion.identity);
                 newObj.name = data.Children[i].Name;
 
                 //parent obj under this transform

@@ -50,7 +50,7 @@ namespace SolroRel.TurnOrderSystem
 
             for (int i = 0; i < turnQueue.Count; i++)
             {
-                GameObject iconGO = Instantiate(_iconPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject iconGO = Instantiate(_iconPrefab, Vector3.zero, Quaternion.identity);
                 iconGO.transform.SetParent(_iconRoot, false);
 
                 TurnOrderUIIcon icon = iconGO.GetComponent<TurnOrderUIIcon>();

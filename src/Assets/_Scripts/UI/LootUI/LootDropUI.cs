@@ -58,7 +58,7 @@ namespace SolroRel.UI.LootUI
 
         public void CreateUIForDroppedItem(ILoot lootItem, Vector3 worldPosition)
         {
-            GameObject lootItemObj = Instantiate(_lootUIItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject lootItemObj = Instantiate(_lootUIItemPrefab, Vector3.zero, Quaternion.identity);
 
             RectTransform rectTransform = lootItemObj.GetComponent<RectTransform>();
             LootDropUIItem lootDropUIItem = lootItemObj.GetComponent<LootDropUIItem>();
@@ -81,7 +81,7 @@ namespace SolroRel.UI.LootUI
             Vector3 screenPos = Camera.main.WorldToScreenPoint(worldPosition);
 
             // Create the loot item and initialize it at the proper screen position.
-            GameObject animObj = Instantiate(_lootUIItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject animObj = Instantiate(_lootUIItemPrefab, Vector3.zero, Quaternion.identity);
             RectTransform animRectTransform = animObj.GetComponent<RectTransform>();
 
             animRectTransform.SetParent(_lootUIItemRoot.parent, false);

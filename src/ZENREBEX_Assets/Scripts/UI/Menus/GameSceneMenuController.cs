@@ -175,7 +175,7 @@ namespace SolroRel.UI
 		{
 			if(menuRoot == null)
 				menuRoot = _menuRoot;
-			GameObject go = Instantiate(menuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(menuPrefab, Vector3.zero, Quaternion.identity);
 			go.name = menuPrefab.name;
 			RectTransform rt = go.GetComponent<RectTransform>();
 			rt.SetParent(menuRoot, false);
@@ -218,7 +218,7 @@ namespace SolroRel.UI
 				!(activationController.ActiveUnit.HasActionsLeft))
 				return;
 
-			GameObject go = Instantiate(_unitActionWheelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(_unitActionWheelPrefab, Vector3.zero, Quaternion.identity);
 			go.name = "Action Wheel";
 			RectTransform rt = go.GetComponent<RectTransform>();
 			rt.SetParent(_menuRoot, false);
@@ -255,7 +255,7 @@ namespace SolroRel.UI
 					CloseMenuByReference(_activeMenu);
 			}
 
-			GameObject go = Instantiate(_actionConfirmationPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(_actionConfirmationPrefab, Vector3.zero, Quaternion.identity);
 			go.name = "Action Confirmation";
 			RectTransform rt = go.GetComponent<RectTransform>();
 			rt.SetParent(_actionConfirmationRoot, false);
@@ -285,7 +285,7 @@ namespace SolroRel.UI
 			if (ConfirmationPopupIsActive)
 				return;
 
-			GameObject go = Instantiate(_confirmationPopupPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(_confirmationPopupPrefab, Vector3.zero, Quaternion.identity);
 			go.name = "Confirmation Popup";
 			RectTransform rt = go.GetComponent<RectTransform>();
 			rt.SetParent(_actionConfirmationRoot, false);
@@ -362,7 +362,7 @@ namespace SolroRel.UI
 
 		void CreateBackgroundBlockerInstance()
 		{
-			GameObject go = Instantiate(_backgroundBlockerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(_backgroundBlockerPrefab, Vector3.zero, Quaternion.identity);
 			go.name = "Menu Background";
 			RectTransform rt = go.GetComponent<RectTransform>();
 			rt.SetParent(_menuRoot, false);
