@@ -32,10 +32,10 @@ namespace SolroRel {
         // a dice. This is used for keyboard control when distributing the dice.
         public static void CycleNextCanReceiveDice(int playerIndex) {
             // Select the next unit
-            ICombatObject combatObject = UnitController.GetNextUnitForDiceSelection(playerIndex) as ICombatObject;
+            ICombatObject combatObject = UnitController.GetNextUnitForDiceSelection(playerIndex);
             // if we got a null check the spawn points
             if (combatObject == null) {
-                combatObject = SpawnPointController.GetNextUnitForDiceSelection(playerIndex) as ICombatObject;
+                combatObject = SpawnPointController.GetNextUnitForDiceSelection(playerIndex);
             }
             // If this is not null, select it.
             if (combatObject != null) {
@@ -45,10 +45,10 @@ namespace SolroRel {
 
         public static void CyclePrevCanReceiveDice(int playerIndex) {
             // Select the prev unit
-            ICombatObject combatObject = UnitController.GetPrevUnitForDiceSelection(playerIndex) as ICombatObject;
+            ICombatObject combatObject = UnitController.GetPrevUnitForDiceSelection(playerIndex);
             // if we got a null check the spawn points
             if (combatObject == null) {
-                combatObject = SpawnPointController.GetPrevUnitForDiceSelection(playerIndex) as ICombatObject;
+                combatObject = SpawnPointController.GetPrevUnitForDiceSelection(playerIndex);
             }
             // If this is not null, select it.
             if (combatObject != null) {
@@ -65,7 +65,7 @@ namespace SolroRel {
             IUnitScript unit = UnitController.GetNextUnitToActivate(playerIndex, activeGroup);
             // If this is not null, select it.
             if (unit != null) {
-                SelectUnit(unit as ICombatObject, false);
+                SelectUnit(unit, false);
             }
         }
 
@@ -78,7 +78,7 @@ namespace SolroRel {
             IUnitScript unit = UnitController.GetPrevUnitToActivate(playerIndex, activeGroup);
             // If this is not null, select it.
             if (unit != null) {
-                SelectUnit(unit as ICombatObject, false);
+                SelectUnit(unit, false);
             }
         }
 
@@ -89,7 +89,7 @@ namespace SolroRel {
             IUnitScript unit = UnitController.GetNextUnit(playerIndex);
             // If this is not null, select it.
             if (unit != null) {
-                SelectUnit(unit as ICombatObject, false);
+                SelectUnit(unit, false);
             }
         }
 
@@ -98,7 +98,7 @@ namespace SolroRel {
             IUnitScript unit = UnitController.GetPrevUnit(playerIndex);
             // If this is not null, select it.
             if (unit != null) {
-                SelectUnit(unit as ICombatObject, false);
+                SelectUnit(unit, false);
             }
         }
 

@@ -13,12 +13,12 @@ namespace SolroRel.Units
 
             for (int i = 0; i < localUnits.Count; ++i)
             {
-                localObjects.Add(localUnits[i] as ICombatObject);
+                localObjects.Add(localUnits[i]);
             }
 
             for (int i = 0; i < localSpawnPoints.Count; ++i)
             {
-                localObjects.Add(localSpawnPoints[i] as ICombatObject);
+                localObjects.Add(localSpawnPoints[i]);
             }
             return localObjects;
         }

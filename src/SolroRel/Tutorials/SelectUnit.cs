@@ -22,7 +22,7 @@ namespace SolroRel.Tutorials
 
 			allowInputCascade = false;
 
-			_targetUnit = UnitController.GetUnits().FirstOrDefault(unit => unit.UniqueID.Equals(_heroSummaryData.Identifier)) as ICombatObject;
+			_targetUnit = UnitController.GetUnits().FirstOrDefault(unit => unit.UniqueID.Equals(_heroSummaryData.Identifier));
 			if (_targetUnit == null)
 			{
 				Debug.LogWarning($"警告！{name}无法找到与{_heroSummaryData.DefaultName}名字匹配的单位，代表着无法完成教程！");

@@ -31,7 +31,7 @@ namespace SolroRel.Targeting
         public static bool TargetPointInRangeAfterMoving(IUnitScript unit, IAbilityComponent abilityComponent, GridPoint targetPoint)
         {
             List<GridPoint> targetPointSquares = GridZoneController.GetEntireEffectAreaGridPoints(targetPoint, abilityComponent, unit.Allegiance);
-            List<GridPoint> walkableSquaresInRange = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit as ICombatObject);
+            List<GridPoint> walkableSquaresInRange = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit);
 
             //See if we're in range if we were to move to another square, then attack.
             List<GridPoint> intersectingSquares = GetIntersectingPoints(targetPointSquares, walkableSquaresInRange);

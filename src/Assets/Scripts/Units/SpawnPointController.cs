@@ -227,7 +227,7 @@ namespace SolroRel.Units
             var list = _instance.GetAllSpawnPoints();
             for (int i = 0; i < list.Count; i++)
             {
-                (list[i] as ICombatObject).ResetTurnProperties();
+                list[i].ResetTurnProperties();
             }
         }
 

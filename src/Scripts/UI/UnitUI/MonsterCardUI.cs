@@ -20,7 +20,7 @@ namespace SolroRel.UI.UnitUI
 
         private AudioEvent _displayAudioEvent;
 
-        public override ICombatObject CombatObject => _unit as ICombatObject;
+        public override ICombatObject CombatObject => _unit;
 
         public void Setup(IUnitScript unit, CardManager cardManager, AudioEvent displayAudioEvent)
         {

@@ -46,7 +46,7 @@ namespace SolroRel.AI.ActionSolvers
 
             if (damageInducingPoints.Count > 0)
             {
-                GridPoint chosenPoint = GridPriority.GetHighestPriorityAOETarget(unit as ICombatObject, abilityComponent, damageInducingPoints);
+                GridPoint chosenPoint = GridPriority.GetHighestPriorityAOETarget(unit, abilityComponent, damageInducingPoints);
                 return new SolvedAimedAction(unit, abilityComponent, chosenPoint);
             }
             else
@@ -68,7 +68,7 @@ namespace SolroRel.AI.ActionSolvers
 
                         if (damageInducingPoints.Count > 0)
                         {
-                            targetPoint = GridPriority.GetHighestPriorityAOETarget(unit as ICombatObject, abilityComponent, damageInducingPoints);
+                            targetPoint = GridPriority.GetHighestPriorityAOETarget(unit, abilityComponent, damageInducingPoints);
                             return new SolvedAimedAction(unit, abilityComponent, targetPoint);
                         }
                     }

@@ -19,7 +19,7 @@ namespace SolroRel.AI.ActionSolvers
             Debug.Log(string.Format("<color=red>Fleeing towards nearest squad leader!</color>"));
 
             ICombatObject nearestSquadLeader = GetClosestObject(UnitGroupController.GetAllSquadLeaders(), unit.GridPoint);
-            List<GridPoint> walkablePoints = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit as ICombatObject);
+            List<GridPoint> walkablePoints = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit);
 
             if (nearestSquadLeader != null && walkablePoints.Count > 0)
             {

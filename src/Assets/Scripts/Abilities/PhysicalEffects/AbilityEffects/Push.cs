@@ -86,7 +86,7 @@ namespace SolroRel.Abilities.PhysicalEffects
                     oldSquare.ClearOccupation();
 
                     // Set the source to the new square
-                    targetSquare.Occupy( targetUnit as ICombatObject );
+                    targetSquare.Occupy( targetUnit );
                     targetUnit.SetSquare( targetSquare );
                     Selvefen.Animation.Animate.LocalPosition( targetUnit.transform, targetUnit.CurrentSquare.WorldPos, .2f );
                     Debug.Log( string.Format( "\t战斗日志: {0} 将 {1} 推开了！", sourceUnit.Name, targetUnit.Name ) );

@@ -39,7 +39,7 @@ namespace SolroRel.Abilities.PhysicalEffects
                 currentSquare.ClearOccupation();
             }
 
-            targetSquare.Occupy(source as ICombatObject);
+            targetSquare.Occupy(source);
             source.SetSquare(targetSquare);
 
             float time = 0.3f;
