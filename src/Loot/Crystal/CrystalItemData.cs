@@ -22,9 +22,7 @@ namespace Loot.Crystal
         {
             get
             {
-                var member = _abilities.Cast< IAbilityData >().ToList();
-
-                return member.AsReadOnly();
+                return _abilities.Cast< IAbilityData >().ToList().AsReadOnly();
             }
         }
 

@@ -123,14 +123,13 @@ namespace SolroRel.AI
 		private IEnumerator WaitAndChooseDice(DiceController diceController)
 		{
 			yield return new WaitForSeconds(0.1f);
-			AIChooseDice aichooseDice = new AIChooseDice(diceController);
+			new AIChooseDice(diceController);
 			yield break;
 		}
 
 		public static void UpdateAllAgentGoals()
 		{
-			AIAgentGoals aiagentGoals = new AIAgentGoals();
-			aiagentGoals.UpdateAgentGoals(AutoGeneratingSingletonMonoBehaviour<AIController>.Instance._agents);
+			new AIAgentGoals().UpdateAgentGoals(AutoGeneratingSingletonMonoBehaviour<AIController>.Instance._agents);
 		}
 
 		public static IAgentAction ChooseAgentAction(IUnitScript unit, IAbilityComponent abilityComponent, Goal goal, UnitActivationType activationType, TargetInRangeStatus targetInRangeStatus)

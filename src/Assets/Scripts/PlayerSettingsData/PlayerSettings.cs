@@ -160,11 +160,7 @@ namespace SolroRel.PlayerSettingsData
 				SaveToXML(new PlayerSettingsSaveData());
 			}
 
-			PlayerSettingsSaveData loadData = new PlayerSettingsSaveData();
-
-			loadData = XMLManager.Deserialize<PlayerSettingsSaveData>(filePath).XmlObject;
-
-			return loadData;
+			return XMLManager.Deserialize<PlayerSettingsSaveData>(filePath).XmlObject;
 		}
 	}
 }

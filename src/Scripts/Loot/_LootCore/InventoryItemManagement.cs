@@ -193,8 +193,7 @@ namespace GuildHall.Inventory
 
         private int CurrentNumberOfItemsDisplayed(string itemIdentifier)
         {
-            int sum = this._inventoryItems.Where(x => x.LootItem.UniqueIdentifier == itemIdentifier).Sum(x => x.Count);
-            return sum;
+            return this._inventoryItems.Where(x => x.LootItem.UniqueIdentifier == itemIdentifier).Sum(x => x.Count);
         }
 
         private int GetItemDisplayNumber(LootItemData lootItem)

@@ -85,8 +85,7 @@ public static class XMLManager
     {
         SerializeWrapper<XmlEntity> theWrapper = new SerializeWrapper<XmlEntity>();
 
-        Type theType = theWrapper.GetType();
-        XmlSerializer serializer = new XmlSerializer(theType);
+        XmlSerializer serializer = new XmlSerializer(theWrapper.GetType());
 
         XmlReader reader = XmlReader.Create(path);
         theWrapper = (SerializeWrapper<XmlEntity>)serializer.Deserialize(reader);
@@ -103,8 +102,7 @@ public static class XMLManager
         string path = dir.FullName + "/" + file;
 
         SerializeWrapper<XmlEntity> theWrapper = new SerializeWrapper<XmlEntity>();
-        Type theType = theWrapper.GetType();
-        XmlSerializer serializer = new XmlSerializer(theType);
+        XmlSerializer serializer = new XmlSerializer(theWrapper.GetType());
 
         XmlReader reader = XmlReader.Create(path);
         theWrapper = (SerializeWrapper<XmlEntity>)serializer.Deserialize(reader);
@@ -119,8 +117,7 @@ public static class XMLManager
     public static SerializeWrapper<XmlEntity> Deserialize<XmlEntity>(TextAsset text)
     {
         SerializeWrapper<XmlEntity> theWrapper = new SerializeWrapper<XmlEntity>();
-        Type theType = theWrapper.GetType();
-        XmlSerializer serializer = new XmlSerializer(theType);
+        XmlSerializer serializer = new XmlSerializer(theWrapper.GetType());
 
         StringReader reader = new StringReader(text.ToString());
         XmlReader xmlReader = XmlReader.Create(reader);
@@ -138,13 +135,11 @@ public static class XMLManager
     /// </summary>
     public static byte[] SerializeToByteArray(object o)
     {
-        byte[] bytes;
         MemoryStream ms = new MemoryStream();
         BinaryFormatter bf = new BinaryFormatter();
         bf.Serialize(ms, o);
-        bytes = ms.ToArray();
 
-        return bytes;
+        return ms.ToArray();
     }
 
     /// <summary>
@@ -165,15 +160,13 @@ public static class XMLManager
     /// </summary>
     public static void SerializeToBinary(object o, string path)
     {
-        byte[] bytes;
         MemoryStream ms = new MemoryStream();
         BinaryFormatter bf = new BinaryFormatter();
         FileStream fs = new FileStream(path, FileMode.Create);
         BinaryWriter bw = new BinaryWriter(fs);
 
         bf.Serialize(ms, o);
-        bytes = ms.ToArray();
-        bw.Write(bytes);
+        bw.Write(ms.ToArray());
         bw.Flush();
         bw.Close();
     }
