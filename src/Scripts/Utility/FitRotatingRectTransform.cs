@@ -72,10 +72,10 @@ namespace ReusableScripts.UGUI
             float parentWidth = _parentRectTransform.rect.width + _widthOffset;
             float parentHeight = _parentRectTransform.rect.height + _heightOffset;
 
-            float maxItemSize = Mathf.Pow(parentHeight, 2) / ((parentWidth * Mathf.Sin(radianRotation)) + (parentHeight * Mathf.Cos(radianRotation)));
-            float maxItemSize2 = (parentHeight * parentWidth) / ((parentWidth * Mathf.Cos(radianRotation)) + (parentHeight * Mathf.Sin(radianRotation)));
+            float heightLimitedSize = Mathf.Pow(parentHeight, 2) / ((parentWidth * Mathf.Sin(radianRotation)) + (parentHeight * Mathf.Cos(radianRotation)));
+            float widthLimitedSize = (parentHeight * parentWidth) / ((parentWidth * Mathf.Cos(radianRotation)) + (parentHeight * Mathf.Sin(radianRotation)));
 
-            float actualItemSize = Mathf.Min(maxItemSize, maxItemSize2);
+            float actualItemSize = Mathf.Min(heightLimitedSize, widthLimitedSize);
 
             float itemWidth = (actualItemSize * parentWidth) / parentHeight;
 

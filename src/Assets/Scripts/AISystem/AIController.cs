@@ -45,12 +45,12 @@ namespace SolroRel.AI
 			{
 				return;
 			}
-			AIAgent aiagent = (from agent in this._agents
+			AIAgent deadAgent = (from agent in this._agents
 				where agent.Unit == deadUnit
 				select agent).FirstOrDefault<AIAgent>();
-			if (aiagent)
+			if (deadAgent)
 			{
-				this._agents.Remove(aiagent);
+				this._agents.Remove(deadAgent);
 			}
 			if (this._activationHandlerScript && this._activationHandlerScript.HandlerTarget == deadUnit)
 			{
@@ -134,16 +134,16 @@ namespace SolroRel.AI
 
 		public static IAgentAction ChooseAgentAction(IUnitScript unit, IAbilityComponent abilityComponent, Goal goal, UnitActivationType activationType, TargetInRangeStatus targetInRangeStatus)
 		{
-			AIChooseAgentAction aichooseAgentAction = new AIChooseAgentAction();
+			AIChooseAgentAction agentActionChooser = new AIChooseAgentAction();
 			Debug.Log(string.Format("AI choosing action for {0} with ability component {1} ({2} - {3}) and goal {4}, for activation {5}",
 				unit.Name, abilityComponent.ComponentName, abilityComponent.AbilityName, abilityComponent.Type, goal.Type, activationType));
 			if (activationType == UnitActivationType.Move ||
 			    abilityComponent.Type == AbilityType.MovementWalk ||
 			    abilityComponent.Type == AbilityType.MovementAim)
 			{
-				return aichooseAgentAction.ChooseMove(unit, abilityComponent, goal, targetInRangeStatus);
+				return agentActionChooser.ChooseMove(unit, abilityComponent, goal, targetInRangeStatus);
 			}
-			return aichooseAgentAction.ChooseAction(unit, abilityComponent, goal);
+			return agentActionChooser.ChooseAction(unit, abilityComponent, goal);
 		}
 
 		public static void HandleMove(SolvedMoveAction solvedMoveAction)

@@ -58,8 +58,8 @@ namespace SolroRel.AI
 			}
 			foreach (IAbility castableAbility in allCastableAbilities)
 			{
-				List<GridPoint> pointsFrom2 = TargetingHelper.GetGridPointsFrom(targets);
-				if (TargetingHelper.AnyTargetPointsInRange(unit, castableAbility.GetFirst(), pointsFrom2))
+				List<GridPoint> pointsFrom = TargetingHelper.GetGridPointsFrom(targets);
+				if (TargetingHelper.AnyTargetPointsInRange(unit, castableAbility.GetFirst(), pointsFrom))
 				{
 					return castableAbility;
 				}
