@@ -110,16 +110,16 @@ namespace ItemPack
 
         public IDataItem Copy()
         {
-            var member = CreateInstance< ItemPack >();
+            var copy = CreateInstance< ItemPack >();
 
-            member._name         = _name;
-            member._uncommonLoot = new List<LootItemData>( _uncommonLoot );
-            member._commonLoot   = new List<LootItemData>( _commonLoot );
-            member._rareLoot     = new List<LootItemData>( _rareLoot );
-            member._ultraRareLoot = new List<LootItemData>( _ultraRareLoot );
-            member._mysticLoot   = new List<LootItemData>( _mysticLoot );
+            copy._name         = _name;
+            copy._uncommonLoot = new List<LootItemData>( _uncommonLoot );
+            copy._commonLoot   = new List<LootItemData>( _commonLoot );
+            copy._rareLoot     = new List<LootItemData>( _rareLoot );
+            copy._ultraRareLoot = new List<LootItemData>( _ultraRareLoot );
+            copy._mysticLoot   = new List<LootItemData>( _mysticLoot );
 
-            return member;
+            return copy;
         }
     }
 }

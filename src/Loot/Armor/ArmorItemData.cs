@@ -66,21 +66,21 @@ namespace Loot.Armor
 
         public IDataItem Copy()
         {
-            var member = CreateInstance<ArmorItemData>();
+            var copy = CreateInstance<ArmorItemData>();
 
-            member._name               = _name;
-            member._armorClass         = _armorClass;
-            member._abilities          = new List<AbilityData>( _abilities );
-            member._dieFaces           = new List<ActionDiceFace>( _dieFaces );
-            member._armorModification  = _armorModification;
-            member._movementModification = _movementModification;
-            member._healthModification = _healthModification;
-            member.Rarity   = Rarity;
-            member._level    = _level;
-            member._description = _description;
-            member._image  = _image;
+            copy._name               = _name;
+            copy._armorClass         = _armorClass;
+            copy._abilities          = new List<AbilityData>( _abilities );
+            copy._dieFaces           = new List<ActionDiceFace>( _dieFaces );
+            copy._armorModification  = _armorModification;
+            copy._movementModification = _movementModification;
+            copy._healthModification = _healthModification;
+            copy.Rarity   = Rarity;
+            copy._level    = _level;
+            copy._description = _description;
+            copy._image  = _image;
 
-            return member;
+            return copy;
         }
 
         string IDataItem.Name

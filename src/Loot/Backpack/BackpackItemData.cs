@@ -44,20 +44,20 @@ namespace Loot.Backpack
 
         public IDataItem Copy()
         {
-            var member = CreateInstance< BackpackItemData >();
+            var copy = CreateInstance< BackpackItemData >();
 
-            member._name               = _name;
-            member._description        = _description;
-            member._image              = _image;
-            member._level              = _level;
-            member.Rarity              = Rarity;
-            member._armorModification  = _armorModification;
-            member._healthModification = _healthModification;
-            member._movementModification = _movementModification;
-            member._slotCount          = _slotCount;
-            member._tileHealthRecovery = _tileHealthRecovery;
+            copy._name               = _name;
+            copy._description        = _description;
+            copy._image              = _image;
+            copy._level              = _level;
+            copy.Rarity              = Rarity;
+            copy._armorModification  = _armorModification;
+            copy._healthModification = _healthModification;
+            copy._movementModification = _movementModification;
+            copy._slotCount          = _slotCount;
+            copy._tileHealthRecovery = _tileHealthRecovery;
 
-            return member;
+            return copy;
         }
 
         string IDataItem.Name

@@ -51,20 +51,20 @@ namespace Loot.Crystal
 
         public IDataItem Copy()
         {
-            var member = CreateInstance< CrystalItemData >();
+            var copy = CreateInstance< CrystalItemData >();
 
-            member._abilities            = new List< AbilityData >( _abilities );
-            member._crystalColor         = _crystalColor;
-            member._level                = _level;
-            member.Rarity                = Rarity;
-            member._name                 = _name;
-            member._description          = _description;
-            member._image                = _image;
-            member._armorModification    = _armorModification;
-            member._healthModification   = _healthModification;
-            member._movementModification = _movementModification;
+            copy._abilities            = new List< AbilityData >( _abilities );
+            copy._crystalColor         = _crystalColor;
+            copy._level                = _level;
+            copy.Rarity                = Rarity;
+            copy._name                 = _name;
+            copy._description          = _description;
+            copy._image                = _image;
+            copy._armorModification    = _armorModification;
+            copy._healthModification   = _healthModification;
+            copy._movementModification = _movementModification;
 
-            return member;
+            return copy;
         }
 
         string IDataItem.Name

@@ -71,18 +71,18 @@ namespace SolroRel.Story
 
       int firstIndex = textString.IndexOf(START_AT, 0) + 1;
       int secondIndex = textString.IndexOf(END_AT, firstIndex);
-      int arrayLength = secondIndex - firstIndex;
-      string searchInfo = textString.Substring(firstIndex, arrayLength);
+      int nameLength = secondIndex - firstIndex;
+      string searchInfo = textString.Substring(firstIndex, nameLength);
 
-      string searchStringReplace = textString.Substring(firstIndex - 1, arrayLength + 2);
+      string searchStringReplace = textString.Substring(firstIndex - 1, nameLength + 2);
 
       string nameString = "(NAME NOT FOUND)";
 
-      var tryParse = 0;
-      var doParse = int.TryParse(searchInfo, out tryParse);
-      if (doParse)
+      var partyIndex = 0;
+      var isPartyIndex = int.TryParse(searchInfo, out partyIndex);
+      if (isPartyIndex)
       {
-        var heroData = GetGameHeroInAvailablePartyByIndex(tryParse);
+        var heroData = GetGameHeroInAvailablePartyByIndex(partyIndex);
 
         if (heroData != null)
         {
@@ -90,7 +90,7 @@ namespace SolroRel.Story
         }
         else
         {
-          Debug.LogWarning(string.Format("Warning! Dialog box could not find hero for the given party index of {0}", tryParse));
+          Debug.LogWarning(string.Format("Warning! Dialog box could not find hero for the given party index of {0}", partyIndex));
         }
       }
       else

@@ -88,11 +88,11 @@ namespace ThirdPartyIntegration
 
         public static AchievementIdentifier ToAchieve(string achievement)
         {
-            foreach (AchievementIdentifier serv in System.Enum.GetValues(typeof(AchievementIdentifier)))
+            foreach (AchievementIdentifier identifier in System.Enum.GetValues(typeof(AchievementIdentifier)))
             {
-                if (serv.ToString().Equals(achievement))
+                if (identifier.ToString().Equals(achievement))
                 {
-                    return serv;
+                    return identifier;
                 }
             }
             return AchievementIdentifier.DEFAULT;

@@ -19,9 +19,9 @@ namespace SolroRel.Assets
 			return GetUnitGraphics("Units/Heroes/"+heroName);
 		}
 		
-		public static GameObject GetMonsterGraphics(string heroName)
+		public static GameObject GetMonsterGraphics(string monsterName)
 		{
-			return GetUnitGraphics("Units/Monsters/"+heroName);
+			return GetUnitGraphics("Units/Monsters/"+monsterName);
 		}
 		
 		static GameObject GetUnitGraphics(string path)

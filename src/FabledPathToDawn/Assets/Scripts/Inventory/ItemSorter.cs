@@ -21,9 +21,9 @@ namespace GuildHall.Inventory
             SortConsumableItems();
             SortBackpackItems();
 
-            GridLayoutGroup test = _contentParent.GetComponent<GridLayoutGroup>();
-            test.enabled = false;
-            test.enabled = true;
+            GridLayoutGroup gridLayoutGroup = _contentParent.GetComponent<GridLayoutGroup>();
+            gridLayoutGroup.enabled = false;
+            gridLayoutGroup.enabled = true;
         }
 
         public void SortItems(Loot.ItemType itemType)
@@ -50,9 +50,9 @@ namespace GuildHall.Inventory
                     break;
             }
 
-            GridLayoutGroup test = _contentParent.GetComponent<GridLayoutGroup>();
-            test.enabled = false;
-            test.enabled = true;
+            GridLayoutGroup gridLayoutGroup = _contentParent.GetComponent<GridLayoutGroup>();
+            gridLayoutGroup.enabled = false;
+            gridLayoutGroup.enabled = true;
         }
 
         private void SortArmorItems()
