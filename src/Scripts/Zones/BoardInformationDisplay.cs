@@ -423,11 +423,11 @@ namespace SolroRel.Zones {
 
 					GameObject obj = Instantiate(attackZoneSquarePrefab, spawnPos, Quaternion.identity) as GameObject;
 					obj.transform.parent = _attackZoneRoot;
-					AttackZoneSquare meZone = obj.GetComponent<AttackZoneSquare>();
-					meZone.Setup();
-					meZone.Hide();
+					AttackZoneSquare attackZoneSquare = obj.GetComponent<AttackZoneSquare>();
+					attackZoneSquare.Setup();
+					attackZoneSquare.Hide();
 
-					attackZoneGrid[x, y] = meZone;
+					attackZoneGrid[x, y] = attackZoneSquare;
 				}
 			}
 		}
@@ -644,10 +644,10 @@ namespace SolroRel.Zones {
 
 				GameObject obj = Instantiate(combatZoneSquarePrefab, spawnPos, Quaternion.identity) as GameObject;
 				obj.transform.parent = _combatZoneRoot;
-				CombatZoneSquare meZone = obj.GetComponent<CombatZoneSquare>();
-				meZone.SetActive(true, color);
+				CombatZoneSquare combatZoneSquare = obj.GetComponent<CombatZoneSquare>();
+				combatZoneSquare.SetActive(true, color);
 
-				combatZoneGrid[x, y] = meZone;
+				combatZoneGrid[x, y] = combatZoneSquare;
 			}
 		}
 

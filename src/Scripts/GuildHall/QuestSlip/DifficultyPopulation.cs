@@ -18,9 +18,9 @@ namespace GuildHall.QuestSlip
 			base.Start();
 			foreach (DifficultySetting.Difficulty difficulty in Singleton<DifficultySetting.DifficultySettingsRegistry>.Instance.Difficulties)
 			{
-				DifficultyItem component = Object.Instantiate<GameObject>(this._difficultyUIPrefab).GetComponent<DifficultyItem>();
-				component.transform.SetParent(base.transform, false);
-				component.InitializeDifficulty(difficulty, this._toggleGroup);
+				DifficultyItem difficultyItem = Object.Instantiate<GameObject>(this._difficultyUIPrefab).GetComponent<DifficultyItem>();
+				difficultyItem.transform.SetParent(base.transform, false);
+				difficultyItem.InitializeDifficulty(difficulty, this._toggleGroup);
 			}
 		}
 	}

@@ -478,20 +478,20 @@ namespace SolroRel
         {
             _currentInputCategory = InputLayer.InputCategoryID.Gameplay;
 
-            var person = ReInput.players.SystemPlayer;
+            var systemPlayer = ReInput.players.SystemPlayer;
 
-            person.controllers.maps.SetMapsEnabled(true, "Default");
-            person.controllers.maps.SetMapsEnabled(false, "Menu");
+            systemPlayer.controllers.maps.SetMapsEnabled(true, "Default");
+            systemPlayer.controllers.maps.SetMapsEnabled(false, "Menu");
         }
 
         private void EnableMenuInput()
         {
             _currentInputCategory = InputLayer.InputCategoryID.Menu;
 
-            var person = ReInput.players.SystemPlayer;
+            var systemPlayer = ReInput.players.SystemPlayer;
 
-            person.controllers.maps.SetMapsEnabled(false, "Default");
-            person.controllers.maps.SetMapsEnabled(true, "Menu");
+            systemPlayer.controllers.maps.SetMapsEnabled(false, "Default");
+            systemPlayer.controllers.maps.SetMapsEnabled(true, "Menu");
         }
 
         private static bool InputIsFromActivePlayer(int playerIndex)

@@ -188,8 +188,8 @@ namespace DataStorage
             // serialize our save slot data
             using (FileStream file = File.Create(_saveSlotFilePath))
             {
-                BinaryFormatter serializedObject = new BinaryFormatter();
-                serializedObject.Serialize(file, this);
+                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Serialize(file, this);
             }
 
             // then serialize the rest of the save

@@ -11,11 +11,11 @@ namespace GuildHall.ConsumableItems
     {
         public void OnDrop(PointerEventData eventData)
         {
-            InventoryItemDragHandler idh = eventData.pointerDrag.GetComponent<InventoryItemDragHandler>();
-            if (idh == null) return;
-            if (idh.InventoryItem.LootItem.Type != Loot.ItemType.Backpack) return;
+            InventoryItemDragHandler dragHandler = eventData.pointerDrag.GetComponent<InventoryItemDragHandler>();
+            if (dragHandler == null) return;
+            if (dragHandler.InventoryItem.LootItem.Type != Loot.ItemType.Backpack) return;
 
-            SingletonMonoBehaviour<QuestSelectionInformation>.Instance.EquippedBackpack = (BackpackItemData) idh.InventoryItem.LootItem;
+            SingletonMonoBehaviour<QuestSelectionInformation>.Instance.EquippedBackpack = (BackpackItemData) dragHandler.InventoryItem.LootItem;
         }
     }
 }
