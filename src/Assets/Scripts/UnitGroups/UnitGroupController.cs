@@ -27,7 +27,7 @@ namespace SolroRel.UnitGroups
             for (int i = 0; i < newSpawnPointGroups.Count; ++i)
             {
                 UnitGroup unitGroup = new UnitGroup(UnitGroupType.SpawnPoint, newSpawnPointGroups[i].Player);
-                unitGroup.AddMember(newSpawnPointGroups[i] as ICombatObject);
+                unitGroup.AddMember(newSpawnPointGroups[i]);
                 _unitGroups.Add(unitGroup);
             }
         }
@@ -38,7 +38,7 @@ namespace SolroRel.UnitGroups
             for (int i = 0; i < newHeroGroups.Count; ++i)
             {
                 UnitGroup unitGroup = new UnitGroup(UnitGroupType.Hero, newHeroGroups[i].Player);
-                unitGroup.AddMember(newHeroGroups[i] as ICombatObject);
+                unitGroup.AddMember(newHeroGroups[i]);
                 _unitGroups.Add(unitGroup);
             }
         }
@@ -50,8 +50,8 @@ namespace SolroRel.UnitGroups
             for (int i = 0; i < primaryLeaders.Count; ++i)
             {
                 UnitGroup unitGroup = new UnitGroup(UnitGroupType.Squad, primaryLeaders[i].Player);
-                unitGroup.AddMember(primaryLeaders[i] as ICombatObject);
-                unitGroup.SetLeader(primaryLeaders[i] as ICombatObject);
+                unitGroup.AddMember(primaryLeaders[i]);
+                unitGroup.SetLeader(primaryLeaders[i]);
                 _unitGroups.Add(unitGroup);
             }
 
@@ -64,7 +64,7 @@ namespace SolroRel.UnitGroups
             List<IUnitScript> secondaryLeaders = monsterUnits.Where(monster => monster.GroupStatus == GroupStatus.None && monster.Rank.IsSecondaryLeader()).ToList();
             for (int i = 0; i < secondaryLeaders.Count; ++i)
             {
-                ICombatObject secondaryLeader = secondaryLeaders[i] as ICombatObject;
+                ICombatObject secondaryLeader = secondaryLeaders[i];
                 if (secondaryLeader.GroupStatus == GroupStatus.None)
                 {
                     UnitGroup unitGroup = new UnitGroup(UnitGroupType.Squad, secondaryLeader.Player);

@@ -39,7 +39,7 @@ namespace SolroRel.Combat
             _instance.OnCombatEnd = null;
             _instance.OnCombatEnd = callbackDelegate;
 
-            AbilityAction abilityAction = new AbilityAction(source as ICombatObject, abilityComponent, targetSquare, damageZone);
+            AbilityAction abilityAction = new AbilityAction(source, abilityComponent, targetSquare, damageZone);
             _instance.AddActionToQueue(abilityAction);
 
             if (abilityComponent.TriggersDefenses)
@@ -57,7 +57,7 @@ namespace SolroRel.Combat
                 return;
             }
             
-            AbilityAction abilityAction = new AbilityAction(source as ICombatObject, abilityComponent, targetSquare, damageZone);
+            AbilityAction abilityAction = new AbilityAction(source, abilityComponent, targetSquare, damageZone);
             _instance.AddActionToQueue(abilityAction);
         }
 
@@ -157,7 +157,7 @@ namespace SolroRel.Combat
                     Debug.Log(string.Format("Creating {0} defensive action for {1} (speed {2})", abilityComponent.Type, defender.Name, abilityComponent.CombatPhase));
                     if (abilityComponent.Type != AbilityType.MovementWalk)
                     {
-                        AddActionToQueue(new AbilityAction(defender as ICombatObject, abilityComponent, attacker.CurrentSquare));
+                        AddActionToQueue(new AbilityAction(defender, abilityComponent, attacker.CurrentSquare));
                     }
                 }
             }

@@ -13,7 +13,7 @@ namespace SolroRel.UI.UnitUI
     {
         private ISpawnPoint _spawnPoint;
 
-        public override ICombatObject CombatObject => _spawnPoint as ICombatObject;
+        public override ICombatObject CombatObject => _spawnPoint;
 
         public void Setup(ISpawnPoint spawnPoint, CardManager cardManager)
         {

@@ -9,7 +9,7 @@ namespace SolroRel.AI
     {
         protected ISpawnPoint spawnPoint;
 
-        public override ICombatObject HandlerTarget { get { return spawnPoint as ICombatObject; } }
+        public override ICombatObject HandlerTarget { get { return spawnPoint; } }
 
         private void Awake()
         {

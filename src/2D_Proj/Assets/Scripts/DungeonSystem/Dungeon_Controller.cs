@@ -48,7 +48,7 @@ namespace SolroRel.GridSystem {
         }
 
         private void GenerateSquareScripts(ISquaresGridData gridData) {
-            squareScripts = new ISquareScript[(int) gridData.LengthX, (int) gridData.LengthY];
+            squareScripts = new ISquareScript[gridData.LengthX, gridData.LengthY];
             ISquare[, ] grid = gridData.GetGrid();
             for (int y = 0; y < grid.GetLength(1); y++) {
                 for (int x = 0; x < grid.GetLength(0); x++) {

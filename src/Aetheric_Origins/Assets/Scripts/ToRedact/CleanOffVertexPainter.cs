@@ -21,9 +21,9 @@ namespace SolroRel
             Debug.Log(String.Format("<color=orange>Found {0} VertexInstanceStream to destroy...</color>", vertexInstanceStreams.Length));
             for(int i = 0; i < vertexInstanceStreams.Length; ++i)
             {
-                DestroyImmediate((UnityEngine.Object)vertexInstanceStreams[i]);
+                DestroyImmediate(vertexInstanceStreams[i]);
             }
-            DestroyImmediate((UnityEngine.Object)this);
+            DestroyImmediate(this);
         }
         #endregion Monobehaviour Lifecycle
     }

@@ -28,7 +28,7 @@ namespace SolroRel.AI.ActionSolvers
 
             //Step 2: Determine what squares we can reach this turn
             //(AKA where we can move to)
-            List<GridPoint> moveZone = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit as ICombatObject);
+            List<GridPoint> moveZone = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit);
 
             //Find all the points we can get to
             List<GridPoint> targetPoints = TargetingHelper.GetGridPointsFrom(targets);

@@ -34,7 +34,7 @@ namespace SolroRel.Abilities
             areaEffectPoints = new List<AreaEffectPoint>();
             foreach( CharacterData.AreaEffect.AreaEffectTileData tileData in areaEffectData.TileData )
             {
-                areaEffectPoints.Add( new AreaEffectPoint( (int)tileData.LocalTileLocation.x, (int)tileData.LocalTileLocation.y, (int)tileData.DamageModifier ) );
+                areaEffectPoints.Add( new AreaEffectPoint( (int)tileData.LocalTileLocation.x, (int)tileData.LocalTileLocation.y, tileData.DamageModifier ) );
             }
         }
         #endregion //PUBLIC_CONSTRUCTORS

@@ -38,7 +38,7 @@ namespace SolroRel.Abilities.PhysicalEffects
                 oldSquare.ClearOccupation();
 
             // Set the source to the new square
-            targetSquare.Occupy( sourceUnit as ICombatObject );
+            targetSquare.Occupy( sourceUnit );
             sourceUnit.SetSquare( targetSquare );
 
             // Visuals

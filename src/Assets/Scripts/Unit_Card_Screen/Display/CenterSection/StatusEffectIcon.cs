@@ -41,7 +41,7 @@ namespace UnitCard.Display.CenterSection
             _highlight.enabled = true;
             if (_statusEffect != null)
             {
-                Tooltips.ShowTooltip((IStatusEffect)_statusEffect, Vector3.zero);
+                Tooltips.ShowTooltip(_statusEffect, Vector3.zero);
             }
         }
 

@@ -93,11 +93,11 @@ namespace SolroRel.GameStates.ActionModules
         {
             if (activationController.CurrentActivationType == UnitActivationType.Move)
             {
-                movementZone = GridZoneController.GetWalkablePointsFrom(unitScript.CurrentSquare, activeUnit.MovementRange, unitScript as ICombatObject);
+                movementZone = GridZoneController.GetWalkablePointsFrom(unitScript.CurrentSquare, activeUnit.MovementRange, unitScript);
             }
             else
             {
-                movementZone = GridZoneController.GetWalkablePointsFrom(unitScript.CurrentSquare, currentAbility.Power, unitScript as ICombatObject);
+                movementZone = GridZoneController.GetWalkablePointsFrom(unitScript.CurrentSquare, currentAbility.Power, unitScript);
             }
 
 			BoardInformationDisplay.DrawMovementZone(movementZone, Color.white);
