@@ -105,7 +105,7 @@ namespace SolroRel.Story {
 
         // Create an instance of a <story module> animation and place it on the canvas.
         StoryModule InstantiateStoryModulePrefab(GameObject storyModPrefab) {
-            GameObject animationPrefab = Instantiate(storyModPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject animationPrefab = Instantiate(storyModPrefab, Vector3.zero, Quaternion.identity);
             RectTransform animationRT = animationPrefab.GetComponent<RectTransform>();
             animationRT.SetParent(_storyModuleRoot, false);
 

@@ -78,7 +78,7 @@ namespace SolroRel.Zones {
 					}
 					Vector3 spawnPos = new Vector3(x, 0.01f, y);
 
-					GameObject obj = Instantiate(movementZoneGridPrefab, spawnPos, Quaternion.identity) as GameObject;
+					GameObject obj = Instantiate(movementZoneGridPrefab, spawnPos, Quaternion.identity);
 					obj.transform.parent = _movementZoneRoot;
 					MovementZoneSquare mZone = obj.GetComponent<MovementZoneSquare>();
 					mZone.SetActive(false, Color.white);
@@ -421,7 +421,7 @@ namespace SolroRel.Zones {
 					}
 					Vector3 spawnPos = new Vector3(x, 0.01f, y);
 
-					GameObject obj = Instantiate(attackZoneSquarePrefab, spawnPos, Quaternion.identity) as GameObject;
+					GameObject obj = Instantiate(attackZoneSquarePrefab, spawnPos, Quaternion.identity);
 					obj.transform.parent = _attackZoneRoot;
 					AttackZoneSquare attackZoneSquare = obj.GetComponent<AttackZoneSquare>();
 					attackZoneSquare.Setup();
@@ -550,7 +550,7 @@ namespace SolroRel.Zones {
 			for (int i = 1; i < _pathDots.Length; i++) {
 				Vector3 pos = path[i].GetWorldPos();
 				pos.y = 0.015f;
-				GameObject obj = Instantiate(pathDotPrefab, pos, Quaternion.identity) as GameObject;
+				GameObject obj = Instantiate(pathDotPrefab, pos, Quaternion.identity);
 				obj.transform.parent = _pathDotRoot;
 				_pathDots[i] = obj;
 			}
@@ -642,7 +642,7 @@ namespace SolroRel.Zones {
 				int y = point.y;
 				Vector3 spawnPos = new Vector3(x, 0.01f, y);
 
-				GameObject obj = Instantiate(combatZoneSquarePrefab, spawnPos, Quaternion.identity) as GameObject;
+				GameObject obj = Instantiate(combatZoneSquarePrefab, spawnPos, Quaternion.identity);
 				obj.transform.parent = _combatZoneRoot;
 				CombatZoneSquare combatZoneSquare = obj.GetComponent<CombatZoneSquare>();
 				combatZoneSquare.SetActive(true, color);

@@ -114,7 +114,7 @@ namespace Loot
             float secondDelay = 0.14f;
 
 
-            GameObject lootDropObj = Instantiate(_lootDropGraphicPrefab, position, Quaternion.identity) as GameObject;
+            GameObject lootDropObj = Instantiate(_lootDropGraphicPrefab, position, Quaternion.identity);
             AudioController.PlaySoundEffect(SoundEffectID.DrinkPotion, position, 0f);
 
             yield return new WaitForSeconds(animDuration + secondDelay);

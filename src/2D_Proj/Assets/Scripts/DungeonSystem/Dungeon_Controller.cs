@@ -57,7 +57,7 @@ namespace SolroRel.GridSystem {
                         continue;
                     }
                     Vector3 pos = new Vector3(x, 0, y);
-                    GameObject clone = Instantiate(squarePrefab, pos, Quaternion.identity) as GameObject;
+                    GameObject clone = Instantiate(squarePrefab, pos, Quaternion.identity);
                     clone.transform.parent = squaresRoot;
                     SquareScript squareScript = clone.GetComponent<SquareScript>();
                     squareScript.Setup(square, _gridColor);

@@ -44,7 +44,7 @@ namespace SolroRel.VFX
         {
             if (_abilityEffectsData.CastingParticleEffectPrefab)
             {
-                var castingEffect  = Instantiate(_abilityEffectsData.CastingParticleEffectPrefab, _castPosition, Quaternion.identity) as GameObject;
+                var castingEffect  = Instantiate(_abilityEffectsData.CastingParticleEffectPrefab, _castPosition, Quaternion.identity);
                 _castingEffectInstance = castingEffect.GetComponent<ParticleSystem>();                
             }
         }
@@ -53,7 +53,7 @@ namespace SolroRel.VFX
         {
             if (_abilityEffectsData.LandingParticleEffectPrefab)
             {                
-                var landingEffect = Instantiate(_abilityEffectsData.LandingParticleEffectPrefab, _landPosition, Quaternion.identity) as GameObject;
+                var landingEffect = Instantiate(_abilityEffectsData.LandingParticleEffectPrefab, _landPosition, Quaternion.identity);
                 _landingEffectInstance = landingEffect.GetComponentInChildren<ParticleSystem>();
                 _landingEffectInstance.gameObject.SetActive(false);
             }
@@ -63,7 +63,7 @@ namespace SolroRel.VFX
         {
             if (_abilityEffectsData.ProjectilePrefab)
             {
-                _projectileInstance = Instantiate(_abilityEffectsData.ProjectilePrefab, _castPosition, Quaternion.identity) as GameObject;
+                _projectileInstance = Instantiate(_abilityEffectsData.ProjectilePrefab, _castPosition, Quaternion.identity);
                 _projectileEffect   = _projectileInstance.GetComponent<ParticleSystem>();
 
                 if (_castingUnit != null)

@@ -27,7 +27,7 @@ namespace SolroRel.UI
         {
             if (unit == null) {return;} // We can not create UI on things who don't exist.
 
-            GameObject uiObj   = Instantiate(_instance.floatingUnitUIPrefab, unit.WorldPos + new Vector3(0, 2, 0), Quaternion.identity) as GameObject;
+            GameObject uiObj   = Instantiate(_instance.floatingUnitUIPrefab, unit.WorldPos + new Vector3(0, 2, 0), Quaternion.identity);
             uiObj.transform.SetParent(unit.transform);
 
             FloatingUnitUI floatingUnitUI = uiObj.GetComponent<FloatingUnitUI>();
@@ -40,7 +40,7 @@ namespace SolroRel.UI
         {
             if (spawnPoint == null) {return;} // We can not create UI on things who don't exist.
 
-            GameObject uiObj   = Instantiate(_instance.floatingSpawnPointUIPrefab, spawnPoint.WorldPos + new Vector3(0, 2, 0), Quaternion.identity) as GameObject;
+            GameObject uiObj   = Instantiate(_instance.floatingSpawnPointUIPrefab, spawnPoint.WorldPos + new Vector3(0, 2, 0), Quaternion.identity);
             uiObj.transform.SetParent(spawnPoint.transform);
 
             FloatingSpawnPointUI floatingSpawnerPointUI = uiObj.GetComponent<FloatingSpawnPointUI>();

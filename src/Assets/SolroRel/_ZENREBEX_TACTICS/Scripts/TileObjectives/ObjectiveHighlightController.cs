@@ -178,7 +178,7 @@ namespace SolroRel.TileObjectives
 		{
 			while (_highlightObjectPool.Count < pointCount)
 			{
-				GameObject newDisplayObject = Instantiate(_highlightObjectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject newDisplayObject = Instantiate(_highlightObjectPrefab, Vector3.zero, Quaternion.identity);
 				newDisplayObject.transform.SetParent(_displayObjectsRoot, true);
 
 				HighlightObject newHighlightObject = newDisplayObject.GetComponent<HighlightObject>();
