@@ -107,11 +107,9 @@ namespace SolroRel.GridSystem {
                 return null;
             }
             List<ISquareScript> squareScriptsList = _instance.GetSquaresList().Where(item => item.IsOpen).ToList();
-            ISquareScript closest = squareScriptsList.OrderBy(item => {
-                GridPoint p = item.GridPoint;
-                return GridPoint.Distance(center, p);
+            return squareScriptsList.OrderBy(item => {
+                return GridPoint.Distance(center, item.GridPoint);
             }).First();
-            return closest;
         }
 
         private List<ISquareScript> GetSquaresList() {
@@ -128,8 +126,7 @@ namespace SolroRel.GridSystem {
 
         public static ISquareScript JumpToNextValidSquare(GridPoint current, NavDir navDir) {
             GridPoint dir = navDir.GetGridPoint();
-            ISquareScript nextValidSquare = GetNextValidSquareInDirection(current, dir);
-            return nextValidSquare;
+            return GetNextValidSquareInDirection(current, dir);
         }
 
         private static ISquareScript GetNextValidSquareInDirection(GridPoint start, GridPoint direction) {

@@ -136,9 +136,7 @@ namespace SolroRel.Spawning
 			}
 			
 			IEnemyUnitData monsterData = EnemyUnitAssetRegistry.Instance.GetUnitData(summaryData.Identifier);
-			UnitData data = UnitData.GetMonsterData(monsterData);
-			
-			return data;
+			return UnitData.GetMonsterData(monsterData);
 		}
 		
 		static IEnemySummaryData GetMonsterSummaryData(string unitID)
@@ -165,9 +163,7 @@ namespace SolroRel.Spawning
             }
 
             ISpawnerUnitData spawnerUnitData = SpawnerUnitAssetRegistry.Instance.GetUnitData(spawnerSummaryData.Identifier);
-			SpawnPointData spawnPointData = new SpawnPointData(spawnerUnitData);
-			
-			return spawnPointData;
+			return new SpawnPointData(spawnerUnitData);
 		}
 		
 		public static List<SpawnToken> GetSpawnPool(ISpawnerSummaryData spawnerSummaryData)

@@ -231,8 +231,7 @@ namespace SolroRel.InputLayer
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 50.0f, inputController.tileLayermask))
             {
-                ISquareScript squareScript = hit.collider.gameObject.GetComponent<SquareScript>();
-                return squareScript;
+                return hit.collider.gameObject.GetComponent<SquareScript>();
             }
             return null;
         }

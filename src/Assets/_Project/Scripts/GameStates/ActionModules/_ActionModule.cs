@@ -38,8 +38,7 @@ namespace SolroRel.GameStates.ActionModules
         {
             get
             {
-                IUnitScript active = (activationController != null) ? activationController.ActiveUnit : null;
-                return active;
+                return (activationController != null) ? activationController.ActiveUnit : null;
             }
         }
 
