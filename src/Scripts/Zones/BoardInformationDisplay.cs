@@ -73,7 +73,7 @@ namespace SolroRel.Zones {
 				for (int x = 0; x < grid.GetLength(0); x++) {
 
 					GridSystem.ISquare square = grid[x, y];
-					if (square.Type != 0) {
+					if (square.Type != GridSystem.SquareType.Empty) {
 						continue;
 					}
 					Vector3 spawnPos = new Vector3(x, 0.01f, y);
@@ -416,7 +416,7 @@ namespace SolroRel.Zones {
 				for (int x = 0; x < grid.GetLength(0); x++) {
 
 					GridSystem.ISquare square = grid[x, y];
-					if (square.Type != 0) {
+					if (square.Type != GridSystem.SquareType.Empty) {
 						continue;
 					}
 					Vector3 spawnPos = new Vector3(x, 0.01f, y);

@@ -72,7 +72,7 @@ namespace SolroRel.Spawning
 
                 SpawnController.SpawnMonsterFromToken(
                         token,
-                        GameController.Instance.GetPlayer(1),
+                        GameController.Instance.GetPlayer((int)PlayerData.Player.PlayerIndex.Player2),
                         monsterSpawnGridPoint,
                         null,
                         true,
@@ -111,7 +111,7 @@ namespace SolroRel.Spawning
 
                 SpawnController.SpawnHero(
                     heroData,
-                    GameController.Instance.GetPlayer(0),
+                    GameController.Instance.GetPlayer((int)PlayerData.Player.PlayerIndex.Player1),
                     heroSpawnGridPoint,
                     null
                 );
