@@ -77,7 +77,7 @@ namespace SolroRel.CameraSystem
         }
         public static ICameraInput CameraInput
         {
-            get { return (ICameraInput)_instance; }
+            get { return _instance; }
         }
         public static bool PauseFollow
         {

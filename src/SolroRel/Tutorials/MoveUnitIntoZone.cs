@@ -49,7 +49,7 @@ namespace SolroRel.Tutorials
 			if(unit != null)
 			{
                 //重新选择相关单位，防止出现无法移动时的出奇
-                SelectionController.SelectUnit(unit as ICombatObject, true);
+                SelectionController.SelectUnit(unit, true);
 			}
 			else
 			{
@@ -71,7 +71,7 @@ namespace SolroRel.Tutorials
 					&& DungeonController.GetSquareScript(point).OccupyingObject.Allegiance == Allegiance.Consul;
 				}).ToList();
 
-				List<GridPoint> walkPoints = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit as ICombatObject);
+				List<GridPoint> walkPoints = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit);
 				List<GridPoint> fromConsulAttackPoints = new List<GridPoint>();
 
 				foreach(GridPoint point in consulPoints)

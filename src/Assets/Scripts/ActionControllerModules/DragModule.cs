@@ -173,7 +173,7 @@ namespace SolroRel.GameStates.ActionModules
                 unit.CurrentSquare.ClearOccupation();
             }
 
-            squareScript.Occupy(unit as ICombatObject);
+            squareScript.Occupy(unit);
             unit.SetSquare(squareScript);
         }
 

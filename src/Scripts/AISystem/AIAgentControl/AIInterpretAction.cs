@@ -49,7 +49,7 @@ namespace SolroRel.AI
 				case AgentActionType.MoveToNearestSquadLeader:
 					return new SolveMoveToNearestSquadLeader().Solve(unit);
 				default:
-					Debug.LogError(string.Format("Interpret Move Action ERROR! Cannot solve for {0}", (object) actionType));
+					Debug.LogError(string.Format("Interpret Move Action ERROR! Cannot solve for {0}", actionType));
 					return null;
 			}
 		}
@@ -76,7 +76,7 @@ namespace SolroRel.AI
 				case AgentActionType.MoveToNearestSquadLeader:
 					return new SolveJumpToTarget().Solve(unit, allyTargets, ability);
 				default:
-					Debug.LogError(string.Format("Interpret Aimed Action ERROR! Cannot solve for {0}", (object) actionType));
+					Debug.LogError(string.Format("Interpret Aimed Action ERROR! Cannot solve for {0}", actionType));
 					return null;
 			}
 		}

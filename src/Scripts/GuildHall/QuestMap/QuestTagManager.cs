@@ -46,10 +46,7 @@ namespace GuildHall.QuestMap
 				this._bountyTag.gameObject.SetActive(true);
 				return;
 			default:
-				Debug.LogWarningFormat("There is no quest type selected on the \"{0}\" quest.", new object[]
-				{
-					levelData.QuestName
-				});
+				Debug.LogWarningFormat("There is no quest type selected on the \"{0}\" quest.", levelData.QuestName);
 				return;
 			}
 		}

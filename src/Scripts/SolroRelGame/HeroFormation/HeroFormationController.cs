@@ -117,7 +117,7 @@ namespace SolroRel.HeroFormation
 
         private void UpdateSwap()
         {
-            if (lastValidSquare.IsOccupiedByUnit && lastValidSquare.OccupyingObject != dragUnit as ICombatObject && lastValidSquare.OccupyingObject.Allegiance == Allegiance.Heroes)
+            if (lastValidSquare.IsOccupiedByUnit && lastValidSquare.OccupyingObject != dragUnit && lastValidSquare.OccupyingObject.Allegiance == Allegiance.Heroes)
             {
                 var _swapUnit = lastValidSquare.OccupyingObject as IUnitScript;
                 if (swapingUnit && swapUnit != _swapUnit)
@@ -161,12 +161,12 @@ namespace SolroRel.HeroFormation
             unit.SetPosition(squareScript.WorldPos);
             unit.ResetGraphicsPosition(0);
 
-            if (unit.CurrentSquare != null && unit.CurrentSquare.OccupyingObject == unit as ICombatObject)
+            if (unit.CurrentSquare != null && unit.CurrentSquare.OccupyingObject == unit)
             {
                 unit.CurrentSquare.ClearOccupation();
             }
 
-            squareScript.Occupy(unit as ICombatObject);
+            squareScript.Occupy(unit);
             unit.SetSquare(squareScript);
         }
 

@@ -27,7 +27,7 @@ namespace SolroRel.UI.UnitUI
 
         private int _targetSiblingIndex;
 
-        public override ICombatObject CombatObject => _unit as ICombatObject;
+        public override ICombatObject CombatObject => _unit;
 
         public void Setup(IUnitScript unit, CardManager cardManager, AudioEvent extendAudioEvent, AudioEvent retractAudioEvent)
         {

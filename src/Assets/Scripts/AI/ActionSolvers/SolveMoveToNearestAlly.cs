@@ -36,7 +36,7 @@ namespace SolroRel.AI.ActionSolvers
             //Check for intersection with the intended target gridpoints
             //Move there
             List<GridPoint> priorityAllyAreaSquares = GridZoneController.GetEntireEffectAreaGridPoints(priorityAlly.GridPoint, abilityComponent, unit.Allegiance);
-            List<GridPoint> walkableSquaresInRange = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit as ICombatObject);
+            List<GridPoint> walkableSquaresInRange = GridZoneController.GetWalkablePointsFrom(unit.CurrentSquare, unit.MovementRange, unit);
 
             List<GridPoint> intersectingSquares = GetIntersectingPoints(priorityAllyAreaSquares, walkableSquaresInRange);
 

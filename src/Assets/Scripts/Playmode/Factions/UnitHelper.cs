@@ -188,13 +188,13 @@ namespace SolroRel.Factions {
             List<ICombatObject> objects = new List<ICombatObject>();
             List<IUnitScript> units = _unitController.GetAllegianceUnits(allegiance);
             for (int i = 0; i < units.Count; i++) {
-                objects.Add(units[i] as ICombatObject);
+                objects.Add(units[i]);
             }
 
             if (allegiance == Allegiance.Consul) {
                 List<ISpawnPoint> spawnPoints = _spawnPointController.GetAllSpawnPoints();
                 for (int i = 0; i < spawnPoints.Count; i++) {
-                    objects.Add(spawnPoints[i] as ICombatObject);
+                    objects.Add(spawnPoints[i]);
                 }
             }
             return objects;
@@ -311,7 +311,7 @@ namespace SolroRel.Factions {
 
             List<IUnitScript> unitScripts = units.Where(item => item is IUnitScript).Cast<IUnitScript>().ToList();
             List<IUnitScript> lowest = unitScripts.OrderBy(item => (item.StandardAttack != null && item.StandardAttack.GetFirst() != null) ? item.StandardAttack.GetFirst().Power : 100).ToList();
-            ICombatObject unit = (lowest.Count > 0) ? lowest[0] as ICombatObject : null;
+            ICombatObject unit = (lowest.Count > 0) ? lowest[0] : null;
             return unit;
 
         }
@@ -323,7 +323,7 @@ namespace SolroRel.Factions {
 
             List<IUnitScript> unitScripts = units.Where(item => item is IUnitScript).Cast<IUnitScript>().ToList();
             List<IUnitScript> highest = unitScripts.OrderByDescending(item => (item.StandardAttack != null && item.StandardAttack.GetFirst() != null) ? item.StandardAttack.GetFirst().Power : 0).ToList();
-            ICombatObject unit = (highest.Count > 0) ? highest[0] as ICombatObject : null;
+            ICombatObject unit = (highest.Count > 0) ? highest[0] : null;
             return unit;
         }
 

@@ -88,7 +88,7 @@ namespace SolroRel.Abilities.PhysicalEffects
                     oldSquare.ClearOccupation();
 
                     // Set the source to the new square
-                    landingSquare.Occupy( targetUnit as ICombatObject );
+                    landingSquare.Occupy( targetUnit );
 
                     // Set the new square and animate the movement
                     targetUnit.SetSquare( landingSquare );

@@ -35,10 +35,10 @@ namespace SolroRel.Abilities.PhysicalEffects
             sourceSquare.ClearOccupation();
             targetSquare.ClearOccupation();
 
-            targetSquare.Occupy(source as ICombatObject);
+            targetSquare.Occupy(source);
             source.SetSquare(targetSquare);
 
-            sourceSquare.Occupy(target as ICombatObject);
+            sourceSquare.Occupy(target);
             target.SetSquare(sourceSquare);
 
             float time = 0.3f;
