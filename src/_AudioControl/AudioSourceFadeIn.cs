@@ -26,10 +26,7 @@ namespace Audio
         {
             get
             {
-                float projectedVolume = PlayerSettings.MusicVolume * _maxAudioVolume;
-
-                return projectedVolume;
-                
+                return PlayerSettings.MusicVolume * _maxAudioVolume;
             }
         }
 

@@ -127,9 +127,7 @@ namespace SolroRel.TileObjectives
                 this.invertVictoryStateForDisplay = true;
             }
 
-            var requirementData = tileObjectiveData.ObjectiveRequirement;
-
-            ParseRequirements(requirementData);
+            ParseRequirements(tileObjectiveData.ObjectiveRequirement);
             this.subsequentObjectives = new List<string>(tileObjectiveData.SubsequentObjectives);
             this._heroUnlocksData = tileObjectiveData.HeroUnlocksData;
             this._lootRewards = tileObjectiveData.LootRewards;

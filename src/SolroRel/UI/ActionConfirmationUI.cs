@@ -81,8 +81,7 @@ namespace SolroRel.UI
 		{
 			if (!gameObject.activeSelf) { return; }
 
-			Vector3 worldPosition = _worldAnchorPoint;
-			Vector3 screenPoint = _mainCamera.WorldToScreenPoint(worldPosition);
+			Vector3 screenPoint = _mainCamera.WorldToScreenPoint(_worldAnchorPoint);
 			screenPoint += new Vector3(0.0f, -64.0f, 0.0f);
 			rectTransform.position = screenPoint;
 		}

@@ -115,9 +115,7 @@ namespace SolroRel.AI
 
             PrioritizeMoveActions(ref prioritizedActions, unit, goal, (targetInRangeStatus == TargetInRangeStatus.PrimaryTargetInRange));
 
-            IAgentAction agentAction = HighestPriorityValidAction(prioritizedActions);
-
-            return agentAction;
+            return HighestPriorityValidAction(prioritizedActions);
         }
 
         /// <summary>
@@ -135,9 +133,7 @@ namespace SolroRel.AI
 
             PrioritizeActions(ref prioritizedActions, unit, ability, goal);
 
-            IAgentAction agentAction = HighestPriorityValidAction(prioritizedActions);
-
-            return agentAction;
+            return HighestPriorityValidAction(prioritizedActions);
         }
 
         /// <summary>

@@ -293,8 +293,7 @@ namespace SolroRel.UI.UnitUI
 
             rect.localPosition = padding;
 
-            Image imageScript = image.GetComponent<Image>();
-            return imageScript;
+            return image.GetComponent<Image>();
         }
 
         protected void DestroySelf()

@@ -83,8 +83,7 @@ namespace SolroRel.Units
         {
             get
             {
-                ISpawnerUnitData spawnerData = BaseUnitData as ISpawnerUnitData;
-                return spawnerData.CardImage;
+                return (BaseUnitData as ISpawnerUnitData).CardImage;
             }
         }
 

@@ -40,8 +40,7 @@ namespace SolroRel.AI.ActionSolvers
 
                 if (targetPoints.Count > 0)
                 {
-                    GridPoint targetPoint = targetPoints[0];
-                    return new SolvedAimedAction(unit, abilityComponent, targetPoint);
+                    return new SolvedAimedAction(unit, abilityComponent, targetPoints[0]);
                 }
             }
 

@@ -13,11 +13,7 @@ namespace SolroRel.AI.ActionSolvers
 
         public SolvedMoveAction Solve(IUnitScript unit)
         {
-            SolvedMoveAction move = null;
-
-            move = new SolvedMoveAction(unit, unit.CurrentSquare.GridPoint);
-
-            return move;
+            return new SolvedMoveAction(unit, unit.CurrentSquare.GridPoint);
         }
     }
 }

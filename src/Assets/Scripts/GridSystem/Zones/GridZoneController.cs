@@ -288,9 +288,7 @@ namespace SolroRel.Zones
 				angle -= 360;
 			}
 
-			int rotationIndex = Mathf.RoundToInt(angle / 45f);
-
-			return rotationIndex;
+			return Mathf.RoundToInt(angle / 45f);
 		}
 
 		private static List<AreaEffectPoint> RotateAreaEffectPoints(List<AreaEffectPoint> areaEffectPoints, int rotationIndex)

@@ -201,27 +201,21 @@ namespace SolroRel.Factions {
         }
 
         public static List<ICombatObject> GetAllMeleeUnits(List<ICombatObject> units) {
-            List<ICombatObject> list = new List<ICombatObject>();
-            list = units.Where(item => item is IUnitScript && (item as IUnitScript).StandardAttack != null
+            return units.Where(item => item is IUnitScript && (item as IUnitScript).StandardAttack != null
                 && (item as IUnitScript).StandardAttack.GetFirst() != null
                 && (item as IUnitScript).StandardAttack.GetFirst().AttackType == AttackType.Melee).ToList();
-            return list;
         }
 
         public static List<ICombatObject> GetAllRangedUnits(List<ICombatObject> units) {
-            List<ICombatObject> list = new List<ICombatObject>();
-            list = units.Where(item => item is IUnitScript && (item as IUnitScript).StandardAttack != null
+            return units.Where(item => item is IUnitScript && (item as IUnitScript).StandardAttack != null
                 && (item as IUnitScript).StandardAttack.GetFirst() != null
                 && (item as IUnitScript).StandardAttack.GetFirst().AttackType == AttackType.Ranged).ToList();
-            return list;
         }
 
         public static List<ICombatObject> GetAllMagicUnits(List<ICombatObject> units) {
-            List<ICombatObject> list = new List<ICombatObject>();
-            list = units.Where(item => item is IUnitScript && (item as IUnitScript).StandardAttack != null
+            return units.Where(item => item is IUnitScript && (item as IUnitScript).StandardAttack != null
             && (item as IUnitScript).StandardAttack.GetFirst() != null
             && (item as IUnitScript).StandardAttack.GetFirst().AttackType == AttackType.Magic).ToList();
-            return list;
         }
 
         public static ICombatObject GetLowestArmorUnit(List<ICombatObject> units) {
@@ -230,8 +224,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> lowest = units.OrderBy(item => (item as IUnitScript).CurrentArmor).ToList();
-            var unit = (units.Count > 0) ? lowest[0] : null;
-            return unit;
+            return (units.Count > 0) ? lowest[0] : null;
         }
 
         public static ICombatObject GetHighestArmorUnit(List<ICombatObject> units) {
@@ -240,8 +233,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> highest = units.OrderByDescending(item => (item as IUnitScript).CurrentArmor).ToList();
-            var unit = (units.Count > 0) ? highest[0] : null;
-            return unit;
+            return (units.Count > 0) ? highest[0] : null;
         }
 
         public static ICombatObject GetLowestHealthUnit(List<ICombatObject> units) {
@@ -250,8 +242,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> lowest = units.OrderBy(item => (item as IUnitScript).CurrentHealth).ToList();
-            var unit = (units.Count > 0) ? lowest[0] : null;
-            return unit;
+            return (units.Count > 0) ? lowest[0] : null;
         }
 
         public static ICombatObject GetHighestHealthUnit(List<ICombatObject> units) {
@@ -260,8 +251,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> highest = units.OrderByDescending(item => (item as IUnitScript).CurrentHealth).ToList();
-            var unit = (units.Count > 0) ? highest[0] : null;
-            return unit;
+            return (units.Count > 0) ? highest[0] : null;
         }
 
         public static ICombatObject GetLowestMaxHealthUnit(List<ICombatObject> units) {
@@ -270,8 +260,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> lowest = units.OrderBy(item => (item as IUnitScript).MaxHealth).ToList();
-            var unit = (units.Count > 0) ? lowest[0] : null;
-            return unit;
+            return (units.Count > 0) ? lowest[0] : null;
         }
 
         public static ICombatObject GetHighestMaxHealthUnit(List<ICombatObject> units) {
@@ -280,8 +269,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> highest = units.OrderByDescending(item => (item as IUnitScript).MaxHealth).ToList();
-            var unit = (units.Count > 0) ? highest[0] : null;
-            return unit;
+            return (units.Count > 0) ? highest[0] : null;
         }
 
         public static ICombatObject GetLowestMovementUnit(List<ICombatObject> units) {
@@ -290,8 +278,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> lowest = units.OrderBy(item => (item as IUnitScript).MovementRange).ToList();
-            var unit = (units.Count > 0) ? lowest[0] : null;
-            return unit;
+            return (units.Count > 0) ? lowest[0] : null;
         }
 
         public static ICombatObject GetHighestMovementUnit(List<ICombatObject> units) {
@@ -300,8 +287,7 @@ namespace SolroRel.Factions {
             }
 
             List<ICombatObject> highest = units.OrderByDescending(item => (item as IUnitScript).MovementRange).ToList();
-            var unit = (units.Count > 0) ? highest[0] : null;
-            return unit;
+            return (units.Count > 0) ? highest[0] : null;
         }
 
         public static ICombatObject GetLowestStandardAttackUnit(List<ICombatObject> units) {
@@ -311,8 +297,7 @@ namespace SolroRel.Factions {
 
             List<IUnitScript> unitScripts = units.Where(item => item is IUnitScript).Cast<IUnitScript>().ToList();
             List<IUnitScript> lowest = unitScripts.OrderBy(item => (item.StandardAttack != null && item.StandardAttack.GetFirst() != null) ? item.StandardAttack.GetFirst().Power : 100).ToList();
-            ICombatObject unit = (lowest.Count > 0) ? lowest[0] : null;
-            return unit;
+            return (lowest.Count > 0) ? lowest[0] : null;
 
         }
 
@@ -323,8 +308,7 @@ namespace SolroRel.Factions {
 
             List<IUnitScript> unitScripts = units.Where(item => item is IUnitScript).Cast<IUnitScript>().ToList();
             List<IUnitScript> highest = unitScripts.OrderByDescending(item => (item.StandardAttack != null && item.StandardAttack.GetFirst() != null) ? item.StandardAttack.GetFirst().Power : 0).ToList();
-            ICombatObject unit = (highest.Count > 0) ? highest[0] : null;
-            return unit;
+            return (highest.Count > 0) ? highest[0] : null;
         }
 
         public static void Clear() {

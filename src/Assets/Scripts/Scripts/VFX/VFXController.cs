@@ -86,9 +86,7 @@ namespace SolroRel.VFX
         {
             if (!_instance) return null;
 
-            var vfx = Instantiate(_instance._scatterParticle, Vector3.zero, Quaternion.identity) as GameObject;
-
-            return vfx;
+            return Instantiate(_instance._scatterParticle, Vector3.zero, Quaternion.identity) as GameObject;
         }
 
         private void OnDestroy()

@@ -443,8 +443,7 @@ namespace SolroRel.UI.Menus
         {
             if (_transitioning) return;
 
-            int wheelIndex = GetWheelItemIndex(navDir);
-            HighlightItem(wheelIndex);
+            HighlightItem(GetWheelItemIndex(navDir));
         }
 
         public override void MousePrimaryPressed()
