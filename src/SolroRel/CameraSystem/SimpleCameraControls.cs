@@ -640,10 +640,10 @@ namespace SolroRel.CameraSystem
         {
             if (followTarget == null)
             {
-                var me = UnitController.GetActiveUnit();
-                if (me != null)
+                var activeUnit = UnitController.GetActiveUnit();
+                if (activeUnit != null)
                 {
-                    SetFollowTarget(me.transform, me.Allegiance);
+                    SetFollowTarget(activeUnit.transform, activeUnit.Allegiance);
                     return;
                 }
             }

@@ -56,7 +56,7 @@ namespace SolroRel.TileObjectives.UnitTrackers {
 		// Clean up trackers if tracking associated objective
 		public void RemoveActiveTrackers(List<ICombatObject> units) {
 			foreach (ICombatObject unit in units) {
-				var tracker = _activeUnitTrackers.FirstOrDefault (tracker2 => tracker2.TrackedObject == unit);
+				var tracker = _activeUnitTrackers.FirstOrDefault (activeTracker => activeTracker.TrackedObject == unit);
 				if (tracker != null) {
 					Debug.Log (string.Format ("<color=orange>Returning unit tracker for unit - {0}</color>", unit.Name));
 					ReturnTrackerToPool (tracker);
@@ -93,7 +93,7 @@ namespace SolroRel.TileObjectives.UnitTrackers {
 
 		// ---- Unit Destroyed --------
 		private void UnitHasDied(ICombatObject deadUnit) {
-			var tracker = _activeUnitTrackers.FirstOrDefault (tracker2 => tracker2.TrackedObject == deadUnit);
+			var tracker = _activeUnitTrackers.FirstOrDefault (activeTracker => activeTracker.TrackedObject == deadUnit);
 			if (tracker != null) {
 				ReturnTrackerToPool (tracker);
 			}

@@ -32,15 +32,15 @@ namespace GuildHall.QuestList
 			base.Start();
 			foreach (LevelData.LevelData levelData in Singleton<MetaInformation>.Instance.AvailableQuests)
 			{
-				QuestListItem component = Object.Instantiate<GameObject>(this._listItemPrefab).GetComponent<QuestListItem>();
-				component.transform.SetParent(this._listParent, false);
-				component.LevelData = levelData;
-				component.gameObject.SetActive(false);
+				QuestListItem questListItem = Object.Instantiate<GameObject>(this._listItemPrefab).GetComponent<QuestListItem>();
+				questListItem.transform.SetParent(this._listParent, false);
+				questListItem.LevelData = levelData;
+				questListItem.gameObject.SetActive(false);
 				if (Singleton<QuestCompletion>.Instance.CompletedQuests.Any((QuestCompletionDetails x) => x.QuestIdentifier.Equals(levelData.UniqueIdentifier)))
 				{
-					component.EnableCompletedSign();
+					questListItem.EnableCompletedSign();
 				}
-				this._questItems.Add(component);
+				this._questItems.Add(questListItem);
 			}
 		}
 	}

@@ -29,8 +29,8 @@ namespace GuildHall.QuestMap
 
 		public void UpdateStoryTags(LevelData.LevelData levelData)
 		{
-			bool flag = Singleton<QuestCompletion>.Instance.CompletedQuests.All((QuestCompletionDetails x) => x.QuestIdentifier != levelData.UniqueIdentifier);
-			if (!flag)
+			bool questStillOpen = Singleton<QuestCompletion>.Instance.CompletedQuests.All((QuestCompletionDetails x) => x.QuestIdentifier != levelData.UniqueIdentifier);
+			if (!questStillOpen)
 			{
 				return;
 			}

@@ -68,11 +68,11 @@ namespace GuildHall.QuestSlip
 			}
 			for (int j = level.MaximumHeroes - this._heroIcons.Count; j > 0; j--)
 			{
-				GameObject gameObject = Object.Instantiate<GameObject>(this._heroIconPrefab);
-				gameObject.transform.SetParent(this._heroIconParent, false);
-				HeroIcon component = gameObject.GetComponent<HeroIcon>();
-				component.HeroUnit = null;
-				this._heroIcons.Add(component);
+				GameObject heroIconObject = Object.Instantiate<GameObject>(this._heroIconPrefab);
+				heroIconObject.transform.SetParent(this._heroIconParent, false);
+				HeroIcon newHeroIcon = heroIconObject.GetComponent<HeroIcon>();
+				newHeroIcon.HeroUnit = null;
+				this._heroIcons.Add(newHeroIcon);
 			}
 		}
 

@@ -119,8 +119,8 @@ namespace SolroRel.HeroFormation
         {
             if (lastValidSquare.IsOccupiedByUnit && lastValidSquare.OccupyingObject != dragUnit && lastValidSquare.OccupyingObject.Allegiance == Allegiance.Heroes)
             {
-                var _swapUnit = lastValidSquare.OccupyingObject as IUnitScript;
-                if (swapingUnit && swapUnit != _swapUnit)
+                var occupyingUnit = lastValidSquare.OccupyingObject as IUnitScript;
+                if (swapingUnit && swapUnit != occupyingUnit)
                 {
                     ClearSwap();
                 }

@@ -106,15 +106,15 @@ namespace SolroRel.Units
 
         private void ParseSpawnPool(ReadOnlyCollection<CharacterData.Enemy.EnemySummaryData> enemyTableSummaryData)
         {
-            foreach (CharacterData.Enemy.EnemySummaryData eSummary in enemyTableSummaryData)
+            foreach (CharacterData.Enemy.EnemySummaryData enemySummary in enemyTableSummaryData)
             {
-                if (eSummary == null)
+                if (enemySummary == null)
                 {
                     Debug.LogWarning(string.Format("Warning! Enemy Summary Data is null!"));
                     continue;
                 }
 
-                spawnPool.Add(new SpawnToken(eSummary));
+                spawnPool.Add(new SpawnToken(enemySummary));
             }
         }
 

@@ -45,8 +45,8 @@ namespace SolroRel.AI
 					return UnitActivationType.Move;
 				}
 				List<ITargetable> allEnemyTargets = UnitHelper.GetAllEnemyTargets(unit.Allegiance);
-				List<GridPoint> pointsFrom = TargetingHelper.GetGridPointsFrom(allEnemyTargets);
-				bool anyTargetInRange = TargetingHelper.AnyTargetPointsInRange(unit, abilityComponent, pointsFrom);
+				List<GridPoint> enemyPoints = TargetingHelper.GetGridPointsFrom(allEnemyTargets);
+				bool anyTargetInRange = TargetingHelper.AnyTargetPointsInRange(unit, abilityComponent, enemyPoints);
 				if (anyTargetInRange)
 				{
 					return UnitActivationType.Action;

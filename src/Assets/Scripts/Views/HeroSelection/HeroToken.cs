@@ -40,19 +40,19 @@ namespace GuildHall.HeroBuilderHeroSelection
             CommunicationHub.Instance.OnItemHighlighted.Invoke(null);
         }
 
-        public void Initialize(HeroBuild heroUnit)
+        public void Initialize(HeroBuild heroBuild)
         {
-            _heroBuild = heroUnit;
-            _heroImage.sprite = heroUnit.HeroUnit.CharacterCardImage;
-            _heroNoGearImage.gameObject.SetActive(heroUnit.HeroLevel <= 0);
+            _heroBuild = heroBuild;
+            _heroImage.sprite = heroBuild.HeroUnit.CharacterCardImage;
+            _heroNoGearImage.gameObject.SetActive(heroBuild.HeroLevel <= 0);
             CommunicationHub.Instance.OnHeroAddedToQuest.AddListener(HeroQuestUpdateCheck);
             CommunicationHub.Instance.OnHeroRemovedFromQuest.AddListener(HeroQuestUpdateCheck);
-            heroUnit.HeroBuildUpdated.AddListener(UpdateNoGearToken);
+            heroBuild.HeroBuildUpdated.AddListener(UpdateNoGearToken);
         }
 
-        private void HeroQuestUpdateCheck(HeroBuild heroUnit)
+        private void HeroQuestUpdateCheck(HeroBuild heroBuild)
         {
-            if (heroUnit.HeroUnit.Identifier == _heroBuild.HeroUnit.Identifier)
+            if (heroBuild.HeroUnit.Identifier == _heroBuild.HeroUnit.Identifier)
                 _canvasGroup.alpha = QuestSelectionInformation.Instance.SelectedHeroes.Contains(_heroBuild) ? 1 : 0.5f;
         }
 

@@ -38,7 +38,7 @@ namespace GuildHall.Communications
     /*
      * Private Methods
      */
-    private void UpdateHeroSelected(MetaStateData.HeroBuild heroUnit)
+    private void UpdateHeroSelected(MetaStateData.HeroBuild heroBuild)
     {
       _equipSlotsManager.ArmorSlotManager.LootItem = MetaInformation.Instance.CurrentlySelectedHero.EquippedArmorItem;
       _equipSlotsManager.CrystalSlotManager.LootItem = MetaInformation.Instance.CurrentlySelectedHero.EquippedCrystalItem;

@@ -50,9 +50,9 @@ namespace SolroRel.UI.Menus
 			{
 				GameObject		go = Instantiate(menuItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 					go.transform.SetParent(menuItemRoot, false);
-				ConsumableMenuItem		rt = go.GetComponent<ConsumableMenuItem>();
-					rt.Setup(this, consumablesCopy[i]);
-				_consumableMenuItems.Add(rt);
+				ConsumableMenuItem		consumableMenuItem = go.GetComponent<ConsumableMenuItem>();
+					consumableMenuItem.Setup(this, consumablesCopy[i]);
+				_consumableMenuItems.Add(consumableMenuItem);
 				go.SetActive(false);
 			}
 			
@@ -147,11 +147,11 @@ namespace SolroRel.UI.Menus
 		//
 		public IEnumerator				ShowMenuItems()
 		{
-			float			offsetX = 106.0f;
+			float			offsetY = 106.0f;
 			float			height = 94.0f;
 			for(int i = _consumableMenuItems.Count - 1; i >= 0; i--)
 			{
-				Vector3		targetPos = new Vector3(0.0f, i * height + offsetX, 0.0f);
+				Vector3		targetPos = new Vector3(0.0f, i * height + offsetY, 0.0f);
 				_consumableMenuItems[i].AnimateTransform(targetPos, Vector3.one, 0.26f);
 				yield return new WaitForSeconds(0.02f);
 			}

@@ -168,7 +168,7 @@ namespace SolroRel.Units
             Vector3 spawnPos = square.WorldPos;
 
             UnitScript unit;
-            GameObject newUnitPrefab = Instantiate(baseUnitPrefab, spawnPos, Quaternion.identity) as GameObject;
+            GameObject newUnitObject = Instantiate(baseUnitPrefab, spawnPos, Quaternion.identity) as GameObject;
 
             GameObject graphics = null;
             
@@ -187,7 +187,7 @@ namespace SolroRel.Units
                 }
             }
 
-            unit = newUnitPrefab.GetComponent<UnitScript>();
+            unit = newUnitObject.GetComponent<UnitScript>();
             unit.Setup(unitData, player, graphics);
 
 
@@ -202,7 +202,7 @@ namespace SolroRel.Units
 
             if (player.Type == PlayerType.AI)
             {
-                AIController.AddAgent(player.PlayerIndex, newUnitPrefab.AddComponent<AIAgent>());
+                AIController.AddAgent(player.PlayerIndex, newUnitObject.AddComponent<AIAgent>());
             }
 
             //If a unit group has been passed in, and it's a valid member type, then add it to the group

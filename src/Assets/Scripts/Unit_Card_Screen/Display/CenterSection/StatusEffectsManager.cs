@@ -76,10 +76,10 @@ namespace UnitCard.Display.CenterSection
 
         private StatusEffectIcon AddStatusEffectIcon(StatusEffect statusEffect)
         {
-            var turnOrderObject = Instantiate(_statusEffectPrefab);
-            turnOrderObject.transform.SetParent(transform, false);
+            var statusEffectObject = Instantiate(_statusEffectPrefab);
+            statusEffectObject.transform.SetParent(transform, false);
 
-            var statusEffectIconController = turnOrderObject.GetComponent<StatusEffectIcon>();
+            var statusEffectIconController = statusEffectObject.GetComponent<StatusEffectIcon>();
             statusEffectIconController.Initilaize(statusEffect);
 
             return statusEffectIconController;
@@ -93,9 +93,9 @@ namespace UnitCard.Display.CenterSection
                 return;
             }
 
-            var statusEffectData = _statusEffects.First(x => x.StatusEffect == statusEffect);
-            _statusEffects.Remove(statusEffectData);
-            Destroy(statusEffectData.gameObject);
+            var statusEffectIcon = _statusEffects.First(x => x.StatusEffect == statusEffect);
+            _statusEffects.Remove(statusEffectIcon);
+            Destroy(statusEffectIcon.gameObject);
         }
     }
 }

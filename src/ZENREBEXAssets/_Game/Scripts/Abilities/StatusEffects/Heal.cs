@@ -10,9 +10,9 @@ namespace SolroRel.Abilities.StatusEffects
     {
         protected int healing = 1;
 
-        public Heal(ICombatObject source, int damage, int duration, Sprite sprite) : base(source)
+        public Heal(ICombatObject source, int healAmount, int duration, Sprite sprite) : base(source)
         {
-            healing = damage;
+            healing = healAmount;
             life = duration;
             hasTickEffect = true;
             this.sprite = sprite;

@@ -51,15 +51,15 @@ namespace Assets._GARRALIA_Assets.Runtime_Systems.Meta_World.Scripts.First_Pass.
 
         public void UpdateDisplay(IEnumerable<ActionDiceFace> dieFaces)
         {
-            ActionDiceFace[] enumerable = dieFaces as ActionDiceFace[] ?? dieFaces.ToArray();
-            if (enumerable.Length != _spriteRenderers.Length) {
-                throw new ArgumentOutOfRangeException("dieFaces", enumerable.Length,
-                    string.Format("The number of die faces must match the number of sprite renderers.\nSprite Renderers: {0}\nDie Faces: {1}", _spriteRenderers.Length, enumerable.Length));
+            ActionDiceFace[] faces = dieFaces as ActionDiceFace[] ?? dieFaces.ToArray();
+            if (faces.Length != _spriteRenderers.Length) {
+                throw new ArgumentOutOfRangeException("dieFaces", faces.Length,
+                    string.Format("The number of die faces must match the number of sprite renderers.\nSprite Renderers: {0}\nDie Faces: {1}", _spriteRenderers.Length, faces.Length));
             }
 
             for (int i = 0; i < _spriteRenderers.Length; ++i)
             {
-                _spriteRenderers[i].sprite = this.GetSprite(enumerable[i]);
+                _spriteRenderers[i].sprite = this.GetSprite(faces[i]);
             }
         }
 
