@@ -306,7 +306,7 @@ namespace SolroRel.CameraSystem
             StopZoomAnimation();
 
             // Too little movement from mouse wheel, don't bother.
-            if (mouseWheelDelta < MOUSE_WHEEL_THRESHOLD && mouseWheelDelta > -0.05f)
+            if (mouseWheelDelta < MOUSE_WHEEL_THRESHOLD && mouseWheelDelta > -MOUSE_WHEEL_THRESHOLD)
                 return;
 
             // Offset the last zoom amount by this amount.
