@@ -129,6 +129,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASpawnerWithOnlyOnDeathActionsKeepsThemForItsDeath()
+        {
+            using (var game = DemoLevel())
+            {
+                var data = (CharacterData.Spawner.SpawnerUnitData)((CharacterData.Spawner.SpawnerUnitData)Den.Data.BaseUnitData).Copy();
+                data.DarknessMeterActions.Clear();
+                data.DarknessMeterActions.Add(new CharacterData.Spawner.DarknessMeterAction { Cost = 2, IsOnDeath = true });
+                Assert.Single(new SpawnPointData(data).OnDeathSpawnerActions);
+            }
+        }
+
+        [Fact]
         public void OnItsTokenASpawnerPastItsThresholdCallsReinforcementsBesideIt()
         {
             using (var game = Round1(() => TurnOrder.IsHumanTurn))

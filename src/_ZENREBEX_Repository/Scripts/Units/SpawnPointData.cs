@@ -153,6 +153,8 @@ namespace SolroRel.Units
                 thresholds.Add(newThreshold);
             }
 
+            onDeathSpawnerActions = onDeathSpawnActions.ToArray();
+
             if (thresholds.Count <= 0)
             {
                 Debug.LogWarning(string.Format("Warning! Could not find any vaild spawn actions for persistent spawner - {0}", Name));
@@ -162,8 +164,6 @@ namespace SolroRel.Units
             spawnerThresholds = thresholds.OrderBy((item) => item.DarknessPowerThreshold).ToArray();
 
             maxDarknessPowerThreshold = spawnerThresholds.Max((threshold) => threshold.DarknessPowerThreshold);
-
-            onDeathSpawnerActions = onDeathSpawnActions.ToArray();
 
             foreach (SpawnerThreshold threshold in spawnerThresholds)
             {
