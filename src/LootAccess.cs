@@ -223,19 +223,19 @@ namespace Loot
             var lootChoices = new List<LootItemData>();
 
             // Add any common loot.
-            lootChoices.AddRange(itemPack.CommonLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemTypes.Any(y => x.ItemType == y)));
+            lootChoices.AddRange(itemPack.CommonLoot.Where(x => (rarity == LootRarity.Unknown || x.Rarity == rarity) && x.Rarity.HasValue && itemTypes.Any(y => x.ItemType == y)));
 
             // Add any uncommon loot.
-            lootChoices.AddRange(itemPack.UncommonLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
+            lootChoices.AddRange(itemPack.UncommonLoot.Where(x => (rarity == LootRarity.Unknown || x.Rarity == rarity) && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
 
             // Add any rare loot.
-            lootChoices.AddRange(itemPack.RareLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
+            lootChoices.AddRange(itemPack.RareLoot.Where(x => (rarity == LootRarity.Unknown || x.Rarity == rarity) && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
 
             // Add any ultra rare loot.
-            lootChoices.AddRange(itemPack.UltraRareLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
+            lootChoices.AddRange(itemPack.UltraRareLoot.Where(x => (rarity == LootRarity.Unknown || x.Rarity == rarity) && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
 
             // Add any mystic loot.
-            lootChoices.AddRange(itemPack.MysticLoot.Where(x => x.Rarity == rarity && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
+            lootChoices.AddRange(itemPack.MysticLoot.Where(x => (rarity == LootRarity.Unknown || x.Rarity == rarity) && x.Rarity.HasValue && itemTypes.Any(y => y == x.ItemType)));
 
             if (lootChoices.Count == 0)
             {

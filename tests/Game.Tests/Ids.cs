@@ -13,5 +13,6 @@ namespace Game.Tests
         public const string ShortBow = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a07";
         public const string ChainHauberk = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a08";
         public const string HuntingKnife = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a12";
+        public const string OldMillPack = "7a1d0c3e-2f4b-4e6a-8b01-1c2d3e4f5a13";
     }
 }

@@ -110,6 +110,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnItemPackGivesAnItemOfAnyRarityWhenNoRarityIsNamed()
+        {
+            using (new GameRun())
+            {
+                var armor = LootAccess.Instance.GetRandomItem(Ids.OldMillPack, itemTypes: ItemType.Armor);
+                Assert.Contains(armor.UniqueIdentifier, new[] { Ids.LeatherJerkin, Ids.ChainHauberk });
+            }
+        }
+
+        [Fact]
         public void AHealingDraughtFromTheBackpackHealsAHeroInPlaceOfTheAction()
         {
             using (var game = HeroTurn())
