@@ -166,6 +166,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(StatusEffectID.Heal, 1, 0, "health", 4, 4, 4)]
         [InlineData(StatusEffectID.Wound, 1, 0, "health", 2, 2, 2)]
+        [InlineData(StatusEffectID.Wound, 1, 2, "health", 2, 1, 1)]
         [InlineData(StatusEffectID.Fire, 1, 2, "health", 3, 2, 1)]
         [InlineData(StatusEffectID.Poison, 1, 2, "health", 3, 3, 3)]
         [InlineData(StatusEffectID.Toughen, 1, 2, "max health", 5, 5, 4)]

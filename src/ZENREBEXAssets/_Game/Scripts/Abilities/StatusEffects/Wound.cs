@@ -31,7 +31,14 @@ namespace SolroRel.Abilities.StatusEffects
         protected override void OnApply()
         {
             CombatController.AddDirectAction(source, target, new DirectActionData(Name, -damage));  //造成伤害
-            target.Status.RemoveStatusEffect(this);
+            if (life <= 1)
+                target.Status.RemoveStatusEffect(this);
+        }
+
+        protected override void OnTick()
+        {
+            if (life > 1)
+                CombatController.AddDirectAction(source, target, new DirectActionData(Name, -damage));
         }
     }
 }
