@@ -7,6 +7,7 @@ using SolroRel.AI.ActionSolvers;
 using SolroRel.Combat;
 using SolroRel.CombatEvent;
 using SolroRel.DiceSystem;
+using SolroRel.Factions;
 using SolroRel.GameStates;
 using SolroRel.GridSystem;
 using SolroRel.PlayerSettingsData;
@@ -159,6 +160,17 @@ namespace Game.Tests
                 var newcomers = Cutters.Skip(2).ToList();
                 PlayUntil(game, () => newcomers.Any(cutter => cutter.MovedThisTurn));
                 Assert.Empty(game.Errors);
+            }
+        }
+
+        [Fact]
+        public void AUnitWithNoAllegianceIsNotItsOwnEnemy()
+        {
+            using (var game = DemoLevel())
+            {
+                var chief = Unit("Kobold Chief");
+                Assert.NotSame(chief, UnitHelper.GetClosestEnemyTarget(chief.GridPoint, Allegiance.None));
+                Assert.DoesNotContain(UnitHelper.GetEnemyTargetsPriorityList(chief, Allegiance.None), target => target == chief);
             }
         }
 

@@ -34,6 +34,11 @@ namespace SolroRel.Factions {
             ITargetable target = null;
 
             for (int i = 0; i < ememyCombatObjects.Count; i++) {
+
+                if (ememyCombatObjects[i].GridPoint == gridPos) {
+                    continue;
+                }
+
                 float distance = GridPoint.Distance(gridPos, ememyCombatObjects[i].GridPoint);
                 if (distance < priority) {
                     priority = distance;
@@ -62,6 +67,7 @@ namespace SolroRel.Factions {
 
         public static List<ITargetable> GetEnemyTargetsPriorityList(ICombatObject unit, Allegiance allegiance) {
             List<ICombatObject> ememyCombatObjects = GetEnemyCombatObjects(allegiance);
+            ememyCombatObjects.Remove(unit);
             List<PriorityTarget> priorityList = targetPriorityHelper.GetInitialPriorityList(unit, ememyCombatObjects);
             List<AITarget> aiTraitTargets = (unit as IUnitScript).GetAITargetPrioritiesForGoal(GoalType.Neutral);
             if (aiTraitTargets.Count > 0) {
