@@ -293,8 +293,8 @@ namespace SolroRel.AI
             if (!UnitIsStillValid())
                 return;
 
-            UpdateTargetLists();
             _actionSequenceIndex = actionSequenceIndex;
+            UpdateTargetLists();
             state = UnitActivationState.MoveOrAction;
             TransitionToState(UnitActivationState.ChoosingAgentAction);
         }
