@@ -87,6 +87,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADoubleClickOnASquareInReachMovesThereAndCountsTheSquaresWalked()
+        {
+            using (var game = Round1())
+            {
+                var hero = Active;
+                string completed = null;
+                Application.LogCallback log = (message, stackTrace, type) => { if (message.StartsWith("Drag Action Complete")) completed = message; };
+                Application.logMessageReceived += log;
+                game.Do("click " + Square(2, 1), "click " + Square(2, 1), "frames 10");
+                Application.logMessageReceived -= log;
+                Assert.Equal(new GridPoint(2, 1), hero.GridPoint);
+                Assert.EndsWith("; Move; 2", completed);
+            }
+        }
+
+        [Fact]
         public void EndTurnPassesToTheNextToken()
         {
             using (var game = Round1())

@@ -389,13 +389,13 @@ namespace SolroRel.GameStates.ActionModules
 
         override public void CompleteMove(ISquareScript endSquare)
         {
+            UpdateUnitPath(endSquare);
+            moveDistance = path.Count;
+
             ClearDrag();
             PlaceUnitOnSquare(activeUnit, endSquare);
 
             UnitDroppedVFX(endSquare);
-
-            UpdateUnitPath(endSquare);
-            moveDistance = path.Count;
 
             activationController.DragActionComplete(currentAbility, moveDistance);
         }
