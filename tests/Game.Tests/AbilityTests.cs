@@ -260,6 +260,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APersistentTileEffectIsNotOverwritten()
+        {
+            using (var game = Formation())
+            {
+                Resolve(() => TileEffectsController.CreateTileEffect(null, Square(2, 4), TileEffectID.Heal, 1, 2, true));
+                Resolve(() => TileEffectsController.CreateTileEffect(null, Square(2, 4), TileEffectID.Fire, 1, 2, false));
+                Assert.Equal(TileEffectID.Heal, Square(2, 4).CurrentTileEffect.ID);
+                Assert.Empty(game.Errors);
+            }
+        }
+
+        [Fact]
         public void ShieldBashBlocksAndPushesItsTarget()
         {
             using (var game = Formation())

@@ -38,6 +38,8 @@ namespace SolroRel.Abilities.TileEffects
                 return;
             }
 
+            tileEffect.Persistent = persistent;
+
             if (!ValidSpawnLocation(tileEffect, squareScript))
             {
                 return;

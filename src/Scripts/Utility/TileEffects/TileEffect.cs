@@ -37,7 +37,7 @@ namespace SolroRel.Abilities.TileEffects
         public TileEffectType Type { get { return tileEffectType; } }
         public TileEffectID ID { get { return tileEffectID; } }
         public bool Hidden { get { return hidden; } }
-        public bool Persistent { get { return persistent; } }
+        public bool Persistent { get { return persistent; } set { persistent = value; } }
         public bool Dead { get { return dead; } }
         public Sprite Sprite { get { return sprite; } }
         #endregion Properties

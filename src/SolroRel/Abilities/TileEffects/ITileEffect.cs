@@ -45,7 +45,7 @@ namespace SolroRel.Abilities.TileEffects
         string Name { get; }
         string Description { get; }
         bool Hidden { get; }
-        bool Persistent { get; }
+        bool Persistent { get; set; }
         bool Dead { get; }
         Sprite Sprite { get; }
 
